@@ -1,0 +1,102 @@
+// Stand-in of the Unity engine, written for this game: the animation players. No animation clip
+// or controller is shipped, so nothing moves; they keep the state that they were asked to play,
+// its time, and their parameters, and the state machine behaviours hear of state changes.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    /// <summary>The old animation player: the clip asked for and its wrap mode.</summary>
+    public class Animation : Behaviour
+    {
+        string m_Playing;
+
+        [field: SerializeField] public WrapMode wrapMode { get; set; }
+        public bool isPlaying { get { return m_Playing != null; } }
+        public bool IsPlaying(string name) { return m_Playing == name; }
+
+        public bool Play() { m_Playing = ""; return true; }
+        public bool Play(string animation) { m_Playing = animation; return true; }
+        public void CrossFade(string animation, float fadeLength = 0.3f) { m_Playing = animation; }
+        public void Stop() { m_Playing = null; }
+    }
+
+    public struct AnimatorStateInfo
+    {
+        internal string m_Name;
+        internal float m_Time;
+
+        public bool IsName(string name) { return name == m_Name || name == "Base Layer." + m_Name; }
+
+        /// <summary>The time in the state over its length; with no clip the length counts as one second.</summary>
+        public float normalizedTime { get { return m_Time / length; } }
+        public float length { get { return 1f; } }
+    }
+
+    /// <summary>A script that an animator's states call when they are entered and left.</summary>
+    public class StateMachineBehaviour : Object
+    {
+        public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+        public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+    }
+
+    public class Animator : Behaviour
+    {
+        readonly Dictionary<string, object> m_Parameters = new Dictionary<string, object>();
+        readonly List<StateMachineBehaviour> m_Behaviours = new List<StateMachineBehaviour>();
+        AnimatorStateInfo m_State = new AnimatorStateInfo { m_Name = "" };
+
+        public float speed { get; set; } = 1f;
+
+        public void SetInteger(string name, int value) { m_Parameters[name] = value; }
+        public int GetInteger(string name) { return Get(name, 0); }
+        public void SetFloat(string name, float value) { m_Parameters[name] = value; }
+        public float GetFloat(string name) { return Get(name, 0f); }
+        public void SetBool(string name, bool value) { m_Parameters[name] = value; }
+        public bool GetBool(string name) { return Get(name, false); }
+        public void SetTrigger(string name) { m_Parameters[name] = true; }
+        public void ResetTrigger(string name) { m_Parameters.Remove(name); }
+
+        T Get<T>(string name, T defaultValue)
+        {
+            object value;
+            return m_Parameters.TryGetValue(name, out value) && value is T ? (T)value : defaultValue;
+        }
+
+        public void SetLayerWeight(int layerIndex, float weight) { }
+
+        /// <summary>The behaviour of that type on the animator's states, made on the first ask.</summary>
+        public T GetBehaviour<T>() where T : StateMachineBehaviour
+        {
+            var found = m_Behaviours.OfType<T>().FirstOrDefault();
+            if (found == null)
+            {
+                found = (T)Activator.CreateInstance(typeof(T), true);
+                m_Behaviours.Add(found);
+            }
+            return found;
+        }
+
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return m_State; }
+
+        /// <summary>Leaves the current state (OnStateExit) and enters the named one (OnStateEnter).</summary>
+        public void Play(string stateName, int layer = -1, float normalizedTime = 0f)
+        {
+            var old = m_State;
+            m_State = new AnimatorStateInfo { m_Name = stateName, m_Time = Math.Max(0f, normalizedTime) };
+            foreach (var b in m_Behaviours.ToArray()) b.OnStateExit(this, old, 0);
+            foreach (var b in m_Behaviours.ToArray()) b.OnStateEnter(this, m_State, 0);
+        }
+
+        public void CrossFade(string stateName, float normalizedTransitionDuration, int layer = -1, float normalizedTimeOffset = 0f)
+        {
+            Play(stateName, layer, normalizedTimeOffset);
+        }
+
+        internal void Advance(float deltaTime)
+        {
+            if (enabled && m_State.m_Name.Length > 0) m_State.m_Time += deltaTime * speed;
+        }
+    }
+}

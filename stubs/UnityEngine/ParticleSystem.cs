@@ -1,0 +1,21 @@
+// Stand-in of the Unity engine, written for this game: a particle system draws nothing; it keeps
+// whether it is playing.
+namespace UnityEngine
+{
+    public class ParticleSystem : Component
+    {
+        public bool isPlaying { get; private set; }
+        public bool isPaused { get; private set; }
+
+        public void Play(bool withChildren = true) { ForEach(withChildren, p => { p.isPlaying = true; p.isPaused = false; }); }
+        public void Stop(bool withChildren = true) { ForEach(withChildren, p => { p.isPlaying = false; p.isPaused = false; }); }
+        public void Pause(bool withChildren = true) { ForEach(withChildren, p => { p.isPlaying = false; p.isPaused = true; }); }
+        public void Clear(bool withChildren = true) { }
+
+        void ForEach(bool withChildren, System.Action<ParticleSystem> action)
+        {
+            if (!withChildren) action(this);
+            else foreach (var p in GetComponentsInChildren<ParticleSystem>(true)) action(p);
+        }
+    }
+}

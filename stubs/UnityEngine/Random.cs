@@ -1,0 +1,40 @@
+// Stand-in of the Unity engine, written for this game: random numbers.
+namespace UnityEngine
+{
+    public static class Random
+    {
+        static System.Random s_Random = new System.Random();
+
+        public static void InitState(int seed) { s_Random = new System.Random(seed); }
+
+        /// <summary>A float from min to max, both included.</summary>
+        public static float Range(float min, float max) { return min + (max - min) * value; }
+
+        /// <summary>An int from min (included) to max (excluded); min when max is not above it.</summary>
+        public static int Range(int min, int max) { return max <= min ? min : s_Random.Next(min, max); }
+
+        /// <summary>A float from 0 to 1, both included.</summary>
+        public static float value { get { return (float)(s_Random.Next(0, int.MaxValue) / (double)(int.MaxValue - 1)); } }
+
+        public static Vector2 insideUnitCircle
+        {
+            get
+            {
+                float angle = Range(0f, 2f * Mathf.PI), radius = Mathf.Sqrt(value);
+                return new Vector2(Mathf.Cos(angle) * radius, Mathf.Sin(angle) * radius);
+            }
+        }
+
+        public static Vector3 insideUnitSphere
+        {
+            get
+            {
+                while (true)
+                {
+                    var p = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f));
+                    if (p.sqrMagnitude <= 1f) return p;
+                }
+            }
+        }
+    }
+}

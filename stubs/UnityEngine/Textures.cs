@@ -1,0 +1,83 @@
+// Stand-in of the Unity engine, written for this game: textures, kept as sizes and pixels, and
+// the drawing calls, which draw nothing.
+namespace UnityEngine
+{
+    public enum TextureFormat { RGBA32 = 4 }
+
+    public enum RenderTextureFormat { ARGB32 = 0 }
+
+    public enum WrapMode { Default = 0, Once = 1, Loop = 2 }
+
+    public class Texture : Object
+    {
+        public virtual int width { get; set; }
+        public virtual int height { get; set; }
+    }
+
+    public class Texture2D : Texture
+    {
+        Color[] m_Pixels;
+
+        public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
+
+        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
+        {
+            this.width = width;
+            this.height = height;
+            m_Pixels = new Color[width * height];
+        }
+
+        public Color GetPixel(int x, int y) { return m_Pixels[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)]; }
+        public void SetPixel(int x, int y, Color color) { if (x >= 0 && y >= 0 && x < width && y < height) m_Pixels[y * width + x] = color; }
+        public Color[] GetPixels() { return (Color[])m_Pixels.Clone(); }
+        public void SetPixels(Color[] colors) { m_Pixels = (Color[])colors.Clone(); }
+        public void Apply() { }
+    }
+
+    public class RenderTexture : Texture
+    {
+        public RenderTexture(int width, int height, int depth, RenderTextureFormat format)
+        {
+            this.width = width;
+            this.height = height;
+        }
+
+        public static RenderTexture active { get; set; }
+    }
+
+    public static class GL
+    {
+        public static void PushMatrix() { }
+        public static void PopMatrix() { }
+        public static void LoadPixelMatrix(float left, float right, float bottom, float top) { }
+    }
+
+    public static class Graphics
+    {
+        public static void DrawTexture(Rect screenRect, Texture texture) { }
+    }
+
+    /// <summary>There is no camera device: the list of devices is empty and a camera texture shows nothing.</summary>
+    public struct WebCamDevice
+    {
+        public string name { get; internal set; }
+        public bool isFrontFacing { get; internal set; }
+    }
+
+    public class WebCamTexture : Texture
+    {
+        public static WebCamDevice[] devices { get { return new WebCamDevice[0]; } }
+
+        public WebCamTexture(string deviceName, int requestedWidth, int requestedHeight, int requestedFPS)
+        {
+            this.deviceName = deviceName;
+        }
+
+        public string deviceName { get; set; }
+        public bool isPlaying { get; private set; }
+        public void Play() { isPlaying = true; }
+        public void Stop() { isPlaying = false; }
+    }
+
+    public sealed class GUILayer : Behaviour { }
+}
