@@ -7,10 +7,33 @@ using System.Linq;
 
 namespace UnityEngine
 {
+    public class AnimationClip : Object { }
+
+    /// <summary>A clip's playing state in an Animation.</summary>
+    public class AnimationState
+    {
+        public bool enabled { get; set; }
+        public float time { get; set; }
+    }
+
     /// <summary>The old animation player: the clip asked for and its wrap mode.</summary>
     public class Animation : Behaviour
     {
         string m_Playing;
+        readonly Dictionary<string, AnimationState> m_States = new Dictionary<string, AnimationState>();
+
+        [field: SerializeField] public AnimationClip clip { get; set; }
+
+        /// <summary>The state of the named clip, made on the first ask.</summary>
+        public AnimationState this[string name]
+        {
+            get
+            {
+                AnimationState state;
+                if (!m_States.TryGetValue(name, out state)) m_States[name] = state = new AnimationState();
+                return state;
+            }
+        }
 
         [field: SerializeField] public WrapMode wrapMode { get; set; }
         public bool isPlaying { get { return m_Playing != null; } }
@@ -65,6 +88,17 @@ namespace UnityEngine
         }
 
         public void SetLayerWeight(int layerIndex, float weight) { }
+
+        /// <summary>No controller asset is shipped, so every state that is asked for counts as present.</summary>
+        public bool HasState(int layerIndex, int stateID) { return true; }
+
+        /// <summary>A fixed number for a name (FNV-1a).</summary>
+        public static int StringToHash(string name)
+        {
+            uint hash = 2166136261;
+            foreach (char c in name) hash = (hash ^ c) * 16777619;
+            return (int)hash;
+        }
 
         /// <summary>The behaviour of that type on the animator's states, made on the first ask.</summary>
         public T GetBehaviour<T>() where T : StateMachineBehaviour

@@ -6,6 +6,7 @@ namespace UnityEngine
     {
         public bool isPlaying { get; private set; }
         public bool isPaused { get; private set; }
+        [field: SerializeField] public Color startColor { get; set; } = Color.white;
 
         public void Play(bool withChildren = true) { ForEach(withChildren, p => { p.isPlaying = true; p.isPaused = false; }); }
         public void Stop(bool withChildren = true) { ForEach(withChildren, p => { p.isPlaying = false; p.isPaused = false; }); }

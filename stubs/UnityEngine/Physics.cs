@@ -119,6 +119,9 @@ namespace UnityEngine
         public Collider collider { get; internal set; }
         public Vector3 point { get; internal set; }
         public float distance { get; internal set; }
+
+        /// <summary>Where the ray met the mesh's texture; no mesh here carries texture coordinates, so it is zero.</summary>
+        public Vector2 textureCoord { get { return Vector2.zero; } }
         public Transform transform { get { return collider == null ? null : collider.transform; } }
         public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
     }

@@ -132,5 +132,11 @@ namespace UnityEngine
         }
     }
 
-    public class LineRenderer : Renderer { }
+    public class LineRenderer : Renderer
+    {
+        Vector3[] m_Positions = new Vector3[0];
+
+        public void SetVertexCount(int count) { System.Array.Resize(ref m_Positions, count); }
+        public void SetPosition(int index, Vector3 position) { m_Positions[index] = position; }
+    }
 }

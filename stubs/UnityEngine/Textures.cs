@@ -1,5 +1,10 @@
 // Stand-in of the Unity engine, written for this game: textures, kept as sizes and pixels, and
-// the drawing calls, which draw nothing.
+// the drawing calls, which draw nothing. PNG files are read and written by the StbImageSharp and
+// StbImageWriteSharp packages.
+using System.IO;
+using StbImageSharp;
+using StbImageWriteSharp;
+
 namespace UnityEngine
 {
     public enum TextureFormat { RGBA32 = 4 }
@@ -32,6 +37,49 @@ namespace UnityEngine
         public Color[] GetPixels() { return (Color[])m_Pixels.Clone(); }
         public void SetPixels(Color[] colors) { m_Pixels = (Color[])colors.Clone(); }
         public void Apply() { }
+
+        /// <summary>Nothing is drawn into the active render texture, so there is nothing to read: the pixels stay.</summary>
+        public void ReadPixels(Rect source, int destX, int destY) { }
+
+        /// <summary>Takes the size and pixels of a PNG or JPEG file's bytes.</summary>
+        public bool LoadImage(byte[] data)
+        {
+            ImageResult image;
+            try
+            {
+                image = ImageResult.FromMemory(data, StbImageSharp.ColorComponents.RedGreenBlueAlpha);
+            }
+            catch (System.Exception)
+            {
+                return false;
+            }
+            width = image.Width;
+            height = image.Height;
+            m_Pixels = new Color[width * height];
+            // Image rows run from the top; texture rows from the bottom.
+            for (int y = 0; y < height; y++)
+                for (int x = 0; x < width; x++)
+                {
+                    int i = ((height - 1 - y) * width + x) * 4;
+                    m_Pixels[y * width + x] = new Color32(image.Data[i], image.Data[i + 1], image.Data[i + 2], image.Data[i + 3]);
+                }
+            return true;
+        }
+
+        public byte[] EncodeToPNG()
+        {
+            var bytes = new byte[width * height * 4];
+            for (int y = 0; y < height; y++)
+                for (int x = 0; x < width; x++)
+                {
+                    Color32 c = m_Pixels[y * width + x];
+                    int i = ((height - 1 - y) * width + x) * 4;
+                    bytes[i] = c.r; bytes[i + 1] = c.g; bytes[i + 2] = c.b; bytes[i + 3] = c.a;
+                }
+            var stream = new MemoryStream();
+            new ImageWriter().WritePng(bytes, width, height, StbImageWriteSharp.ColorComponents.RedGreenBlueAlpha, stream);
+            return stream.ToArray();
+        }
     }
 
     public class RenderTexture : Texture
@@ -43,6 +91,8 @@ namespace UnityEngine
         }
 
         public static RenderTexture active { get; set; }
+        public bool Create() { return true; }
+        public void Release() { }
     }
 
     public static class GL
@@ -54,7 +104,7 @@ namespace UnityEngine
 
     public static class Graphics
     {
-        public static void DrawTexture(Rect screenRect, Texture texture) { }
+        public static void DrawTexture(Rect screenRect, Texture texture, Material mat) { }
     }
 
     /// <summary>There is no camera device: the list of devices is empty and a camera texture shows nothing.</summary>
@@ -74,6 +124,7 @@ namespace UnityEngine
         }
 
         public string deviceName { get; set; }
+        public int videoRotationAngle { get { return 0; } }
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
