@@ -79,7 +79,6 @@ namespace UnityEngine
         public void SetBool(string name, bool value) { m_Parameters[name] = value; }
         public bool GetBool(string name) { return Get(name, false); }
         public void SetTrigger(string name) { m_Parameters[name] = true; }
-        public void ResetTrigger(string name) { m_Parameters.Remove(name); }
 
         T Get<T>(string name, T defaultValue)
         {
@@ -88,17 +87,6 @@ namespace UnityEngine
         }
 
         public void SetLayerWeight(int layerIndex, float weight) { }
-
-        /// <summary>No controller asset is shipped, so every state that is asked for counts as present.</summary>
-        public bool HasState(int layerIndex, int stateID) { return true; }
-
-        /// <summary>A fixed number for a name (FNV-1a).</summary>
-        public static int StringToHash(string name)
-        {
-            uint hash = 2166136261;
-            foreach (char c in name) hash = (hash ^ c) * 16777619;
-            return (int)hash;
-        }
 
         /// <summary>The behaviour of that type on the animator's states, made on the first ask.</summary>
         public T GetBehaviour<T>() where T : StateMachineBehaviour
@@ -119,7 +107,8 @@ namespace UnityEngine
         {
             var old = m_State;
             m_State = new AnimatorStateInfo { m_Name = stateName, m_Time = Math.Max(0f, normalizedTime) };
-            foreach (var b in m_Behaviours.ToArray()) b.OnStateExit(this, old, 0);
+            if (old.m_Name.Length > 0)
+                foreach (var b in m_Behaviours.ToArray()) b.OnStateExit(this, old, 0);
             foreach (var b in m_Behaviours.ToArray()) b.OnStateEnter(this, m_State, 0);
         }
 

@@ -83,7 +83,5 @@ namespace UnityEngine
             var direction = orthographic ? transform.forward : near - transform.position;
             return new Ray(near, direction);
         }
-
-        public Ray ViewportPointToRay(Vector3 position) { return ScreenPointToRay(ViewportToScreenPoint(position)); }
     }
 }

@@ -37,7 +37,6 @@ namespace UnityEngine
             if (routine != null) StartCoroutine(routine);
         }
 
-        public static void print(object message) { Debug.Log(message); }
 
         // ---- Invoke ----
 

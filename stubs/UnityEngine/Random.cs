@@ -5,8 +5,6 @@ namespace UnityEngine
     {
         static System.Random s_Random = new System.Random();
 
-        public static void InitState(int seed) { s_Random = new System.Random(seed); }
-
         /// <summary>A float from min to max, both included.</summary>
         public static float Range(float min, float max) { return min + (max - min) * value; }
 
@@ -22,18 +20,6 @@ namespace UnityEngine
             {
                 float angle = Range(0f, 2f * Mathf.PI), radius = Mathf.Sqrt(value);
                 return new Vector2(Mathf.Cos(angle) * radius, Mathf.Sin(angle) * radius);
-            }
-        }
-
-        public static Vector3 insideUnitSphere
-        {
-            get
-            {
-                while (true)
-                {
-                    var p = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f));
-                    if (p.sqrMagnitude <= 1f) return p;
-                }
             }
         }
     }
