@@ -69,6 +69,7 @@ namespace UnityEngine
         readonly Dictionary<string, object> m_Parameters = new Dictionary<string, object>();
         readonly List<StateMachineBehaviour> m_Behaviours = new List<StateMachineBehaviour>();
         AnimatorStateInfo m_State = new AnimatorStateInfo { m_Name = "" };
+        AnimatorStateInfo? m_Next;
 
         public float speed { get; set; } = 1f;
 
@@ -102,14 +103,13 @@ namespace UnityEngine
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return m_State; }
 
-        /// <summary>Leaves the current state (OnStateExit) and enters the named one (OnStateEnter).</summary>
+        /// <summary>
+        /// The animator goes to the named state at its next update in the frame: the current state's
+        /// OnStateExit and the new one's OnStateEnter are raised on its behaviours then.
+        /// </summary>
         public void Play(string stateName, int layer = -1, float normalizedTime = 0f)
         {
-            var old = m_State;
-            m_State = new AnimatorStateInfo { m_Name = stateName, m_Time = Math.Max(0f, normalizedTime) };
-            if (old.m_Name.Length > 0)
-                foreach (var b in m_Behaviours.ToArray()) b.OnStateExit(this, old, 0);
-            foreach (var b in m_Behaviours.ToArray()) b.OnStateEnter(this, m_State, 0);
+            m_Next = new AnimatorStateInfo { m_Name = stateName, m_Time = Math.Max(0f, normalizedTime) };
         }
 
         public void CrossFade(string stateName, float normalizedTransitionDuration, int layer = -1, float normalizedTimeOffset = 0f)
@@ -117,9 +117,30 @@ namespace UnityEngine
             Play(stateName, layer, normalizedTimeOffset);
         }
 
+        /// <summary>The animator's update in the frame: a state asked for is entered, else the current one's time runs.</summary>
         internal void Advance(float deltaTime)
         {
-            if (enabled && m_State.m_Name.Length > 0) m_State.m_Time += deltaTime * speed;
+            if (!enabled) return;
+            if (m_Next == null)
+            {
+                if (m_State.m_Name.Length > 0) m_State.m_Time += deltaTime * speed;
+                return;
+            }
+            var old = m_State;
+            m_State = m_Next.Value;
+            m_Next = null;
+            foreach (var b in m_Behaviours.ToArray())
+            {
+                try
+                {
+                    if (old.m_Name.Length > 0) b.OnStateExit(this, old, 0);
+                    b.OnStateEnter(this, m_State, 0);
+                }
+                catch (Exception e)
+                {
+                    Debug.LogException(e);
+                }
+            }
         }
     }
 }
