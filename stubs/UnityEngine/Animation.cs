@@ -89,6 +89,17 @@ namespace UnityEngine
 
         public void SetLayerWeight(int layerIndex, float weight) { }
 
+        /// <summary>No controller asset is shipped, so every state that is asked for counts as present.</summary>
+        public bool HasState(int layerIndex, int stateID) { return true; }
+
+        /// <summary>A fixed number for a state or parameter name (FNV-1a).</summary>
+        public static int StringToHash(string name)
+        {
+            uint hash = 2166136261;
+            foreach (char c in name) hash = (hash ^ c) * 16777619;
+            return (int)hash;
+        }
+
         /// <summary>The behaviour of that type on the animator's states, made on the first ask.</summary>
         public T GetBehaviour<T>() where T : StateMachineBehaviour
         {

@@ -15,6 +15,7 @@ namespace UnityEngine
         [field: SerializeField] public bool playOnAwake { get; set; } = true;
         [field: SerializeField] public bool loop { get; set; }
         [field: SerializeField] public float volume { get; set; } = 1f;
+        [field: SerializeField] public bool mute { get; set; }
         [field: SerializeField] public AudioRolloffMode rolloffMode { get; set; }
         [field: SerializeField] public float minDistance { get; set; } = 1f;
         [field: SerializeField] public float maxDistance { get; set; } = 500f;
