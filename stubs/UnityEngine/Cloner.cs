@@ -6,6 +6,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Runtime.Serialization;
 
 namespace UnityEngine
 {
@@ -109,7 +110,9 @@ namespace UnityEngine
             if (!IsSavedClass(type) || depth > 7) return false;
             if (value != null)
             {
-                copy = Activator.CreateInstance(value.GetType(), true);
+                var valueType = value.GetType();
+                copy = valueType.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+                    ? Activator.CreateInstance(valueType, true) : FormatterServices.GetUninitializedObject(valueType);
                 CopyFields(value, copy, value.GetType(), map, depth + 1);
             }
             return true;

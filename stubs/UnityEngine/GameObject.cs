@@ -78,7 +78,8 @@ namespace UnityEngine
             foreach (var go in all) go.m_Dying = true;
             if (callbacks)
             {
-                foreach (var go in all) go.RefreshHierarchyLocal();
+                foreach (var go in all)
+                    foreach (var c in go.m_Components.ToArray()) c.Refresh();
                 foreach (var go in all)
                     foreach (var c in go.m_Components.ToArray()) c.RaiseDestroy();
             }
@@ -87,13 +88,8 @@ namespace UnityEngine
             {
                 foreach (var c in go.m_Components) c.m_Destroyed = true;
                 go.m_Destroyed = true;
-                EngineLoop.s_GameObjects.Remove(go);
             }
-        }
-
-        void RefreshHierarchyLocal()
-        {
-            foreach (var c in m_Components.ToArray()) c.Refresh();
+            EngineLoop.s_GameObjects.RemoveAll(go => go.m_Destroyed);
         }
 
         // ---- components ----
