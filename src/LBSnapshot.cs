@@ -1,0 +1,48 @@
+using UnityEngine;
+
+/// <summary>
+/// The photo box of the page's Snapshot view: it shows a captured picture in its "Photo" texture.
+/// Current is the box of the page that is open, which PBase.DoSnapshot shows its capture in.
+/// </summary>
+public class LBSnapshot : MonoBehaviour
+{
+    public static LBSnapshot Current { get; protected set; }
+
+    protected GameObject mBox;
+    protected UITexture mPhoto;
+
+    void Awake()
+    {
+        Current = this;
+
+        mBox = WJUtils.FindGameObjectByNameInAllChildren(gameObject, "Box");
+        mPhoto = WJUtils.FindComponent<UITexture>(gameObject, "Photo");
+    }
+
+    void Start()
+    {
+        // Hidden after every Awake of the view has found its parts in the box.
+        mBox.SetActive(false);
+    }
+
+    void OnDestroy()
+    {
+        if (Current == this)
+        {
+            Current = null;
+        }
+    }
+
+    public void ShowSnapshot(Texture2D texture)
+    {
+        mPhoto.mainTexture = texture;
+        mBox.SetActive(true);
+    }
+
+    public void HideSnapshot()
+    {
+        mBox.SetActive(false);
+        // The picture itself is released by the page (WJUtils.ReleaseLastScreenshot).
+        mPhoto.mainTexture = null;
+    }
+}

@@ -1,0 +1,31 @@
+using UnityEngine;
+
+/// <summary>
+/// The page's photo view (prefab "UI/Common/Prefabs/Snapshot" under the UI Root): its LBSnapshot
+/// box shows the capture, and its Close button hides the box and raises OnClickClose, which the
+/// page answers by releasing the picture and bringing its banner back.
+/// </summary>
+[RequireComponent(typeof(LBSnapshot))]
+public class Snapshot : MonoBehaviour
+{
+    public event ED_Void OnClickClose;
+
+    protected LBSnapshot mSnapshotBox;
+
+    void Awake()
+    {
+        mSnapshotBox = GetComponent<LBSnapshot>();
+        WJUtils.FindComponent<UIButton>(gameObject, "Close").onClick.Add(new EventDelegate(this, "OnClickCloseBtn"));
+    }
+
+    protected void OnClickCloseBtn()
+    {
+        Common.PlaySoundEffect("Common:close");
+        mSnapshotBox.HideSnapshot();
+
+        if (OnClickClose != null)
+        {
+            OnClickClose();
+        }
+    }
+}
