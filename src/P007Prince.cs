@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Logic;
 
 public class P007Prince : PrinceRole
 {
