@@ -27,12 +27,12 @@ public class AnimatorEntity : MonoBehaviour
 
     /// <summary>
     /// Cross-fades to aniName over fadeLength (a share of the state's length) at the given speed.
-    /// Returns false, and plays nothing, when there is no Animator, or when canOverplay is false and
-    /// the state is already playing; callers hook OnAnimationCompleted only on true.
+    /// Returns false, and plays nothing, when the Animator has no such state, or when canOverplay is
+    /// false and the state is already playing; callers hook OnAnimationCompleted only on true.
     /// </summary>
     public bool PlayAnimation(string aniName, float fadeLength = 0.1f, int playTimes = 1, float speed = 1f, bool canOverplay = true, int layer = 0)
     {
-        if (mAnimator == null)
+        if (mAnimator == null || !mAnimator.HasState(layer, Animator.StringToHash(aniName)))
         {
             return false;
         }
