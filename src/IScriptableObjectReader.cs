@@ -1,0 +1,27 @@
+namespace TORVILOR
+{
+    /// <summary>
+    /// Reads a settings asset once, through its reader TReader, and hands the same asset to every
+    /// caller after that.
+    /// </summary>
+    public abstract class IScriptableObjectReader<TReader, TAsset>
+        where TReader : IScriptableObjectReader<TReader, TAsset>, new()
+        where TAsset : class
+    {
+        private static TAsset sAsset;
+
+        public static TAsset ScriptableObject
+        {
+            get
+            {
+                if (sAsset == null)
+                {
+                    sAsset = new TReader().Read();
+                }
+                return sAsset;
+            }
+        }
+
+        protected abstract TAsset Read();
+    }
+}

@@ -1,0 +1,147 @@
+// Plain stand-in of the phone's native side: the Android/iOS plug-in that the game's WJUtils bridge
+// calls for billing, ads, reward videos, analytics and the system dialogs. No store, ad network or
+// phone is here. Billing answers unpaid: no product is owned (only a test's own MarkOwned call may
+// mark one) and every purchase request fails through the callback it was given. No banner or
+// interstitial is shown (size zero), no reward video is ever ready, and the other calls are
+// recorded in Calls instead of being sent. Its state belongs to one data folder
+// (Application.persistentDataPath): it lasts across restarts and starts empty on another folder.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+
+namespace Platform
+{
+    public static class NativePlatform
+    {
+        static string sPhone;
+        static readonly HashSet<string> sOwned = new HashSet<string>();
+        static readonly List<string> sCalls = new List<string>();
+        static bool sBannerShown;
+
+        /// <summary>The calls that a phone would have carried out or sent on, oldest first, as
+        /// "Name(arg, arg)".</summary>
+        public static IList<string> Calls { get { Phone(); return sCalls; } }
+
+        /// <summary>Whether the product is owned. Nothing is, unless a test marked it.</summary>
+        public static bool IsPurchased(string productId)
+        {
+            Phone();
+            return productId != null && sOwned.Contains(productId);
+        }
+
+        /// <summary>For tests only: marks a product owned, as a finished purchase would on a phone.
+        /// Nothing in the game or the host calls it.</summary>
+        public static void MarkOwned(string productId)
+        {
+            Phone();
+            sOwned.Add(productId);
+        }
+
+        /// <summary>No store can be reached: the request fails, reported through the callback with the
+        /// request's tag and false.</summary>
+        public static void Purchase(int tag, string productId, Action<int, bool> onResult)
+        {
+            Record("Purchase", productId);
+            onResult(tag, false);
+        }
+
+        /// <summary>The remove-ads purchase is never made here.</summary>
+        public static bool IsAdsRemoved()
+        {
+            return false;
+        }
+
+        /// <summary>The store's product details (maps of productID, productPrice,
+        /// productDescription): the store can't be reached, so none.</summary>
+        public static List<object> GetProductInfoList()
+        {
+            return new List<object>();
+        }
+
+        public static void ShowBanner(string adUnitId, char sizeCode, int x, int y)
+        {
+            Record("ShowBanner", adUnitId, sizeCode.ToString(), x.ToString(), y.ToString());
+            sBannerShown = true;
+        }
+
+        public static void HideBanner()
+        {
+            Record("HideBanner");
+            sBannerShown = false;
+        }
+
+        /// <summary>Whether a banner was asked for and not hidden since.</summary>
+        public static bool IsBannerShown()
+        {
+            Phone();
+            return sBannerShown;
+        }
+
+        /// <summary>No ad ever loads, so no banner is on the screen.</summary>
+        public static bool IsBannerOnScreen()
+        {
+            return false;
+        }
+
+        public static Vector2 GetBannerSize(char sizeCode)
+        {
+            return Vector2.zero;
+        }
+
+        public static void ShowInterstitial(string location)
+        {
+            Record("ShowInterstitial", location);
+        }
+
+        /// <summary>No reward video ever loads here, whether or not one is asked for.</summary>
+        public static bool IsRewardVideoReady(bool loadIfNone)
+        {
+            return false;
+        }
+
+        /// <summary>With no video to play, the video closes at once, unwatched (rewarded 0).</summary>
+        public static void PlayRewardVideo(string key, bool loadNext, Action<string, int> onClose)
+        {
+            Record("PlayRewardVideo", key);
+            onClose(key, 0);
+        }
+
+        /// <summary>Whether a reward video for the key was watched to its end: none ever is here.</summary>
+        public static bool IsRewardVideoWatched(string key)
+        {
+            return false;
+        }
+
+        /// <summary>Analytics, notifications, rating, mail, URLs, dialogs and actions: recorded, not
+        /// sent.</summary>
+        public static void Send(string name, params string[] args)
+        {
+            Record(name, args);
+        }
+
+        /// <summary>The version of the program that runs the game.</summary>
+        public static string GetVersionName()
+        {
+            Assembly app = Assembly.GetEntryAssembly();
+            return app == null ? string.Empty : app.GetName().Version.ToString();
+        }
+
+        static void Record(string name, params string[] args)
+        {
+            Phone();
+            sCalls.Add(name + "(" + string.Join(", ", args) + ")");
+        }
+
+        /// <summary>Another data folder is another phone: nothing owned, nothing recorded.</summary>
+        static void Phone()
+        {
+            if (sPhone == Application.persistentDataPath)
+                return;
+            sPhone = Application.persistentDataPath;
+            sOwned.Clear();
+            sCalls.Clear();
+            sBannerShown = false;
+        }
+    }
+}
