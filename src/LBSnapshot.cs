@@ -1,22 +1,23 @@
 using UnityEngine;
 
 /// <summary>
-/// The photo box of the page's Snapshot view: it shows a captured picture in its "Photo" texture.
-/// Current is the box of the page that is open, which PBase.DoSnapshot shows its capture in.
+/// The photo box of the page's Snapshot view: it shows a captured picture as the texture of its
+/// "Photo" renderer. Current is the box of the page that is open, which PBase.DoSnapshot shows its
+/// capture in.
 /// </summary>
 public class LBSnapshot : MonoBehaviour
 {
     public static LBSnapshot Current { get; protected set; }
 
     protected GameObject mBox;
-    protected UITexture mPhoto;
+    protected Renderer mPhoto;
 
     void Awake()
     {
         Current = this;
 
         mBox = WJUtils.FindGameObjectByNameInAllChildren(gameObject, "Box");
-        mPhoto = WJUtils.FindComponent<UITexture>(gameObject, "Photo");
+        mPhoto = WJUtils.FindComponent<Renderer>(gameObject, "Photo");
     }
 
     void Start()
@@ -35,7 +36,7 @@ public class LBSnapshot : MonoBehaviour
 
     public void ShowSnapshot(Texture2D texture)
     {
-        mPhoto.mainTexture = texture;
+        mPhoto.material.mainTexture = texture;
         mBox.SetActive(true);
     }
 
@@ -43,6 +44,6 @@ public class LBSnapshot : MonoBehaviour
     {
         mBox.SetActive(false);
         // The picture itself is released by the page (WJUtils.ReleaseLastScreenshot).
-        mPhoto.mainTexture = null;
+        mPhoto.material.mainTexture = null;
     }
 }
