@@ -3,8 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// The studio framework's 2D sound player, on the application object: one background music source
-/// and one source for each playing effect. Clips given by name are loaded from "Audio/". Mute is
-/// kept in PlayerPrefs, so it holds across restarts.
+/// and one source for each playing effect. Clips given by name are loaded from "Audio/". Mute
+/// turns every source down to silence and is kept in PlayerPrefs, so it holds across restarts.
 /// </summary>
 public class WJSound2D : MonoSingleton<WJSound2D>
 {
@@ -16,12 +16,14 @@ public class WJSound2D : MonoSingleton<WJSound2D>
         public int Id;
         public AudioSource Source;
         public bool IsPaused;
+        public float Volume;
     }
 
     private const string MUTE_KEY = "WJSound2D_Mute";
     private const string AUDIO_PATH = "Audio/";
 
     private AudioSource mMusic;
+    private float mMusicVolume;
     private readonly Dictionary<int, PlayingEffectInfo> mEffects = new Dictionary<int, PlayingEffectInfo>();
     private readonly List<AudioSource> mFreeSources = new List<AudioSource>();
     private int mLastId;
@@ -33,7 +35,7 @@ public class WJSound2D : MonoSingleton<WJSound2D>
         {
             PlayerPrefs.SetInt(MUTE_KEY, value ? 1 : 0);
             PlayerPrefs.Save();
-            Instance.ApplyMute(value);
+            Instance.ApplyMute();
         }
     }
 
@@ -49,7 +51,8 @@ public class WJSound2D : MonoSingleton<WJSound2D>
             player.mMusic = player.NewSource();
         }
         AudioSource music = player.mMusic;
-        music.volume = volume;
+        player.mMusicVolume = volume;
+        music.volume = Audible(volume);
         if (music.isPlaying && music.clip != null && music.clip.name == name)
         {
             return;
@@ -82,12 +85,13 @@ public class WJSound2D : MonoSingleton<WJSound2D>
         }
         source.clip = clip;
         source.loop = isLoop;
-        source.volume = volume;
+        source.volume = Audible(volume);
         source.PlayDelayed(delay);
 
         PlayingEffectInfo info = new PlayingEffectInfo();
         info.Id = ++player.mLastId;
         info.Source = source;
+        info.Volume = volume;
         player.mEffects.Add(info.Id, info);
         return info.Id;
     }
@@ -190,7 +194,6 @@ public class WJSound2D : MonoSingleton<WJSound2D>
     {
         AudioSource source = gameObject.AddComponent<AudioSource>();
         source.playOnAwake = false;
-        source.mute = Mute;
         return source;
     }
 
@@ -202,11 +205,20 @@ public class WJSound2D : MonoSingleton<WJSound2D>
         mFreeSources.Add(info.Source);
     }
 
-    private void ApplyMute(bool mute)
+    private static float Audible(float volume)
     {
-        foreach (AudioSource source in GetComponents<AudioSource>())
+        return Mute ? 0f : volume;
+    }
+
+    private void ApplyMute()
+    {
+        if (mMusic != null)
         {
-            source.mute = mute;
+            mMusic.volume = Audible(mMusicVolume);
+        }
+        foreach (PlayingEffectInfo info in mEffects.Values)
+        {
+            info.Source.volume = Audible(info.Volume);
         }
     }
 }

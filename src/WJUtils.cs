@@ -104,43 +104,30 @@ public static class WJUtils
     }
 
     /// <summary>
-    /// Binds the skinned mesh in skin to the skeleton whose transforms are given: each of its bones
-    /// becomes the skeleton's transform of the same name, and the mesh is moved under the skeleton's
-    /// root. The skin's own bone copies are destroyed. Returns the bound renderer.
+    /// Puts the skinned mesh in skin on the skeleton whose transforms are given: the mesh moves
+    /// under the skeleton's root, and the skin's own copies of the bones (the rest of the skin, and
+    /// the mesh's children named as bones) are destroyed. Returns the mesh's renderer.
     /// </summary>
     public static SkinnedMeshRenderer Skin2Skeleton(GameObject skin, Transform[] skeleton)
     {
-        Dictionary<string, Transform> bonesByName = new Dictionary<string, Transform>();
+        HashSet<string> boneNames = new HashSet<string>();
         foreach (Transform bone in skeleton)
         {
-            if (!bonesByName.ContainsKey(bone.name))
-            {
-                bonesByName.Add(bone.name, bone);
-            }
+            boneNames.Add(bone.name);
         }
 
         SkinnedMeshRenderer renderer = skin.GetComponentInChildren<SkinnedMeshRenderer>(true);
-        Transform[] bones = renderer.bones;
-        for (int i = 0; i < bones.Length; i++)
-        {
-            Transform bone;
-            if (bones[i] != null && bonesByName.TryGetValue(bones[i].name, out bone))
-            {
-                bones[i] = bone;
-            }
-        }
-        renderer.bones = bones;
-        Transform root;
-        if (renderer.rootBone != null && bonesByName.TryGetValue(renderer.rootBone.name, out root))
-        {
-            renderer.rootBone = root;
-        }
-
-        Transform skeletonRoot = skeleton[0];
-        renderer.transform.parent = skeletonRoot.parent;
+        renderer.transform.parent = skeleton[0].parent;
         if (renderer.gameObject != skin)
         {
             UnityEngine.Object.Destroy(skin);
+        }
+        foreach (Transform child in renderer.transform)
+        {
+            if (boneNames.Contains(child.name))
+            {
+                UnityEngine.Object.Destroy(child.gameObject);
+            }
         }
         return renderer;
     }
@@ -156,10 +143,12 @@ public static class WJUtils
         Ray ray = cam.ScreenPointToRay(screenPoint);
         foreach (RaycastHit hit in Physics.RaycastAll(ray))
         {
-            Transform t = hit.collider.transform;
-            if (t == go.transform || (includeChildren && t.IsChildOf(go.transform)))
+            for (Transform t = hit.collider.transform; t != null; t = includeChildren ? t.parent : null)
             {
-                return true;
+                if (t == go.transform)
+                {
+                    return true;
+                }
             }
         }
         return false;
@@ -213,8 +202,9 @@ public static class WJUtils
     /// </summary>
     public static float CalcIncludedAngle(Vector3 from, Vector3 to)
     {
-        float angle = Vector3.Angle(from, to);
-        return Vector3.Cross(from, to).y < 0f ? -angle : angle;
+        Vector3 cross = Vector3.Cross(from, to);
+        float angle = (float)Math.Atan2(cross.magnitude, Vector3.Dot(from, to)) * Mathf.Rad2Deg;
+        return cross.y < 0f ? -angle : angle;
     }
 
     /// <summary>
