@@ -52,9 +52,8 @@ namespace UnityEngine
 
         public bool IsName(string name) { return name == m_Name || name == "Base Layer." + m_Name; }
 
-        /// <summary>The time in the state over its length; with no clip the length counts as one second.</summary>
-        public float normalizedTime { get { return m_Time / length; } }
-        public float length { get { return 1f; } }
+        /// <summary>The time in the state over its length; with no clip a state lasts one second.</summary>
+        public float normalizedTime { get { return m_Time; } }
     }
 
     /// <summary>A script that an animator's states call when they are entered and left.</summary>
@@ -78,8 +77,6 @@ namespace UnityEngine
         public void SetFloat(string name, float value) { m_Parameters[name] = value; }
         public float GetFloat(string name) { return Get(name, 0f); }
         public void SetBool(string name, bool value) { m_Parameters[name] = value; }
-        public bool GetBool(string name) { return Get(name, false); }
-        public void SetTrigger(string name) { m_Parameters[name] = true; }
 
         T Get<T>(string name, T defaultValue)
         {

@@ -18,9 +18,7 @@ namespace UnityEngine
 
         public static AsyncOperation RequestUserAuthorization(UserAuthorization mode)
         {
-            var operation = new AsyncOperation();
-            operation.Finish();
-            return operation;
+            return new AsyncOperation { isDone = true };
         }
 
         public static bool HasUserAuthorization(UserAuthorization mode) { return false; }

@@ -4,10 +4,7 @@ namespace UnityEngine
 {
     public enum AudioRolloffMode { Logarithmic = 0, Linear = 1 }
 
-    public class AudioClip : Object
-    {
-        public float length { get; internal set; }
-    }
+    public class AudioClip : Object { }
 
     public class AudioSource : Behaviour
     {
@@ -15,7 +12,6 @@ namespace UnityEngine
         [field: SerializeField] public bool playOnAwake { get; set; } = true;
         [field: SerializeField] public bool loop { get; set; }
         [field: SerializeField] public float volume { get; set; } = 1f;
-        [field: SerializeField] public bool mute { get; set; }
         [field: SerializeField] public AudioRolloffMode rolloffMode { get; set; }
         [field: SerializeField] public float minDistance { get; set; } = 1f;
         [field: SerializeField] public float maxDistance { get; set; } = 500f;

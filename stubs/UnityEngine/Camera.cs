@@ -1,6 +1,6 @@
 // Stand-in of the Unity engine, written for this game: a camera's projection between the world
-// and the screen (it draws nothing). The camera looks along its transform's forward axis;
-// viewport coordinates run from 0 to 1 over the camera's rect on the screen.
+// and the screen (it draws nothing). The camera sees the whole screen and looks along its
+// transform's forward axis; viewport coordinates run from 0 to 1 over the screen.
 using System;
 using System.Linq;
 
@@ -13,9 +13,7 @@ namespace UnityEngine
         [field: SerializeField] public float fieldOfView { get; set; } = 60f;
         [field: SerializeField] public float nearClipPlane { get; set; } = 0.3f;
         [field: SerializeField] public float farClipPlane { get; set; } = 1000f;
-        [field: SerializeField] public float depth { get; set; }
         [field: SerializeField] public int cullingMask { get; set; } = -1;
-        [field: SerializeField] public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
 
         /// <summary>The first enabled camera on an active object tagged "MainCamera".</summary>
         public static Camera main
@@ -27,14 +25,8 @@ namespace UnityEngine
             }
         }
 
-        public Rect pixelRect
-        {
-            get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height); }
-        }
-
-        public int pixelWidth { get { return (int)pixelRect.width; } }
-        public int pixelHeight { get { return (int)pixelRect.height; } }
-        public float aspect { get { return pixelHeight == 0 ? 1f : pixelRect.width / pixelRect.height; } }
+        public int pixelWidth { get { return Screen.width; } }
+        public float aspect { get { return Screen.height == 0 ? 1f : (float)Screen.width / Screen.height; } }
 
         /// <summary>Half the height that the camera sees at the given distance in front of it.</summary>
         float HalfHeight(float depth)
@@ -46,7 +38,7 @@ namespace UnityEngine
         Vector3 FromCameraSpace(Vector3 local) { return transform.position + transform.rotation * local; }
 
         /// <summary>x and y from 0 to 1 over the view; z the distance in front of the camera.</summary>
-        public Vector3 WorldToViewportPoint(Vector3 position)
+        Vector3 WorldToViewportPoint(Vector3 position)
         {
             var p = ToCameraSpace(position);
             float halfHeight = HalfHeight(p.z);
@@ -54,7 +46,7 @@ namespace UnityEngine
             return new Vector3(0.5f + p.x / (2f * halfHeight * aspect), 0.5f + p.y / (2f * halfHeight), p.z);
         }
 
-        public Vector3 ViewportToWorldPoint(Vector3 position)
+        Vector3 ViewportToWorldPoint(Vector3 position)
         {
             float halfHeight = HalfHeight(position.z);
             return FromCameraSpace(new Vector3((position.x - 0.5f) * 2f * halfHeight * aspect, (position.y - 0.5f) * 2f * halfHeight, position.z));
@@ -63,16 +55,14 @@ namespace UnityEngine
         public Vector3 WorldToScreenPoint(Vector3 position) { return ViewportToScreenPoint(WorldToViewportPoint(position)); }
         public Vector3 ScreenToWorldPoint(Vector3 position) { return ViewportToWorldPoint(ScreenToViewportPoint(position)); }
 
-        public Vector3 ViewportToScreenPoint(Vector3 position)
+        static Vector3 ViewportToScreenPoint(Vector3 position)
         {
-            var r = pixelRect;
-            return new Vector3(r.x + position.x * r.width, r.y + position.y * r.height, position.z);
+            return new Vector3(position.x * Screen.width, position.y * Screen.height, position.z);
         }
 
-        public Vector3 ScreenToViewportPoint(Vector3 position)
+        static Vector3 ScreenToViewportPoint(Vector3 position)
         {
-            var r = pixelRect;
-            return new Vector3(r.width == 0f ? 0f : (position.x - r.x) / r.width, r.height == 0f ? 0f : (position.y - r.y) / r.height, position.z);
+            return new Vector3(Screen.width == 0 ? 0f : position.x / Screen.width, Screen.height == 0 ? 0f : position.y / Screen.height, position.z);
         }
 
         /// <summary>The ray from the near plane through the screen point, away from the camera.</summary>
@@ -80,7 +70,7 @@ namespace UnityEngine
         {
             var viewport = ScreenToViewportPoint(position);
             var near = ViewportToWorldPoint(new Vector3(viewport.x, viewport.y, nearClipPlane));
-            var direction = orthographic ? transform.forward : near - transform.position;
+            var direction = orthographic ? transform.forward : ViewportToWorldPoint(new Vector3(viewport.x, viewport.y, 1f)) - transform.position;
             return new Ray(near, direction);
         }
     }

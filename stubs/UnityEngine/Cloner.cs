@@ -12,7 +12,7 @@ namespace UnityEngine
 {
     internal static class Cloner
     {
-        internal static Object Clone(Object original, Transform parent, bool worldSpace, Action<Transform> place)
+        internal static Object Clone(Object original)
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             var sourceRoot = original as GameObject ?? (original as Component)?.gameObject;
@@ -30,14 +30,8 @@ namespace UnityEngine
             foreach (var pair in map)
                 if (pair.Key is Component) CopyFields(pair.Key, pair.Value, pair.Key.GetType(), map, 0);
 
-            var t = root.transform;
-            if (parent != null) t.SetParent(parent, false);
-            if (parent == null || worldSpace)
-            {
-                t.position = sourceRoot.transform.position;
-                t.rotation = sourceRoot.transform.rotation;
-            }
-            if (place != null) place(t);
+            root.transform.position = sourceRoot.transform.position;
+            root.transform.rotation = sourceRoot.transform.rotation;
             root.m_ActiveSelf = sourceRoot.m_ActiveSelf;
             root.RefreshHierarchy();
             return map[original];

@@ -14,30 +14,15 @@ namespace UnityEngine
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
 
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
-
     /// <summary>A running operation (a scene load, an authorization request) that a coroutine can wait for.</summary>
     public class AsyncOperation : YieldInstruction
     {
-        internal bool m_Done;
-        internal float m_Progress;
-
-        public bool isDone { get { return m_Done; } }
-        public float progress { get { return m_Progress; } }
-        public bool allowSceneActivation { get; set; } = true;
-        public event Action<AsyncOperation> completed;
-
-        internal void Finish()
-        {
-            m_Done = true;
-            m_Progress = 1f;
-            if (completed != null) completed(this);
-        }
+        public bool isDone { get; internal set; }
     }
 
     public sealed class Coroutine : YieldInstruction
     {
-        internal enum Phase { Update, Fixed, EndOfFrame }
+        internal enum Phase { Update, EndOfFrame }
 
         internal readonly MonoBehaviour m_Owner;
         internal readonly IEnumerator m_Routine;
@@ -65,7 +50,7 @@ namespace UnityEngine
             if (m_Owner == null) { m_Done = true; return false; }
             if (m_WaitCoroutine != null) return m_WaitCoroutine.m_Done;
             if (m_WaitOperation != null) return m_WaitOperation.isDone;
-            if (phase == Phase.Update) return Time.frameCount > m_YieldFrame && Time.time >= m_ResumeAt;
+            if (phase == Phase.Update) return Time.s_FrameCount > m_YieldFrame && Time.time >= m_ResumeAt;
             return true;
         }
 
@@ -89,13 +74,12 @@ namespace UnityEngine
             }
             var current = m_Routine.Current;
             m_Phase = Phase.Update;
-            m_YieldFrame = Time.frameCount;
+            m_YieldFrame = Time.s_FrameCount;
             m_ResumeAt = 0f;
             m_WaitCoroutine = null;
             m_WaitOperation = null;
             if (current is WaitForSeconds) m_ResumeAt = Time.time + ((WaitForSeconds)current).m_Seconds;
             else if (current is WaitForEndOfFrame) m_Phase = Phase.EndOfFrame;
-            else if (current is WaitForFixedUpdate) m_Phase = Phase.Fixed;
             else if (current is Coroutine) m_WaitCoroutine = (Coroutine)current;
             else if (current is AsyncOperation) m_WaitOperation = (AsyncOperation)current;
             else if (current is IEnumerator)

@@ -23,11 +23,9 @@ namespace UnityEngine
         /// </summary>
         public static void Tick(float deltaTime)
         {
-            Time.s_UnscaledDeltaTime = deltaTime;
-            Time.s_UnscaledTime += deltaTime;
             Time.s_RealTime += deltaTime;
-            Time.s_DeltaTime = deltaTime * Time.timeScale;
-            Time.s_Time += Time.s_DeltaTime;
+            Time.s_DeltaTime = deltaTime;
+            Time.s_Time += deltaTime;
             Time.s_FrameCount++;
             Input.BeginFrame();
 
@@ -79,13 +77,10 @@ namespace UnityEngine
             s_Invokes.Clear();
             s_Coroutines.Clear();
             Physics.s_Contacts.Clear();
-            SceneManager.s_ActiveScene = "";
-            SceneManager.s_PendingLoad = null;
+            SceneManager.s_LoadPending = false;
             SceneManager.s_AsyncLoads.Clear();
-            Time.s_Time = Time.s_DeltaTime = Time.s_UnscaledTime = Time.s_UnscaledDeltaTime = Time.s_FixedTime = Time.s_RealTime = 0f;
+            Time.s_Time = Time.s_DeltaTime = Time.s_FixedTime = Time.s_RealTime = 0f;
             Time.s_FrameCount = 0;
-            Time.timeScale = 1f;
-            Time.fixedDeltaTime = 0.02f;
             Input.Clear();
             PlayerPrefs.Load();
         }
@@ -134,7 +129,6 @@ namespace UnityEngine
                 {
                     CallAll("FixedUpdate");
                     Physics.Step();
-                    RunCoroutines(Coroutine.Phase.Fixed);
                 }
                 finally
                 {

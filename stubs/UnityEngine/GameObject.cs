@@ -18,16 +18,13 @@ namespace UnityEngine
 
         public GameObject() : this("New Game Object") { }
 
-        public GameObject(string name) : this(name, new Type[0]) { }
-
-        public GameObject(string name, params Type[] components)
+        public GameObject(string name)
         {
             this.name = name;
             m_Transform = new Transform();
             m_Transform.m_GameObject = this;
             m_Components.Add(m_Transform);
             EngineLoop.s_GameObjects.Add(this);
-            foreach (var type in components) AddComponent(type);
         }
 
         public Transform transform { get { return m_Transform; } }
@@ -115,11 +112,6 @@ namespace UnityEngine
             return m_Components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.m_Destroyed);
         }
 
-        public Component GetComponent(string type)
-        {
-            return m_Components.FirstOrDefault(c => c.GetType().Name == type && !c.m_Destroyed);
-        }
-
         public T[] GetComponents<T>() { return m_Components.Where(c => c is T && !c.m_Destroyed).Cast<T>().ToArray(); }
 
         public Component[] GetComponents(Type type)
@@ -159,22 +151,15 @@ namespace UnityEngine
 
         public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
 
+        /// <summary>The first on this object or above it, on active objects.</summary>
         public Component GetComponentInParent(Type type)
         {
-            return GetComponentsInParent(type).FirstOrDefault();
-        }
-
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            return GetComponentsInParent(typeof(T), includeInactive).Cast<T>().ToArray();
-        }
-
-        public Component[] GetComponentsInParent(Type type, bool includeInactive = false)
-        {
-            var found = new List<Component>();
             for (var t = m_Transform; t != null; t = t.parent)
-                if (includeInactive || t.gameObject.activeInHierarchy) found.AddRange(t.gameObject.GetComponents(type));
-            return found.ToArray();
+            {
+                var found = t.gameObject.activeInHierarchy ? t.gameObject.GetComponent(type) : null;
+                if (found != null) return found;
+            }
+            return null;
         }
 
         // ---- messages ----
@@ -190,20 +175,6 @@ namespace UnityEngine
         }
 
         public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-
-        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            bool received = false;
-            foreach (var go in Subtree())
-                if (go.activeInHierarchy)
-                    foreach (var c in go.m_Components.ToArray())
-                        if (c is MonoBehaviour && !c.m_Destroyed)
-                            received |= Messages.Call(c, methodName, parameter);
-            if (!received && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-        }
-
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
 
         // ---- finding ----
 

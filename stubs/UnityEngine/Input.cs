@@ -15,7 +15,6 @@ namespace UnityEngine
         public Vector2 position { get; set; }
         public Vector2 deltaPosition { get; set; }
         public float deltaTime { get; set; }
-        public int tapCount { get; set; }
         public TouchPhase phase { get; set; }
     }
 
@@ -34,14 +33,12 @@ namespace UnityEngine
         internal static Dictionary<int, Vector2> s_FramePositions = new Dictionary<int, Vector2>();
         static readonly Gyroscope s_Gyro = new Gyroscope();
 
-        public static bool GetKey(KeyCode key) { return s_KeysDown.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return s_KeysDown.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return s_KeysUp.Contains(key); }
 
         public static int touchCount { get { return s_Touches.Count; } }
         public static Touch GetTouch(int index) { return s_Touches[index]; }
         public static Touch[] touches { get { return s_Touches.ToArray(); } }
-        public static bool multiTouchEnabled { get; set; } = true;
         public static Gyroscope gyro { get { return s_Gyro; } }
 
         /// <summary>EngineLoop.SetTouch: the touch as the next frame sees it.</summary>
@@ -49,7 +46,7 @@ namespace UnityEngine
         {
             Vector2 last;
             var delta = s_FramePositions.TryGetValue(fingerId, out last) ? position - last : Vector2.zero;
-            var touch = new Touch { fingerId = fingerId, position = position, deltaPosition = delta, tapCount = 1, phase = phase };
+            var touch = new Touch { fingerId = fingerId, position = position, deltaPosition = delta, phase = phase };
             int index = s_Touches.FindIndex(t => t.fingerId == fingerId);
             if (index >= 0) s_Touches[index] = touch;
             else s_Touches.Add(touch);
@@ -61,7 +58,7 @@ namespace UnityEngine
             for (int i = 0; i < s_Touches.Count; i++)
             {
                 var t = s_Touches[i];
-                t.deltaTime = Time.unscaledDeltaTime;
+                t.deltaTime = Time.s_DeltaTime;
                 s_Touches[i] = t;
             }
         }

@@ -5,13 +5,10 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         public bool isPlaying { get; private set; }
-        public bool isPaused { get; private set; }
         [field: SerializeField] public Color startColor { get; set; } = Color.white;
 
-        public void Play(bool withChildren = true) { ForEach(withChildren, p => { p.isPlaying = true; p.isPaused = false; }); }
-        public void Stop(bool withChildren = true) { ForEach(withChildren, p => { p.isPlaying = false; p.isPaused = false; }); }
-        public void Pause(bool withChildren = true) { ForEach(withChildren, p => { p.isPlaying = false; p.isPaused = true; }); }
-        public void Clear(bool withChildren = true) { }
+        public void Play(bool withChildren = true) { ForEach(withChildren, p => p.isPlaying = true); }
+        public void Stop(bool withChildren = true) { ForEach(withChildren, p => p.isPlaying = false); }
 
         void ForEach(bool withChildren, System.Action<ParticleSystem> action)
         {

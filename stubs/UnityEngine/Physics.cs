@@ -91,7 +91,6 @@ namespace UnityEngine
         Vector3 m_Force;
 
         [field: SerializeField] public bool useGravity { get; set; } = true;
-        [field: SerializeField] public float mass { get; set; } = 1f;
         public Vector3 velocity { get; set; }
 
         public void AddForce(Vector3 force) { m_Force += force; }
@@ -99,7 +98,7 @@ namespace UnityEngine
         /// <summary>A fixed step: forces and gravity change the velocity, the velocity moves the object.</summary>
         internal void Step(float dt)
         {
-            velocity += m_Force / mass * dt;
+            velocity += m_Force * dt;
             m_Force = Vector3.zero;
             if (useGravity) velocity += Physics.gravity * dt;
             transform.position += velocity * dt;
@@ -111,7 +110,6 @@ namespace UnityEngine
         public Collider collider { get; internal set; }
         public GameObject gameObject { get { return collider.gameObject; } }
         public Transform transform { get { return collider.transform; } }
-        public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
     }
 
     public struct RaycastHit
@@ -123,7 +121,6 @@ namespace UnityEngine
         /// <summary>Where the ray met the mesh's texture; no mesh here carries texture coordinates, so it is zero.</summary>
         public Vector2 textureCoord { get { return Vector2.zero; } }
         public Transform transform { get { return collider == null ? null : collider.transform; } }
-        public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
     }
 
     public static class Physics
@@ -141,17 +138,6 @@ namespace UnityEngine
             return hits.Length > 0;
         }
 
-        public static bool Raycast(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-        {
-            RaycastHit hit;
-            return Raycast(ray, out hit, maxDistance, layerMask);
-        }
-
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-        {
-            return Raycast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask);
-        }
-
         /// <summary>Every live collider on a layer of the mask that the ray meets within maxDistance, nearest first.</summary>
         public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
         {
@@ -164,11 +150,6 @@ namespace UnityEngine
                     hits.Add(new RaycastHit { collider = collider, distance = distance, point = ray.GetPoint(distance) });
             }
             return hits.OrderBy(h => h.distance).ToArray();
-        }
-
-        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-        {
-            return RaycastAll(new Ray(origin, direction), maxDistance, layerMask);
         }
 
         static List<Collider> LiveColliders()

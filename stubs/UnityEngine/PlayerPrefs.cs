@@ -31,9 +31,7 @@ namespace UnityEngine
             return s_Values.TryGetValue(key, out value) && value is T ? (T)value : defaultValue;
         }
 
-        public static bool HasKey(string key) { return s_Values.ContainsKey(key); }
         public static void DeleteKey(string key) { s_Values.Remove(key); }
-        public static void DeleteAll() { s_Values.Clear(); }
 
         /// <summary>One line a key: its kind (i, f or s), the key and the value, tab-separated and escaped.</summary>
         public static void Save()

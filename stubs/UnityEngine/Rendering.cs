@@ -124,8 +124,6 @@ namespace UnityEngine
     public class SkinnedMeshRenderer : Renderer
     {
         [field: SerializeField] public Mesh sharedMesh { get; set; }
-        [field: SerializeField] public Transform[] bones { get; set; } = new Transform[0];
-        [field: SerializeField] public Transform rootBone { get; set; }
 
         /// <summary>The mesh as it stands now (it never moves here): a copy of the shared mesh's vertices.</summary>
         public void BakeMesh(Mesh mesh)
