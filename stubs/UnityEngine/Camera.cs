@@ -13,6 +13,7 @@ namespace UnityEngine
         [field: SerializeField] public float fieldOfView { get; set; } = 60f;
         [field: SerializeField] public float nearClipPlane { get; set; } = 0.3f;
         [field: SerializeField] public float farClipPlane { get; set; } = 1000f;
+        [field: SerializeField] public float depth { get; set; }
         [field: SerializeField] public int cullingMask { get; set; } = -1;
 
         /// <summary>The first enabled camera on an active object tagged "MainCamera".</summary>
