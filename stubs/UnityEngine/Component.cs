@@ -1,6 +1,5 @@
 // Stand-in of the Unity engine, written for this game: Component (a part of a GameObject) and
 // Behaviour (a component that can be enabled and disabled).
-using System;
 
 namespace UnityEngine
 {
@@ -24,11 +23,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>(bool includeInactive = false) { return m_GameObject.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>() { return m_GameObject.GetComponentInParent<T>(); }
-
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            m_GameObject.SendMessage(methodName, value, options);
-        }
 
         /// <summary>Raises Awake the first time the object is active, then the enable state callbacks.</summary>
         internal void Refresh()

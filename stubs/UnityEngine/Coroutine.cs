@@ -26,7 +26,6 @@ namespace UnityEngine
 
         internal readonly MonoBehaviour m_Owner;
         internal readonly IEnumerator m_Routine;
-        internal readonly string m_MethodName;
         internal bool m_Done;
         Phase m_Phase;
         int m_YieldFrame;
@@ -34,11 +33,10 @@ namespace UnityEngine
         Coroutine m_WaitCoroutine;
         AsyncOperation m_WaitOperation;
 
-        internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             m_Owner = owner;
             m_Routine = routine;
-            m_MethodName = methodName;
         }
 
         internal void Stop() { m_Done = true; }
@@ -83,7 +81,7 @@ namespace UnityEngine
             else if (current is Coroutine) m_WaitCoroutine = (Coroutine)current;
             else if (current is AsyncOperation) m_WaitOperation = (AsyncOperation)current;
             else if (current is IEnumerator)
-                m_WaitCoroutine = m_Owner.StartCoroutine((IEnumerator)current) ?? new Coroutine(null, null, null) { m_Done = true };
+                m_WaitCoroutine = m_Owner.StartCoroutine((IEnumerator)current) ?? new Coroutine(null, null) { m_Done = true };
         }
     }
 }

@@ -174,8 +174,6 @@ namespace UnityEngine
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
 
-        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-
         // ---- finding ----
 
         /// <summary>An active object by name, or by a path such as "UI Root/Screen_Top" (a leading '/' asks for a root).</summary>

@@ -58,19 +58,9 @@ namespace UnityEngine
             EngineLoop.s_Invokes.Add(new InvokeEntry { Owner = this, Method = methodName, Due = Time.time + time, Rate = repeatRate });
         }
 
-        public void CancelInvoke()
-        {
-            EngineLoop.s_Invokes.RemoveAll(e => e.Owner == (object)this);
-        }
-
         public void CancelInvoke(string methodName)
         {
             EngineLoop.s_Invokes.RemoveAll(e => e.Owner == (object)this && e.Method == methodName);
-        }
-
-        public bool IsInvoking()
-        {
-            return EngineLoop.s_Invokes.Any(e => e.Owner == (object)this);
         }
 
         public bool IsInvoking(string methodName)
@@ -80,12 +70,7 @@ namespace UnityEngine
 
         // ---- coroutines ----
 
-        public Coroutine StartCoroutine(IEnumerator routine)
-        {
-            return StartCoroutine(routine, null);
-        }
-
-        public Coroutine StartCoroutine(string methodName, object value = null)
+        public Coroutine StartCoroutine(string methodName)
         {
             var method = Messages.Find(GetType(), methodName);
             if (method == null || !typeof(IEnumerator).IsAssignableFrom(method.ReturnType))
@@ -93,10 +78,10 @@ namespace UnityEngine
                 Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
                 return null;
             }
-            return StartCoroutine((IEnumerator)Messages.Invoke(this, method, value), methodName);
+            return StartCoroutine((IEnumerator)Messages.Invoke(this, method, null));
         }
 
-        Coroutine StartCoroutine(IEnumerator routine, string methodName)
+        public Coroutine StartCoroutine(IEnumerator routine)
         {
             if (routine == null) return null;
             if (!gameObject.activeInHierarchy)
@@ -104,7 +89,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
                 return null;
             }
-            var coroutine = new Coroutine(this, routine, methodName);
+            var coroutine = new Coroutine(this, routine);
             EngineLoop.s_Coroutines.Add(coroutine);
             coroutine.Step();
             return coroutine;
@@ -113,16 +98,6 @@ namespace UnityEngine
         public void StopCoroutine(IEnumerator routine)
         {
             foreach (var c in EngineLoop.s_Coroutines) if (c.m_Owner == (object)this && c.m_Routine == routine) c.Stop();
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null && routine.m_Owner == (object)this) routine.Stop();
-        }
-
-        public void StopCoroutine(string methodName)
-        {
-            foreach (var c in EngineLoop.s_Coroutines) if (c.m_Owner == (object)this && c.m_MethodName == methodName) c.Stop();
         }
 
         public void StopAllCoroutines()
