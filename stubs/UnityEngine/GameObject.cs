@@ -93,7 +93,7 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
-        public Component AddComponent(Type componentType)
+        internal Component AddComponent(Type componentType)
         {
             foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
                 foreach (var t in req.m_Types)
@@ -107,14 +107,14 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 
-        public Component GetComponent(Type type)
+        internal Component GetComponent(Type type)
         {
             return m_Components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.m_Destroyed);
         }
 
         public T[] GetComponents<T>() { return m_Components.Where(c => c is T && !c.m_Destroyed).Cast<T>().ToArray(); }
 
-        public Component[] GetComponents(Type type)
+        internal Component[] GetComponents(Type type)
         {
             return m_Components.Where(c => type.IsInstanceOfType(c) && !c.m_Destroyed).ToArray();
         }
@@ -124,7 +124,7 @@ namespace UnityEngine
             return (T)(object)GetComponentInChildren(typeof(T), includeInactive);
         }
 
-        public Component GetComponentInChildren(Type type, bool includeInactive = false)
+        internal Component GetComponentInChildren(Type type, bool includeInactive = false)
         {
             return GetComponentsInChildren(type, includeInactive).FirstOrDefault();
         }
@@ -135,7 +135,7 @@ namespace UnityEngine
         }
 
         /// <summary>Depth first from this object; inactive objects are skipped unless asked for.</summary>
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
+        internal Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
         {
             var found = new List<Component>();
             CollectInChildren(type, includeInactive, found);
@@ -152,7 +152,7 @@ namespace UnityEngine
         public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
 
         /// <summary>The first on this object or above it, on active objects.</summary>
-        public Component GetComponentInParent(Type type)
+        internal Component GetComponentInParent(Type type)
         {
             for (var t = m_Transform; t != null; t = t.parent)
             {

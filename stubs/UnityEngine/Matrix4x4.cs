@@ -10,11 +10,6 @@ namespace UnityEngine
 
         internal static Matrix4x4 FromRows(float[] values) { return new Matrix4x4 { m_Values = values }; }
 
-        public static Matrix4x4 identity
-        {
-            get { return FromRows(new float[] { 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1 }); }
-        }
-
         /// <summary>Moves by t after turning by r after scaling by s.</summary>
         public static Matrix4x4 TRS(Vector3 t, Quaternion r, Vector3 s)
         {
