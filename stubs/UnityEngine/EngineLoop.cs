@@ -77,7 +77,8 @@ namespace UnityEngine
             s_Invokes.Clear();
             s_Coroutines.Clear();
             Physics.s_Contacts.Clear();
-            SceneManager.s_LoadPending = false;
+            SceneManager.s_ActiveScene = "";
+            SceneManager.s_PendingLoad = null;
             SceneManager.s_AsyncLoads.Clear();
             Time.s_Time = Time.s_DeltaTime = Time.s_FixedTime = Time.s_RealTime = 0f;
             Time.s_FrameCount = 0;
