@@ -1,0 +1,53 @@
+using UnityEngine;
+
+/// <summary>
+/// One tab of a scroll list: a tap raises OnClick, and IsSelected shows the tab's child
+/// "Selected". TargetPage is the page of items that the tab stands for.
+/// </summary>
+public class ScrollCheckBox : MonoBehaviour
+{
+    public delegate void EventScrollCheckBox(ScrollCheckBox sender);
+    public event EventScrollCheckBox OnClick;
+
+    public string ScrollItemKey = string.Empty;
+    public GameObject TargetPage;
+
+    // Set by the owner the first time the page is opened.
+    [HideInInspector]
+    public bool IsChoosed = false;
+
+    protected bool mIsSelected = false;
+    protected Transform mSelectedMark;
+
+    public bool IsSelected
+    {
+        get { return mIsSelected; }
+        set
+        {
+            mIsSelected = value;
+            if (mSelectedMark != null)
+            {
+                mSelectedMark.gameObject.SetActive(value);
+            }
+        }
+    }
+
+    void Awake()
+    {
+        mSelectedMark = transform.Find("Selected");
+
+        // The tab only grows a little under the finger; it is never dragged.
+        DragObject drag = gameObject.AddComponent<DragObject>();
+        drag.CanDragMove = false;
+        drag.TouchEffectPositionBy = Vector3.zero;
+        drag.TouchEffectRotationBy = Vector3.zero;
+        drag.OnClick += (DragObject sender) =>
+        {
+            if (OnClick != null)
+            {
+                OnClick(this);
+            }
+            return false;
+        };
+    }
+}
