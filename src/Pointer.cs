@@ -51,6 +51,6 @@ public class Pointer : MonoBehaviour
         // UI Root's origin is the screen's centre.
         transform.localPosition = new Vector3(clamped.x - screen.x * 0.5f, clamped.y - screen.y * 0.5f, 0f);
         Vector2 dir = pos - clamped;
-        transform.localRotation = Quaternion.Euler(0f, 0f, Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg);
+        transform.localRotation = Quaternion.FromToRotation(Vector3.right, new Vector3(dir.x, dir.y, 0f));
     }
 }

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// One item of a scroll list, made from a ScrollItemTemplate row. Its icon carries a DragObject: a
-/// tap gives OnClick, a move along the list scrolls the list, and a move across it past the drag
+/// tap gives OnClick, a move along the list scrolls the list (the list is pressed with it), and a move across it past the drag
 /// value pulls the icon out (OnDragOut, then OnMoving with the icon's place). On release OnMoveEnd
 /// is asked about the drop, and the icon goes back into the list (OnReturnBack): at once when the
 /// drop was taken, else flying.
@@ -148,9 +148,9 @@ public class ScrollItem : MonoBehaviour
             }
         }
 
+        // The pressed scroll view follows the finger by itself.
         if (mIsScrolling)
         {
-            ScrollList(delta);
             return true;
         }
         if (mIsDragOut && OnMoving != null)
@@ -158,25 +158,6 @@ public class ScrollItem : MonoBehaviour
             OnMoving(this, mIcon.transform.position);
         }
         return false;
-    }
-
-    /// <summary>
-    /// Moves the list's content along its axis and its panel's clip the other way, so the window
-    /// stays and the items pass through it.
-    /// </summary>
-    protected void ScrollList(Vector2 delta)
-    {
-        Vector2 move = WJUtils.Pixel2Ngui(delta);
-        if (mScrollView.movement == UIScrollView.Movement.Horizontal)
-        {
-            move.y = 0f;
-        }
-        else
-        {
-            move.x = 0f;
-        }
-        mScrollView.transform.localPosition += new Vector3(move.x, move.y, 0f);
-        mScrollView.panel.clipOffset -= move;
     }
 
     protected bool OnIconTouchEnd(DragObject sender)
