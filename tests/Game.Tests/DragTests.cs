@@ -1,54 +1,9 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
+using static TouchScene;
 
 public class DragTests
 {
-    // A 1280 x 720 screen seen through an NGUI root, so one UI unit is one pixel, with the screen's
-    // centre at the root's origin.
-    static GameObject StartUI()
-    {
-        EngineLoop.SetDataFolder(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
-        EngineLoop.Restart();
-        EngineLoop.SetScreenSize(1280, 720);
-        GameObject root = new GameObject("UI Root");
-        root.AddComponent<UIRoot>();
-        GameObject cam = new GameObject("UICamera");
-        cam.transform.position = new Vector3(0f, 0f, -10f);
-        Camera camera = cam.AddComponent<Camera>();
-        camera.orthographic = true;
-        camera.orthographicSize = 1f;
-        cam.AddComponent<UICamera>();
-        return root;
-    }
-
-    static GameObject AddChild(GameObject parent, string name, Vector3 localPos)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.parent = parent.transform;
-        go.transform.localPosition = localPos;
-        go.transform.localScale = Vector3.one;
-        return go;
-    }
-
-    static GameObject AddBox(GameObject parent, string name, Vector3 localPos)
-    {
-        GameObject go = AddChild(parent, name, localPos);
-        go.AddComponent<BoxCollider>().size = new Vector3(100f, 100f, 1f);
-        return go;
-    }
-
-    static Vector2 ScreenPoint(GameObject go)
-    {
-        return UICamera.mainCamera.WorldToScreenPoint(go.transform.position);
-    }
-
-    static void Touch(Vector2 pos, TouchPhase phase)
-    {
-        EngineLoop.SetTouch(0, pos, phase);
-        EngineLoop.Tick(0.02f);
-    }
-
     [Fact]
     public void ADraggedTrayItemFollowsTheFingerAndGoesBackOnRelease()
     {
@@ -64,7 +19,7 @@ public class DragTests
         Assert.True(trayObj.transform.localPosition.y < -500f);
         bool movedIn = false;
         tray.MoveIn(() => movedIn = true);
-        for (int i = 0; i < 30; i++) EngineLoop.Tick(0.02f);
+        Wait(0.6f);
         Assert.True(movedIn);
         Assert.True(brush.GetComponent<Collider>().enabled);
 
@@ -77,7 +32,7 @@ public class DragTests
         Assert.Equal(0, goBacks);
 
         Touch(start + new Vector2(200f, 100f), TouchPhase.Ended);
-        for (int i = 0; i < 20; i++) EngineLoop.Tick(0.02f);
+        Wait(0.4f);
         Assert.Equal(new Vector3(-200f, 0f, 0f), brush.transform.localPosition);
         Assert.Equal(1, goBacks);
     }
@@ -110,5 +65,30 @@ public class DragTests
         Touch(box2, TouchPhase.Ended);
         Assert.Equal(1, clicks);
         Assert.Equal(new Vector3(-180f, 0f, 0f), boxes.transform.Find("RewardsBox_2").localPosition);
+    }
+
+    [Fact]
+    public void ALockIsRefreshedAfterStartAndAPressTriggersItOnceAndEndsTheTouch()
+    {
+        GameObject root = StartUI();
+        GameObject lockGo = AddBox(root, "Lock", Vector3.zero);
+        LockObject lockObj = lockGo.AddComponent<LockObject>();
+        lockObj.LockObj = AddChild(lockGo, "lock", Vector3.zero);
+        lockObj.GetFreeObj = AddChild(lockGo, "getfree", Vector3.zero);
+        lockObj.LockObj.SetActive(false);
+        int triggers = 0;
+        lockObj.OnTrigger = () => triggers++;
+
+        // Nothing is bought and no video is ready, so the first refresh shows the lock mark.
+        EngineLoop.Tick(0.02f);
+        Assert.True(lockObj.LockObj.activeSelf);
+        Assert.False(lockObj.GetFreeObj.activeSelf);
+
+        // In Touch mode the press triggers and drops the touch, so its release does not trigger again.
+        Touch(ScreenPoint(lockGo), TouchPhase.Began);
+        Assert.Equal(1, triggers);
+        Touch(ScreenPoint(lockGo), TouchPhase.Ended);
+        Assert.Equal(1, triggers);
+        Assert.Equal(Vector3.one, lockGo.transform.localScale);
     }
 }
