@@ -176,11 +176,7 @@ public class UICamera : MonoBehaviour
 
     private static void Send(GameObject target, string message, object value)
     {
-        if (target == null)
-            return;
-        if (value == null)
-            target.SendMessage(message, SendMessageOptions.DontRequireReceiver);
-        else
+        if (target != null)
             target.SendMessage(message, value, SendMessageOptions.DontRequireReceiver);
     }
 
