@@ -6,12 +6,13 @@ using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
+[Serializable]
 public class EventDelegate
 {
     public delegate void Callback();
 
-    private readonly MonoBehaviour mTarget;
-    private readonly string mMethodName;
+    [SerializeField] private MonoBehaviour mTarget;
+    [SerializeField] private string mMethodName;
     private Callback mCallback;
 
     public EventDelegate(Callback call)

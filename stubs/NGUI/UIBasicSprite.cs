@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class UIBasicSprite : UIWidget
 {
-    private float mFillAmount = 1f;
+    [SerializeField] private float mFillAmount = 1f;
 
     public float fillAmount
     {

@@ -1,7 +1,8 @@
 // Replacement of NGUI's UIButton for this project, written from the game's calls: a button that
 // answers UICamera's OnClick by running its onClick list, with UIButton.current set to it during the
-// calls. It is enabled while it and its collider are; in the normal state its sprite shows
-// normalSprite.
+// calls. It is enabled while it and its collider are. Its sprite shows the sprite named for its
+// state: pressed while a touch holds it down, disabled while not enabled, else normal (no mouse
+// hovers here).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -11,18 +12,12 @@ public class UIButton : UIButtonColor
 
     public List<EventDelegate> onClick = new List<EventDelegate>();
 
-    private string mNormalSprite;
+    [SerializeField] private string[] mSprites = new string[4];
 
-    public string normalSprite
-    {
-        get { return mNormalSprite; }
-        set
-        {
-            mNormalSprite = value;
-            if (mState == State.Normal)
-                ShowNormalSprite();
-        }
-    }
+    public string normalSprite { get { return mSprites[(int)State.Normal]; } set { SetSprite(State.Normal, value); } }
+    public string hoverSprite { get { return mSprites[(int)State.Hover]; } set { SetSprite(State.Hover, value); } }
+    public string pressedSprite { get { return mSprites[(int)State.Pressed]; } set { SetSprite(State.Pressed, value); } }
+    public string disabledSprite { get { return mSprites[(int)State.Disabled]; } set { SetSprite(State.Disabled, value); } }
 
     public bool isEnabled
     {
@@ -44,22 +39,35 @@ public class UIButton : UIButtonColor
     {
         base.Awake();
         UISprite sprite = GetComponent<UISprite>();
-        if (mNormalSprite == null && sprite != null)
-            mNormalSprite = sprite.spriteName;
+        if (normalSprite == null && sprite != null)
+            normalSprite = sprite.spriteName;
     }
 
     public override void SetState(State state, bool instant)
     {
         base.SetState(state, instant);
-        if (state == State.Normal)
-            ShowNormalSprite();
+        ShowSprite();
     }
 
-    private void ShowNormalSprite()
+    private void SetSprite(State state, string spriteName)
+    {
+        mSprites[(int)state] = spriteName;
+        if (mState == state)
+            ShowSprite();
+    }
+
+    private void ShowSprite()
     {
         UISprite sprite = GetComponent<UISprite>();
-        if (sprite != null && !string.IsNullOrEmpty(mNormalSprite))
-            sprite.spriteName = mNormalSprite;
+        string spriteName = mSprites[(int)mState];
+        if (sprite != null && !string.IsNullOrEmpty(spriteName))
+            sprite.spriteName = spriteName;
+    }
+
+    void OnPress(bool pressed)
+    {
+        if (isEnabled)
+            SetState(pressed ? State.Pressed : State.Normal, false);
     }
 
     void OnClick()

@@ -9,8 +9,8 @@ public class UIButtonColor : MonoBehaviour
 
     public Color disabledColor = Color.gray;
 
-    protected State mState = State.Normal;
-    protected Color mDefaultColor = Color.white;
+    [SerializeField] protected State mState = State.Normal;
+    [SerializeField] protected Color mDefaultColor = Color.white;
 
     protected virtual void Awake()
     {

@@ -3,7 +3,8 @@
 // to the object whose collider the touch hits:
 // - Began: the touch presses the object hit: OnPress(true).
 // - Moved: once the touch is more than dragThreshold pixels from where it began, the pressed
-//   object gets OnDrag(delta) for each move (delta in screen pixels).
+//   object gets OnDrag(delta) for each move (delta in screen pixels; the first one carries the
+//   whole move since the press).
 // - Ended: OnPress(false) to the pressed object; then, if the touch never began a drag and lifts
 //   over the same object, OnClick, and OnDoubleClick too when it is that object's second click
 //   within doubleClickTime seconds. Canceled sends OnPress(false) only.
@@ -146,13 +147,16 @@ public class UICamera : MonoBehaviour
     private static void Move(MouseOrTouch touch)
     {
         touch.totalDelta += touch.delta;
+        Vector2 delta = touch.delta;
         if (!touch.dragStarted && touch.pressed != null && touch.totalDelta.magnitude > dragThreshold)
         {
+            // The first OnDrag carries the whole move since the press, so nothing is lost.
             touch.dragStarted = true;
             touch.dragged = touch.pressed;
+            delta = touch.totalDelta;
         }
         if (touch.dragStarted)
-            Send(touch.dragged, "OnDrag", touch.delta);
+            Send(touch.dragged, "OnDrag", delta);
     }
 
     private static void Release(MouseOrTouch touch, bool lifted)

@@ -10,7 +10,7 @@ public class UIInput : MonoBehaviour
     public Color activeTextColor = Color.white;   // the label's colour while typing
     public string savedAs;
 
-    private string mValue = string.Empty;
+    [SerializeField] private string mValue = string.Empty;
 
     public string value
     {

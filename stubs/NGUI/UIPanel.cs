@@ -11,7 +11,7 @@ public class UIPanel : MonoBehaviour
     public float width;
     public float height;
 
-    private float mAlpha = 1f;
+    [SerializeField] private float mAlpha = 1f;
 
     public float alpha
     {

@@ -10,7 +10,7 @@ public class UIProgressBar : MonoBehaviour
 
     public List<EventDelegate> onChange = new List<EventDelegate>();
 
-    private float mValue = 1f;
+    [SerializeField] private float mValue = 1f;
 
     public float value
     {

@@ -1,7 +1,7 @@
 // Replacement of NGUI's UIRoot for this project, written from the game's calls: the top of the UI,
 // which measures the UI in units of a screen activeHeight units tall, whatever the screen's pixels.
-// It scales itself so that these units fill the view of an orthographic camera of size 1, and
-// pixelSizeAdjustment turns screen pixels into UI units (WJUtils.Pixel2Ngui uses it).
+// It scales itself so that these units fill the view of an orthographic camera of size 1; a
+// screen pixel is activeHeight / Screen.height units (WJUtils.Pixel2Ngui).
 using UnityEngine;
 
 public class UIRoot : MonoBehaviour
@@ -11,12 +11,6 @@ public class UIRoot : MonoBehaviour
     public int activeHeight
     {
         get { return manualHeight; }
-    }
-
-    /// <summary>UI units in one screen pixel.</summary>
-    public float pixelSizeAdjustment
-    {
-        get { return (float)activeHeight / Screen.height; }
     }
 
     void Awake()

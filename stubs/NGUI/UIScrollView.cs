@@ -1,8 +1,8 @@
 // Replacement of NGUI's UIScrollView for this project, written from the game's calls: a panel whose
 // content (its child widgets) scrolls along its movement. Scrolling moves the scroll view's own
 // object and shifts its panel's clipOffset the other way, so the clip region stays on screen.
-// Pressed by a touch, it follows that touch along its movement until Press(false) or the touch
-// ends; ResetPosition brings it back to where it first stood.
+// Pressed by a touch, it follows that touch along its movement until Press(false), the touch ends
+// or its focus is removed; ResetPosition brings it back to where it first stood.
 using UnityEngine;
 
 [RequireComponent(typeof(UIPanel))]
@@ -17,6 +17,7 @@ public class UIScrollView : MonoBehaviour
     private Vector3 mStartPosition;
     private Vector2 mStartClipOffset;
     private int mTouchID = -1;
+    private Vector2 mLastTouchPos;
 
     public UIPanel panel
     {
@@ -90,8 +91,11 @@ public class UIScrollView : MonoBehaviour
     public void Press(bool pressed)
     {
         mTouchID = pressed && UICamera.currentTouch != null ? UICamera.currentTouchID : -1;
+        if (mTouchID != -1)
+            mLastTouchPos = UICamera.currentTouch.pos;
     }
 
+    /// <summary>Follows the pressing touch's move since the last frame until nothing holds the touch.</summary>
     void LateUpdate()
     {
         if (mTouchID == -1)
@@ -103,11 +107,11 @@ public class UIScrollView : MonoBehaviour
             mTouchID = -1;
             return;
         }
-        if (touch.delta == Vector2.zero)
-            return;
+        Vector2 from = mLastTouchPos;
+        mLastTouchPos = touch.pos;
         float z = cam.WorldToScreenPoint(transform.position).z;
         Vector3 now = cam.ScreenToWorldPoint(new Vector3(touch.pos.x, touch.pos.y, z));
-        Vector3 before = cam.ScreenToWorldPoint(new Vector3(touch.pos.x - touch.delta.x, touch.pos.y - touch.delta.y, z));
+        Vector3 before = cam.ScreenToWorldPoint(new Vector3(from.x, from.y, z));
         Transform parent = transform.parent;
         Vector3 move = parent != null ? parent.InverseTransformPoint(now) - parent.InverseTransformPoint(before) : now - before;
         if (movement == Movement.Horizontal)
@@ -115,6 +119,7 @@ public class UIScrollView : MonoBehaviour
         else if (movement == Movement.Vertical)
             move.x = 0f;
         move.z = 0f;
-        MoveRelative(move);
+        if (move != Vector3.zero)
+            MoveRelative(move);
     }
 }
