@@ -2,12 +2,12 @@
 // engine's touches (Input.touchCount / Input.GetTouch) into NGUI's messages, sent with SendMessage
 // to the object whose collider the touch hits:
 // - Began: the touch presses the object hit: OnPress(true).
-// - Moved: once the touch is more than dragThreshold pixels from where it began, the pressed
-//   object gets OnDrag(delta) for each move (delta in screen pixels; the first one carries the
-//   whole move since the press).
+// - Moved: once the touch is more than 10 pixels from where it began, the pressed object gets
+//   OnDrag(delta) for each move (delta in screen pixels; the first one carries the whole move
+//   since the press).
 // - Ended: OnPress(false) to the pressed object; then, if the touch never began a drag and lifts
 //   over the same object, OnClick, and OnDoubleClick too when it is that object's second click
-//   within doubleClickTime seconds. Canceled sends OnPress(false) only.
+//   within 0.25 seconds. Canceled sends OnPress(false) only.
 // currentTouch and currentTouchID describe the touch during these messages. The hit is looked for
 // through each UICamera's camera, the highest camera depth first, among colliders on layers the
 // camera sees; of several hits, the one in the highest panel depth, then the highest widget depth,
@@ -23,13 +23,13 @@ public class UICamera : MonoBehaviour
     {
         public Vector2 pos;             // where it is, in screen pixels
         public Vector2 delta;           // its move in the last frame
-        public Vector2 totalDelta;      // its move since it began
+        internal Vector2 totalDelta;    // its move since it began
         public GameObject pressed;      // what it pressed; gets OnPress(false) and OnClick
         public GameObject dragged;      // what gets OnDrag
         public GameObject current;      // what is under it now
         public bool dragStarted;
-        public GameObject lastClicked;  // for OnDoubleClick
-        public float lastClickTime;
+        internal GameObject lastClicked;  // for OnDoubleClick
+        internal float lastClickTime;
     }
 
     public delegate MouseOrTouch GetTouchCallback(int id, bool createIfMissing);
@@ -38,8 +38,8 @@ public class UICamera : MonoBehaviour
     public static int currentTouchID = -1;
     public static GetTouchCallback GetTouch = FindTouch;
 
-    public static float dragThreshold = 10f;
-    public static float doubleClickTime = 0.25f;
+    private const float DragThreshold = 10f;      // pixels
+    private const float DoubleClickTime = 0.25f;  // seconds
 
     private static readonly List<UICamera> sList = new List<UICamera>();
     private static readonly Dictionary<int, MouseOrTouch> sTouches = new Dictionary<int, MouseOrTouch>();
@@ -59,7 +59,7 @@ public class UICamera : MonoBehaviour
         }
     }
 
-    public Camera cachedCamera
+    private Camera cachedCamera
     {
         get
         {
@@ -148,7 +148,7 @@ public class UICamera : MonoBehaviour
     {
         touch.totalDelta += touch.delta;
         Vector2 delta = touch.delta;
-        if (!touch.dragStarted && touch.pressed != null && touch.totalDelta.magnitude > dragThreshold)
+        if (!touch.dragStarted && touch.pressed != null && touch.totalDelta.magnitude > DragThreshold)
         {
             // The first OnDrag carries the whole move since the press, so nothing is lost.
             touch.dragStarted = true;
@@ -166,7 +166,7 @@ public class UICamera : MonoBehaviour
         if (lifted && pressed != null && !touch.dragStarted && touch.current == pressed)
         {
             float now = Time.realtimeSinceStartup;
-            bool second = touch.lastClicked == pressed && now - touch.lastClickTime < doubleClickTime;
+            bool second = touch.lastClicked == pressed && now - touch.lastClickTime < DoubleClickTime;
             Send(pressed, "OnClick", null);
             if (second)
                 Send(pressed, "OnDoubleClick", null);

@@ -26,7 +26,7 @@ public class UIWidget : MonoBehaviour
     }
 
     /// <summary>Puts the widget on whole pixels at its natural scale.</summary>
-    public virtual void MakePixelPerfect()
+    public void MakePixelPerfect()
     {
         Vector3 pos = transform.localPosition;
         transform.localPosition = new Vector3(Mathf.Round(pos.x), Mathf.Round(pos.y), pos.z);
@@ -34,7 +34,7 @@ public class UIWidget : MonoBehaviour
     }
 
     /// <summary>Where the pivot lies in the widget's rectangle, from (0, 0) bottom left to (1, 1) top right.</summary>
-    public Vector2 pivotOffset
+    internal Vector2 pivotOffset
     {
         get
         {
