@@ -9,10 +9,11 @@
 //   over the same object, OnClick, and OnDoubleClick too when it is that object's second click
 //   within 0.25 seconds. Canceled sends OnPress(false) only.
 // currentTouch and currentTouchID describe the touch during these messages. The hit is looked for
-// through each UICamera's camera, the highest camera depth first, among colliders on layers the
-// camera sees; of several hits, the one in the highest panel depth, then the highest widget depth,
-// then the nearest wins. The first enabled UICamera reads the touches for all of them; without
-// allowMultiTouch a finger that lands while another is down is ignored.
+// through each UICamera's camera, the highest camera depth first, among colliders that the camera
+// sees (on its layers, between its clip planes); of several hits, the one in the highest panel
+// depth, then the highest widget depth, then the nearest wins. The first enabled UICamera reads
+// the touches for all of them; without allowMultiTouch a finger that lands while another is down
+// is ignored.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -192,7 +193,7 @@ public class UICamera : MonoBehaviour
         foreach (UICamera ui in cameras)
         {
             Camera cam = ui.cachedCamera;
-            RaycastHit[] hits = Physics.RaycastAll(cam.ScreenPointToRay(screenPos), Mathf.Infinity, cam.cullingMask);
+            RaycastHit[] hits = Physics.RaycastAll(cam.ScreenPointToRay(screenPos), cam.farClipPlane - cam.nearClipPlane, cam.cullingMask);
             GameObject best = null;
             int bestPanel = 0, bestWidget = 0;
             float bestDistance = 0f;
