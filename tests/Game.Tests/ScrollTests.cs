@@ -1,0 +1,101 @@
+using UnityEngine;
+using Xunit;
+using static TouchScene;
+
+public class ScrollTests
+{
+    // A vertical list page and one item in it, as ScrollItem.Generate makes it from the item
+    // prefab (which the stand-in's Resources cannot load): the item, its Icon with a collider.
+    static ScrollItem AddItem(GameObject root, out GameObject list)
+    {
+        list = AddChild(root, "ItemsList", Vector3.zero);
+        list.AddComponent<UIPanel>();
+        list.AddComponent<UIScrollView>().movement = UIScrollView.Movement.Vertical;
+        GameObject itemObj = AddChild(list, "ScrollItem", new Vector3(0f, 100f, 0f));
+        AddBox(itemObj, "Icon", Vector3.zero).AddComponent<UISprite>();
+        ScrollItem item = itemObj.AddComponent<ScrollItem>();
+        item.Template = ScrollItemTemplate.Tem("Hair_01");
+        item.dragValue = new Vector2(60f, 60f);
+        return item;
+    }
+
+    [Fact]
+    public void AnItemReportsATapAsAClickAndAPullAcrossTheListAsADropThenComesBack()
+    {
+        GameObject list;
+        ScrollItem item = AddItem(StartUI(), out list);
+        GameObject icon = item.mIcon.gameObject;
+        int clicks = 0, dragOuts = 0, moves = 0, drops = 0, returns = 0;
+        item.OnClick += (ScrollItem sender) => clicks++;
+        item.OnDragOut += (ScrollItem sender) => dragOuts++;
+        item.OnMoving += (ScrollItem sender, Vector3 pos) => moves++;
+        item.OnMoveEnd += (ScrollItem sender, Vector3 pos) => { drops++; return false; };
+        item.OnReturnBack += (ScrollItem sender) => returns++;
+        EngineLoop.Tick(0.02f);
+        Assert.Equal("Icon_Hair_01", item.mIcon.spriteName);
+
+        Tap(icon);
+        Assert.Equal(1, clicks);
+
+        Vector2 start = ScreenPoint(icon);
+        Touch(start, TouchPhase.Began);
+        for (int i = 1; i <= 5; i++) Touch(start + new Vector2(-40f * i, 0f), TouchPhase.Moved);
+        Assert.Equal(1, dragOuts);
+        Assert.True(moves >= 1);
+        Assert.True(icon.transform.localPosition.x < -100f);
+        Touch(start + new Vector2(-200f, 0f), TouchPhase.Ended);
+        Assert.Equal(1, drops);
+        Wait(0.4f);
+        Assert.Equal(Vector3.zero, icon.transform.localPosition);
+        Assert.Equal(1, returns);
+        Assert.Equal(1, clicks);
+
+        // A move along the list scrolls the list and leaves the icon in it.
+        Touch(start, TouchPhase.Began);
+        for (int i = 1; i <= 5; i++) Touch(start + new Vector2(0f, 30f * i), TouchPhase.Moved);
+        Touch(start + new Vector2(0f, 150f), TouchPhase.Ended);
+        Assert.Equal(150f, list.transform.localPosition.y, 3);
+        Assert.Equal(Vector3.zero, icon.transform.localPosition);
+        Assert.Equal(1, dragOuts);
+        Assert.Equal(1, clicks);
+    }
+
+    [Fact]
+    public void ATappedTabOpensItsPageClosesTheOtherAndTellsThePage()
+    {
+        GameObject root = StartUI();
+        GameObject containerObj = AddChild(root, "DressUpScrollContainer", Vector3.zero);
+        GameObject types = AddChild(containerObj, "Types", Vector3.zero);
+        ScrollCheckBox[] tabs = new ScrollCheckBox[2];
+        for (int i = 0; i < 2; i++)
+        {
+            // Each page is the list of one item type; these two types have no rows, so no item
+            // prefab is asked for.
+            GameObject page = AddChild(containerObj, "Page_" + i, Vector3.zero);
+            GameObject list = AddChild(page, "ItemsList", Vector3.zero);
+            list.AddComponent<UIPanel>();
+            list.AddComponent<UIScrollView>();
+            page.AddComponent<ScrollLayer>().ScrollItemType = "Type_" + i;
+            GameObject tab = AddBox(types, "Tab_" + i, new Vector3(-300f + 200f * i, 300f, 0f));
+            AddChild(tab, "Selected", Vector3.zero);
+            tabs[i] = tab.AddComponent<ScrollCheckBox>();
+            tabs[i].ScrollItemKey = "Type_" + i;
+            tabs[i].TargetPage = page;
+        }
+        ScrollContainer container = containerObj.AddComponent<ScrollContainer>();
+        string shownType = null;
+        container.OnTypeChange += (string type) => shownType = type;
+        EngineLoop.Tick(0.02f);
+        Assert.Equal("Type_0", container.CurItemType);
+        Assert.True(tabs[0].TargetPage.activeSelf);
+        Assert.False(tabs[1].TargetPage.activeSelf);
+
+        Tap(tabs[1].gameObject);
+        Assert.Equal("Type_1", shownType);
+        Assert.Equal("Type_1", container.CurItemType);
+        Assert.True(tabs[1].IsSelected && tabs[1].transform.Find("Selected").gameObject.activeSelf);
+        Assert.False(tabs[0].IsSelected || tabs[0].transform.Find("Selected").gameObject.activeSelf);
+        Assert.True(tabs[1].TargetPage.activeSelf);
+        Assert.False(tabs[0].TargetPage.activeSelf);
+    }
+}
