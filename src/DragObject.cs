@@ -92,7 +92,7 @@ public class DragObject : MonoBehaviour
                 SetTouchEffect(true);
             }
         }
-        else if (!isPressed && mTouchID != NoTouch && mTouchID == UICamera.currentTouchID)
+        else if (!isPressed && mTouchID == UICamera.currentTouchID)
         {
             mTouchID = NoTouch;
             SetTouchEffect(false);
@@ -111,7 +111,7 @@ public class DragObject : MonoBehaviour
 
     void OnDrag(Vector2 delta)
     {
-        if (mTouchID == NoTouch || mTouchID != UICamera.currentTouchID)
+        if (mTouchID != UICamera.currentTouchID)
         {
             return;
         }
