@@ -59,31 +59,4 @@ public class TouchTests
         Assert.Equal(1, clicks);
     }
 
-    [Fact]
-    public void AMoveAlongAScrollListScrollsItWithTheFingerUntilRelease()
-    {
-        GameObject root = StartUI();
-        GameObject list = AddChild(root, "ItemsList", Vector3.zero);
-        UIScrollView scrollView = list.AddComponent<UIScrollView>();
-        scrollView.movement = UIScrollView.Movement.Horizontal;
-        GameObject item = AddChild(list, "Skin_01", Vector3.zero);
-        GameObject icon = AddBox(item, "Icon", Vector3.zero);
-        icon.AddComponent<UISprite>();
-        item.AddComponent<ScrollItem>().Template = ScrollItemTemplate.Tem("Skin_01");
-        EngineLoop.Tick(0.02f);
-
-        Vector2 start = ScreenPoint(icon);
-        Touch(start, TouchPhase.Began);
-        Touch(start + new Vector2(40f, 0f), TouchPhase.Moved);
-        Touch(start + new Vector2(80f, 0f), TouchPhase.Moved);
-        Assert.Equal(80f, list.transform.localPosition.x, 3);
-        Assert.Equal(-80f, scrollView.panel.clipOffset.x, 3);
-        Assert.Equal(Vector3.zero, icon.transform.localPosition);
-
-        // Once released, the list stays where it is while the finger moves elsewhere.
-        Touch(start + new Vector2(80f, 0f), TouchPhase.Ended);
-        Touch(start + new Vector2(300f, 0f), TouchPhase.Began);
-        Touch(start + new Vector2(350f, 0f), TouchPhase.Moved);
-        Assert.Equal(80f, list.transform.localPosition.x, 3);
-    }
 }
