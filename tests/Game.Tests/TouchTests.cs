@@ -58,5 +58,4 @@ public class TouchTests
         Touch(start + new Vector2(12f, 0f), TouchPhase.Ended);
         Assert.Equal(1, clicks);
     }
-
 }
