@@ -1,8 +1,8 @@
 // Replacement of NGUI's UIButton for this project, written from the game's calls: a button that
 // answers UICamera's OnClick by running its onClick list, with UIButton.current set to it during the
 // calls. It is enabled while it and its collider are. Its sprite shows the sprite named for its
-// state: pressed while a touch holds it down, disabled while not enabled, else normal (no mouse
-// hovers here).
+// state: pressed while a touch holds it down, disabled after SetState(Disabled), else normal (no
+// mouse hovers here).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -19,6 +19,7 @@ public class UIButton : UIButtonColor
     public string pressedSprite { get { return mSprites[(int)State.Pressed]; } set { SetSprite(State.Pressed, value); } }
     public string disabledSprite { get { return mSprites[(int)State.Disabled]; } set { SetSprite(State.Disabled, value); } }
 
+    /// <summary>The button answers touches while it and its collider are enabled (the game turns the collider off).</summary>
     public bool isEnabled
     {
         get
@@ -26,18 +27,10 @@ public class UIButton : UIButtonColor
             Collider col = GetComponent<Collider>();
             return enabled && (col == null || col.enabled);
         }
-        set
-        {
-            Collider col = GetComponent<Collider>();
-            if (col != null)
-                col.enabled = value;
-            SetState(value ? State.Normal : State.Disabled, true);
-        }
     }
 
-    protected override void Awake()
+    void Awake()
     {
-        base.Awake();
         UISprite sprite = GetComponent<UISprite>();
         if (normalSprite == null && sprite != null)
             normalSprite = sprite.spriteName;

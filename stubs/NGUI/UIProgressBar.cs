@@ -1,13 +1,10 @@
 // Replacement of NGUI's UIProgressBar for this project, written from the game's calls: a bar whose
-// value runs from 0 to 1; each change of the value runs the onChange list, with
-// UIProgressBar.current set to the bar during the calls.
+// value runs from 0 to 1; each change of the value runs the onChange list.
 using System.Collections.Generic;
 using UnityEngine;
 
 public class UIProgressBar : MonoBehaviour
 {
-    public static UIProgressBar current;
-
     public List<EventDelegate> onChange = new List<EventDelegate>();
 
     [SerializeField] private float mValue = 1f;
@@ -21,10 +18,7 @@ public class UIProgressBar : MonoBehaviour
             if (v == mValue)
                 return;
             mValue = v;
-            UIProgressBar previous = current;
-            current = this;
             EventDelegate.Execute(onChange);
-            current = previous;
         }
     }
 }
