@@ -79,4 +79,81 @@ public class TweenTests
         Assert.Equal(2f, motion.speed);
         Assert.Equal("second", ends);
     }
+
+    [Fact]
+    public void TouchNodeHaloShrinksInASequenceThatPausesResumesAndReportsAMissAtItsEnd()
+    {
+        FreshEngine();
+        GameObject nodeObj = new GameObject("TouchNode");
+        GameObject halo = new GameObject("Halo");
+        halo.transform.parent = nodeObj.transform;
+        GameObject icon = new GameObject("TouchIcon");
+        icon.transform.parent = nodeObj.transform;
+        icon.AddComponent<UISprite>().spriteName = "icon_1";
+        icon.AddComponent<NGUIEventDelegate>();
+        SingleTouchNode node = nodeObj.AddComponent<SingleTouchNode>();
+        node.haloDuration = 1f;
+        string grades = "";
+        node.onTouchNodeCallback += (GameObject sender, TouchNodeManager.E_TouchGrade grade) => grades += grade;
+
+        node.ShowNode(Vector3.zero, 2);
+        Run(0.5f);
+        // Out-cubic: seven eighths of the way from 3 to 0.9 at half the time.
+        Assert.InRange(halo.transform.localScale.x, 1.1f, 1.2f);
+
+        node.Pause();
+        float paused = halo.transform.localScale.x;
+        Run(2f);
+        Assert.Equal(paused, halo.transform.localScale.x);
+        Assert.Equal("", grades);
+
+        node.Resume();
+        Run(0.6f);
+        Assert.InRange(halo.transform.localScale.x, 0.89f, 0.91f);
+        Assert.Equal("eMiss", grades);
+        Assert.True(node == null);
+    }
+
+    [Fact]
+    public void TrayFingerTipLoopsItsSequenceOfPausesMovesAndCallbacksUntilItIsKilled()
+    {
+        GameObject root = TouchScene.StartUI();
+        GameObject sceneCamera = new GameObject("Main Camera");
+        sceneCamera.tag = "MainCamera";
+        sceneCamera.transform.position = new Vector3(0f, 0f, -10f);
+        sceneCamera.AddComponent<Camera>();
+        GameObject trayObj = TouchScene.AddChild(root, "TrayContainer_0", Vector3.zero);
+        TouchScene.AddChild(trayObj, "ControlRoot", Vector3.zero);
+        GameObject finger = TouchScene.AddChild(TouchScene.AddChild(trayObj, "BgRoot", Vector3.zero), "finger", new Vector3(300f, 0f, 0f));
+        TrayContainer tray = trayObj.AddComponent<TrayContainer>();
+        tray.mTargetFingerPosObj = new GameObject("Target");
+        Vector3 origin = finger.transform.position;
+
+        // A loop: a 1 s pause, then three times the finger shows, moves 2.5 s, hides and goes back,
+        // and 0.3 s pass; 9.4 s in all.
+        tray.SetFingerTipEnable(true, 1f);
+        int shows = 0;
+        bool shown = false;
+        float nearest = float.MaxValue;
+        for (int i = 0; i < 380; i++)
+        {
+            EngineLoop.Tick(0.05f);
+            if (finger.activeSelf && !shown)
+            {
+                shows++;
+            }
+            shown = finger.activeSelf;
+            if (shown)
+            {
+                nearest = Mathf.Min(nearest, (finger.transform.position - new Vector3(0f, 0f, origin.z)).magnitude);
+            }
+        }
+        Assert.Equal(6, shows);
+        Assert.True(nearest < 0.1f * (origin - new Vector3(0f, 0f, origin.z)).magnitude);
+
+        tray.SetFingerTipEnable(false);
+        Run(10f);
+        Assert.False(finger.activeSelf);
+        Assert.Equal(origin, finger.transform.position);
+    }
 }
