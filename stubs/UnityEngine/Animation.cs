@@ -52,9 +52,8 @@ namespace UnityEngine
 
         public bool IsName(string name) { return name == m_Name || name == "Base Layer." + m_Name; }
 
-        /// <summary>The time in the state over its length; with no clip the length counts as one second.</summary>
-        public float normalizedTime { get { return m_Time / length; } }
-        public float length { get { return 1f; } }
+        /// <summary>The time in the state over its length; with no clip a state lasts one second.</summary>
+        public float normalizedTime { get { return m_Time; } }
     }
 
     /// <summary>A script that an animator's states call when they are entered and left.</summary>
@@ -69,6 +68,7 @@ namespace UnityEngine
         readonly Dictionary<string, object> m_Parameters = new Dictionary<string, object>();
         readonly List<StateMachineBehaviour> m_Behaviours = new List<StateMachineBehaviour>();
         AnimatorStateInfo m_State = new AnimatorStateInfo { m_Name = "" };
+        AnimatorStateInfo? m_Next;
 
         public float speed { get; set; } = 1f;
 
@@ -77,9 +77,6 @@ namespace UnityEngine
         public void SetFloat(string name, float value) { m_Parameters[name] = value; }
         public float GetFloat(string name) { return Get(name, 0f); }
         public void SetBool(string name, bool value) { m_Parameters[name] = value; }
-        public bool GetBool(string name) { return Get(name, false); }
-        public void SetTrigger(string name) { m_Parameters[name] = true; }
-        public void ResetTrigger(string name) { m_Parameters.Remove(name); }
 
         T Get<T>(string name, T defaultValue)
         {
@@ -92,7 +89,7 @@ namespace UnityEngine
         /// <summary>No controller asset is shipped, so every state that is asked for counts as present.</summary>
         public bool HasState(int layerIndex, int stateID) { return true; }
 
-        /// <summary>A fixed number for a name (FNV-1a).</summary>
+        /// <summary>A fixed number for a state or parameter name (FNV-1a).</summary>
         public static int StringToHash(string name)
         {
             uint hash = 2166136261;
@@ -114,13 +111,13 @@ namespace UnityEngine
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return m_State; }
 
-        /// <summary>Leaves the current state (OnStateExit) and enters the named one (OnStateEnter).</summary>
+        /// <summary>
+        /// The animator goes to the named state at its next update in the frame: the current state's
+        /// OnStateExit and the new one's OnStateEnter are raised on its behaviours then.
+        /// </summary>
         public void Play(string stateName, int layer = -1, float normalizedTime = 0f)
         {
-            var old = m_State;
-            m_State = new AnimatorStateInfo { m_Name = stateName, m_Time = Math.Max(0f, normalizedTime) };
-            foreach (var b in m_Behaviours.ToArray()) b.OnStateExit(this, old, 0);
-            foreach (var b in m_Behaviours.ToArray()) b.OnStateEnter(this, m_State, 0);
+            m_Next = new AnimatorStateInfo { m_Name = stateName, m_Time = Math.Max(0f, normalizedTime) };
         }
 
         public void CrossFade(string stateName, float normalizedTransitionDuration, int layer = -1, float normalizedTimeOffset = 0f)
@@ -128,9 +125,30 @@ namespace UnityEngine
             Play(stateName, layer, normalizedTimeOffset);
         }
 
+        /// <summary>The animator's update in the frame: a state asked for is entered, else the current one's time runs.</summary>
         internal void Advance(float deltaTime)
         {
-            if (enabled && m_State.m_Name.Length > 0) m_State.m_Time += deltaTime * speed;
+            if (!enabled) return;
+            if (m_Next == null)
+            {
+                if (m_State.m_Name.Length > 0) m_State.m_Time += deltaTime * speed;
+                return;
+            }
+            var old = m_State;
+            m_State = m_Next.Value;
+            m_Next = null;
+            foreach (var b in m_Behaviours.ToArray())
+            {
+                try
+                {
+                    if (old.m_Name.Length > 0) b.OnStateExit(this, old, 0);
+                    b.OnStateEnter(this, m_State, 0);
+                }
+                catch (Exception e)
+                {
+                    Debug.LogException(e);
+                }
+            }
         }
     }
 }

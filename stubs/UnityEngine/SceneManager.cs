@@ -1,6 +1,6 @@
 // Stand-in of the Unity engine, written for this game: scene loading. No scene of the game is
 // written, so loading a scene clears the objects of the old one (all but those marked
-// DontDestroyOnLoad) and makes an empty scene of the asked name the active one.
+// DontDestroyOnLoad) and an empty scene of the asked name becomes the active one.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -8,8 +8,7 @@ namespace UnityEngine.SceneManagement
 {
     public struct Scene
     {
-        internal string m_Name;
-        public string name { get { return m_Name; } }
+        public string name { get; internal set; }
     }
 
     public static class SceneManager
@@ -25,12 +24,12 @@ namespace UnityEngine.SceneManagement
             public bool Begun;
         }
 
-        public static Scene GetActiveScene() { return new Scene { m_Name = s_ActiveScene }; }
+        public static Scene GetActiveScene() { return new Scene { name = s_ActiveScene }; }
 
-        /// <summary>The new scene becomes active at the end of this frame.</summary>
+        /// <summary>The new scene replaces the old one at the end of this frame.</summary>
         public static void LoadScene(string sceneName) { s_PendingLoad = sceneName; }
 
-        /// <summary>The load finishes at the end of the next frame, or of the first frame after allowSceneActivation is set.</summary>
+        /// <summary>The new scene replaces the old one at the end of the next frame; then the operation is done.</summary>
         public static AsyncOperation LoadSceneAsync(string sceneName)
         {
             var load = new AsyncLoad { SceneName = sceneName };
@@ -38,23 +37,21 @@ namespace UnityEngine.SceneManagement
             return load.Operation;
         }
 
-        /// <summary>The end of a frame: a pending load is carried out.</summary>
+        /// <summary>The end of a frame: pending loads are carried out.</summary>
         internal static void EndFrame()
         {
             foreach (var load in s_AsyncLoads.ToArray())
             {
                 if (!load.Begun) { load.Begun = true; continue; }
-                load.Operation.m_Progress = 0.9f;
-                if (!load.Operation.allowSceneActivation) continue;
                 s_AsyncLoads.Remove(load);
                 Load(load.SceneName);
-                load.Operation.Finish();
+                load.Operation.isDone = true;
             }
             if (s_PendingLoad != null)
             {
-                var name = s_PendingLoad;
+                var sceneName = s_PendingLoad;
                 s_PendingLoad = null;
-                Load(name);
+                Load(sceneName);
             }
         }
 
