@@ -154,7 +154,7 @@ public class P007Scene : PMiniGame
         GameObject Art = GameObject.Find("Art");
 
         // Both the race manager and the button visibility follow this flag; the buttons stay
-        // hidden until eNewbieFinish arrives.
+        // hidden until eNewbieTutorialFinish arrives.
         mIsNewbieTutorial = Singleton<GameProgressData>.Instance.GetRaceNewbieTutorial();
 
         // 返回比赛管理对象
@@ -540,7 +540,7 @@ public class P007Scene : PMiniGame
 
     protected void OnRaceManagerCallback(RaceManager.E_RaceManagerEvent eventType)
     {
-        if (eventType == RaceManager.E_RaceManagerEvent.eNewbieFinish)
+        if (eventType == RaceManager.E_RaceManagerEvent.eNewbieTutorialFinish)
         {
             mIsNewbieTutorial = false;
             mPauseBtn.gameObject.SetActive(true);
@@ -553,7 +553,7 @@ public class P007Scene : PMiniGame
     /// </summary>
     protected void OnChangeAttributes(RunnerEntity runnerEntity, RunnerEntity.E_RunnerColliderEvent eventType, float value)
     {
-        if (eventType == RunnerEntity.E_RunnerColliderEvent.eCoinsEvent)
+        if (eventType == RunnerEntity.E_RunnerColliderEvent.eCoin)
         {
             // Coins only count while the progress bar is running, so pickups after the player
             // finishes are ignored.

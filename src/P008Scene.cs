@@ -209,7 +209,7 @@ public class P008Scene : PMiniGame
                                 Common.PlaySoundEffect("P008:005");
                                 Vector3[] wayPoint = GameObject.Find("WayOut").GetComponent<WayLine>().GetPoint();
                                 mHorse.OldAnimatorEntity.PlayAnimation("aniWalk", 0.1f);
-                                mHorse.Move(wayPoint);
+                                mHorse.Move(wayPoint, null);
                                 mCamera.GoToNextPoint(ChangeNextState);
                                 mDoor.gameObject.SetActive(false);
                             });

@@ -255,7 +255,7 @@ public class TrainerEntity : MonoBehaviour
         {
             mPivotCameraAnimator.speed = 1;
             // Eases the spline speed up to 6 over 1.2 seconds.
-            mSplineMotion.ChangeSpeedTween(6f, 1.2f).SetEase(Ease.InOutQuad);
+            mSplineMotion.ChangeSpeedTween(6f, 1.2f, null).SetEase(Ease.InOutQuad);
         }
         else
         {
