@@ -52,9 +52,8 @@ namespace UnityEngine
 
         public bool IsName(string name) { return name == m_Name || name == "Base Layer." + m_Name; }
 
-        /// <summary>The time in the state over its length; with no clip the length counts as one second.</summary>
-        public float normalizedTime { get { return m_Time / length; } }
-        public float length { get { return 1f; } }
+        /// <summary>The time in the state over its length; with no clip a state lasts one second.</summary>
+        public float normalizedTime { get { return m_Time; } }
     }
 
     /// <summary>A script that an animator's states call when they are entered and left.</summary>
@@ -78,8 +77,6 @@ namespace UnityEngine
         public void SetFloat(string name, float value) { m_Parameters[name] = value; }
         public float GetFloat(string name) { return Get(name, 0f); }
         public void SetBool(string name, bool value) { m_Parameters[name] = value; }
-        public bool GetBool(string name) { return Get(name, false); }
-        public void SetTrigger(string name) { m_Parameters[name] = true; }
 
         T Get<T>(string name, T defaultValue)
         {
@@ -88,6 +85,17 @@ namespace UnityEngine
         }
 
         public void SetLayerWeight(int layerIndex, float weight) { }
+
+        /// <summary>No controller asset is shipped, so every state that is asked for counts as present.</summary>
+        public bool HasState(int layerIndex, int stateID) { return true; }
+
+        /// <summary>A fixed number for a state or parameter name (FNV-1a).</summary>
+        public static int StringToHash(string name)
+        {
+            uint hash = 2166136261;
+            foreach (char c in name) hash = (hash ^ c) * 16777619;
+            return (int)hash;
+        }
 
         /// <summary>The behaviour of that type on the animator's states, made on the first ask.</summary>
         public T GetBehaviour<T>() where T : StateMachineBehaviour

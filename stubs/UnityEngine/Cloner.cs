@@ -6,12 +6,13 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Runtime.Serialization;
 
 namespace UnityEngine
 {
     internal static class Cloner
     {
-        internal static Object Clone(Object original, Transform parent, bool worldSpace, Action<Transform> place)
+        internal static Object Clone(Object original)
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             var sourceRoot = original as GameObject ?? (original as Component)?.gameObject;
@@ -29,14 +30,8 @@ namespace UnityEngine
             foreach (var pair in map)
                 if (pair.Key is Component) CopyFields(pair.Key, pair.Value, pair.Key.GetType(), map, 0);
 
-            var t = root.transform;
-            if (parent != null) t.SetParent(parent, false);
-            if (parent == null || worldSpace)
-            {
-                t.position = sourceRoot.transform.position;
-                t.rotation = sourceRoot.transform.rotation;
-            }
-            if (place != null) place(t);
+            root.transform.position = sourceRoot.transform.position;
+            root.transform.rotation = sourceRoot.transform.rotation;
             root.m_ActiveSelf = sourceRoot.m_ActiveSelf;
             root.RefreshHierarchy();
             return map[original];
@@ -109,7 +104,9 @@ namespace UnityEngine
             if (!IsSavedClass(type) || depth > 7) return false;
             if (value != null)
             {
-                copy = Activator.CreateInstance(value.GetType(), true);
+                var valueType = value.GetType();
+                copy = valueType.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+                    ? Activator.CreateInstance(valueType, true) : FormatterServices.GetUninitializedObject(valueType);
                 CopyFields(value, copy, value.GetType(), map, depth + 1);
             }
             return true;
