@@ -104,9 +104,10 @@ public static class WJUtils
     }
 
     /// <summary>
-    /// Puts the skinned mesh in skin on the skeleton whose transforms are given: the mesh moves
-    /// under the skeleton's root, and the skin's own copies of the bones (the rest of the skin, and
-    /// the mesh's children named as bones) are destroyed. Returns the mesh's renderer.
+    /// Puts the skinned mesh in skin on the skeleton whose transforms are given (the first is its
+    /// root): the mesh moves beside that root, under the same parent, and the skin's own copies of
+    /// the bones (the rest of the skin, and the mesh's children named as bones) are destroyed.
+    /// Returns the mesh's renderer.
     /// </summary>
     public static SkinnedMeshRenderer Skin2Skeleton(GameObject skin, Transform[] skeleton)
     {
