@@ -40,6 +40,11 @@ public class LBSnapshot : MonoBehaviour
         mBox.SetActive(true);
     }
 
+    public void SaveSnapshot()
+    {
+        WJUtils.SaveToAlbum((Texture2D)mPhoto.material.mainTexture);
+    }
+
     public void HideSnapshot()
     {
         mBox.SetActive(false);

@@ -82,7 +82,7 @@ public abstract class PBase : MonoBehaviour
     {
         if (mEventMask != null)
         {
-            GameObject.Destroy(mEventMask);
+            GameObject.Destroy(mEventMask.gameObject);
         }
 
         mEventMask = NGUITools.AddChild<UIPanel>(GameObject.Find("UI Root"));

@@ -219,7 +219,7 @@ public static class WJUtils
     /// <summary>
     /// Reads the screen as it stands into a new texture, stamps the water mark texture at this
     /// Resources path into its bottom right corner, and has the phone save it to the album when
-    /// asked. ReleaseLastScreenshot frees it.
+    /// asked (else SaveToAlbum may do it later). ReleaseLastScreenshot frees it.
     /// </summary>
     public static Texture2D CaptureScreenWithWaterMark3D(string waterMarkPath, bool saveToAlbum)
     {
@@ -243,10 +243,18 @@ public static class WJUtils
         shot.Apply();
         if (saveToAlbum)
         {
-            NativePlatform.Send("SaveToAlbum", shot.width + "x" + shot.height);
+            SaveToAlbum(shot);
         }
         s_lastScreenshot = shot;
         return shot;
+    }
+
+    /// <summary>
+    /// Has the phone keep the picture in its photo album.
+    /// </summary>
+    public static void SaveToAlbum(Texture2D picture)
+    {
+        NativePlatform.Send("SaveToAlbum", picture.width + "x" + picture.height);
     }
 
     public static void ReleaseLastScreenshot()
