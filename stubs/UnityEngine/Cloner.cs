@@ -2,6 +2,8 @@
 // GameObject is copied with all its children and components; the components' serialized fields
 // (public or [SerializeField], of a type Unity saves) are copied, and references into the copied
 // hierarchy are pointed at the copies. Other fields keep what the component's constructor gave.
+// Properties that a shipped prefab set on an asset are set on the copy as well; the copy of an
+// asset is an ordinary scene object.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -29,6 +31,7 @@ namespace UnityEngine
             root.m_ActiveSelf = false;   // nothing wakes until every field is copied
             foreach (var pair in map)
                 if (pair.Key is Component) CopyFields(pair.Key, pair.Value, pair.Key.GetType(), map, 0);
+            PrefabReader.CopyProperties(map);
 
             root.transform.position = sourceRoot.transform.position;
             root.transform.rotation = sourceRoot.transform.rotation;

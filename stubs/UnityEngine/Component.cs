@@ -27,7 +27,7 @@ namespace UnityEngine
         /// <summary>Raises Awake the first time the object is active, then the enable state callbacks.</summary>
         internal void Refresh()
         {
-            if (m_Destroyed) return;
+            if (m_Destroyed || m_GameObject.m_Asset) return;
             if (!m_Awoken && !m_Dying && m_GameObject.activeInHierarchy)
             {
                 m_Awoken = true;

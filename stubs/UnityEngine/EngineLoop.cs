@@ -77,6 +77,8 @@ namespace UnityEngine
             s_Invokes.Clear();
             s_Coroutines.Clear();
             Physics.s_Contacts.Clear();
+            Resources.s_Loaded.Clear();
+            PrefabReader.s_Properties.Clear();
             SceneManager.s_ActiveScene = "";
             SceneManager.s_PendingLoad = null;
             SceneManager.s_AsyncLoads.Clear();

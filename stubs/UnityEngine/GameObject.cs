@@ -14,6 +14,7 @@ namespace UnityEngine
         internal bool m_ActiveSelf = true;
         internal bool m_DontDestroyOnLoad;
         internal bool m_Dying;
+        internal bool m_Asset;   // part of a loaded prefab asset: outside the scene, never woken
         readonly Transform m_Transform;
 
         public GameObject() : this("New Game Object") { }
