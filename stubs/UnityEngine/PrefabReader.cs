@@ -4,8 +4,9 @@
 // one object a line, two spaces of indentation a level, the first object the root. Members are
 // public or [SerializeField] fields or public settable properties; values are numbers, true/false,
 // enum names, strings (bare or "quoted"), 2 to 4 numbers for a vector, colour or quaternion,
-// comma-separated items for an array or list, and @Path/To/Child (@ alone: the root) for an object
-// of the prefab. A fault throws with the file and line.
+// comma-separated items for an array or list, @Path/To/Child (@ alone: the root) for an object
+// of the prefab, and "@Path Component.Method" for an EventDelegate calling that method of that
+// component of the prefab. A fault throws with the file and line.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -151,6 +152,14 @@ namespace UnityEngine
                     return list;
                 }
                 if (text.StartsWith("@") && typeof(Object).IsAssignableFrom(type)) return Reference(root, text.Substring(1), type);
+                if (text.StartsWith("@") && text.Contains(" ") && type.IsClass)
+                {
+                    // "@Path Component.Method": built from that component of the prefab and the method's
+                    // name, as a button's onClick EventDelegate is.
+                    int space = text.IndexOf(' '), dot = text.LastIndexOf('.');
+                    var target = Reference(root, text.Substring(1, space - 1), FindType(text.Substring(space + 1, dot - space - 1)));
+                    return Activator.CreateInstance(type, target, text.Substring(dot + 1));
+                }
                 if (type.IsEnum) return Enum.Parse(type, text);
                 if (type == typeof(bool)) return bool.Parse(text);
                 if (type.IsPrimitive) return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
