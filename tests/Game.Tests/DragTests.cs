@@ -1,13 +1,13 @@
 using UnityEngine;
 using Xunit;
-using static TouchScene;
+using static GameScene;
 
 public class DragTests
 {
     [Fact]
     public void ADraggedTrayItemFollowsTheFingerAndGoesBackOnRelease()
     {
-        GameObject root = StartUI();
+        GameObject root = Start();
         GameObject trayObj = AddChild(root, "TrayContainer_0", Vector3.zero);
         GameObject brush = AddBox(AddChild(trayObj, "ControlRoot", Vector3.zero), "Brush", new Vector3(-200f, 0f, 0f));
         AddChild(trayObj, "BgRoot", Vector3.zero);
@@ -40,7 +40,7 @@ public class DragTests
     [Fact]
     public void ATapOnARewardBoxIsAClickWithItsTagAndADragIsNot()
     {
-        GameObject root = StartUI();
+        GameObject root = Start();
         GameObject boxes = AddChild(root, "RewardsContainer", Vector3.zero);
         for (int i = 0; i < 8; i++) AddBox(boxes, "RewardsBox_" + i, new Vector3(-420f + 120f * i, 0f, 0f));
         RewardsContainer rewards = new RewardsContainer();
@@ -70,7 +70,7 @@ public class DragTests
     [Fact]
     public void ALockIsRefreshedAfterStartAndAPressTriggersItOnceAndEndsTheTouch()
     {
-        GameObject root = StartUI();
+        GameObject root = Start();
         GameObject lockGo = AddBox(root, "Lock", Vector3.zero);
         LockObject lockObj = lockGo.AddComponent<LockObject>();
         lockObj.LockObj = AddChild(lockGo, "lock", Vector3.zero);
@@ -95,7 +95,7 @@ public class DragTests
     [Fact]
     public void ATrainingNodeHearsThePressOfItsIconThroughNGUIEventDelegate()
     {
-        GameObject root = StartUI();
+        GameObject root = Start();
         GameObject node = AddChild(root, "SingleTouchNode", Vector3.zero);
         AddChild(node, "Halo", Vector3.zero);
         GameObject icon = AddBox(node, "TouchIcon", Vector3.zero);

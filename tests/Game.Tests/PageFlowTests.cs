@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using Platform;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -30,29 +29,20 @@ public class PageFlowTests
             base.OnFinishLoading();
             FinishLoadingCount++;
         }
+
+        // Awake and Start went through to their last steps (an exception would have stopped them).
+        public bool StartedFully
+        {
+            get { return mSnapshot != null && mEventMask != null && mAdsReferenceAnchor != null && mGameMenu != null && nextButton != null; }
+        }
     }
 
-    static void StartApp()
+    // The objects of a page's scene that its code looks up: the game scene (in a fresh app, or as
+    // a loaded scene brings it) with the Next button, and the page itself.
+    static Page BuildPage(PageNumber number, bool freshApp = true)
     {
-        EngineLoop.SetDataFolder(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
-        EngineLoop.Restart();
-        new GameObject("WJApplication").AddComponent<WJApplication>();
-    }
-
-    // The objects of a page's scene that its code looks up: the UI Root with its camera and the
-    // Next button, and the page itself.
-    static Page BuildPage(PageNumber number)
-    {
-        GameObject root = new GameObject("UI Root");
-        root.AddComponent<UIRoot>();
-        GameObject cam = new GameObject("Camera");
-        cam.transform.parent = root.transform;
-        cam.AddComponent<Camera>();
-        cam.AddComponent<UICamera>();
-        GameObject next = new GameObject("NextSceneBtn");
-        next.transform.parent = root.transform;
-        next.AddComponent<BoxCollider>();
-        next.AddComponent<UIButton>();
+        GameObject root = freshApp ? GameScene.Start() : GameScene.BuildScene();
+        GameScene.AddBox(root, "NextSceneBtn", new Vector3(500f, 250f, 0f)).AddComponent<UIButton>();
 
         Page page = new GameObject(number.ToString()).AddComponent<Page>();
         page.Number = number;
@@ -87,7 +77,7 @@ public class PageFlowTests
     [Fact]
     public void APageFinishesLoadingOnceTheLoadingSceneHasLoadedIt()
     {
-        StartApp();
+        GameScene.Start();
         LoadingScene.GotoScene(PageNumber.P006.ToString());
         Assert.True(LoadingScene.IsLoading);
 
@@ -97,7 +87,7 @@ public class PageFlowTests
             EngineLoop.Tick(0.02f);
         }
         Assert.True(LoadingScene.IsLoading);
-        Page page = BuildPage(PageNumber.P006);
+        Page page = BuildPage(PageNumber.P006, false);
 
         EngineLoop.Tick(0.02f);
         Assert.False(LoadingScene.IsLoading);
@@ -109,9 +99,31 @@ public class PageFlowTests
     }
 
     [Fact]
+    public void APageStartsWithItsViewsAndItsPhotoButtonShowsASnapshotUntilClosed()
+    {
+        Page page = BuildPage(PageNumber.P001);
+        GameScene.Wait(0.2f);
+        Assert.True(page.StartedFully);
+        Assert.Equal(1, page.FinishLoadingCount);
+        Assert.Null(GameObject.Find("UI Root/Event Mask"));
+
+        GameObject box = GameObject.Find("UI Root/Snapshot/Box");
+        Assert.Null(box);
+        GameScene.Tap(GameObject.Find("UI Root/Screen_TopLeft/GameMenu/Photo"));
+        GameScene.Wait(0.6f);
+        box = GameObject.Find("UI Root/Snapshot/Box");
+        Renderer photo = box.transform.Find("Photo").GetComponent<Renderer>();
+        Assert.Equal(1280, photo.material.mainTexture.width);
+        Assert.Null(GameObject.Find("UI Root/Event Mask"));
+
+        GameScene.Tap(box.transform.Find("Close").gameObject);
+        Assert.False(box.activeSelf);
+        Assert.Null(photo.material.mainTexture);
+    }
+
+    [Fact]
     public void NextGoesToTheFollowingPageAndP006WrapsToP001()
     {
-        StartApp();
         BuildPage(PageNumber.P006);
         EngineLoop.Tick(0.02f);
 
@@ -126,7 +138,6 @@ public class PageFlowTests
         string[] targets = { "MainPage", "MainPage", "MainScene", "MainScene", null };
         for (int i = 0; i < pages.Length; i++)
         {
-            StartApp();
             BuildPage(pages[i]);
             PressBack();
             if (targets[i] == null)
@@ -141,14 +152,12 @@ public class PageFlowTests
         }
 
         // On the home page Back goes to the phone.
-        StartApp();
         BuildPage(PageNumber.MainPage);
         PressBack();
         Assert.False(LoadingScene.IsLoading);
         Assert.Contains("CallAction_Void(DisableAndroidBack, )", NativePlatform.Calls);
 
         // Back is ignored while a scene change is going on, so none is asked twice.
-        StartApp();
         BuildPage(PageNumber.P003);
         EngineLoop.PressKey(KeyCode.Escape);
         EngineLoop.Tick(0.02f);

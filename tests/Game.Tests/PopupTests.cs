@@ -1,13 +1,13 @@
 using UnityEngine;
 using Xunit;
-using static TouchScene;
+using static GameScene;
 
 public class PopupTests
 {
     [Fact]
     public void ADialogPopsUpAndItsButtonHidesItAndCallsBackBeforeItIsDestroyed()
     {
-        GameObject root = StartUI();
+        GameObject root = Start();
         // The pause dialog as its prefab holds it: a panel with a Resume button.
         GameObject dialogObj = AddChild(root, "PauseDialog", Vector3.zero);
         UIPanel panel = dialogObj.AddComponent<UIPanel>();
@@ -37,7 +37,7 @@ public class PopupTests
     [Fact]
     public void AHideThatKeepsTheDialogCallsBackAndLeavesItShrunk()
     {
-        GameObject root = StartUI();
+        GameObject root = Start();
         GameObject panelObj = AddChild(root, "TrainingLevelDialog", Vector3.zero);
         panelObj.transform.localScale = new Vector3(2f, 2f, 2f);
         PopupBoxBase box = panelObj.AddComponent<TrainingLevelDialog>();

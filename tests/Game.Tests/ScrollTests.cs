@@ -1,11 +1,11 @@
 using UnityEngine;
 using Xunit;
-using static TouchScene;
+using static GameScene;
 
 public class ScrollTests
 {
     // A vertical list page and one item in it, as ScrollItem.Generate makes it from the item
-    // prefab (which the stand-in's Resources cannot load): the item, its Icon with a collider.
+    // prefab (not shipped): the item, its Icon with a collider.
     static ScrollItem AddItem(GameObject root, out GameObject list)
     {
         list = AddChild(root, "ItemsList", Vector3.zero);
@@ -23,7 +23,7 @@ public class ScrollTests
     public void AnItemReportsATapAsAClickAndAPullAcrossTheListAsADropThenComesBack()
     {
         GameObject list;
-        ScrollItem item = AddItem(StartUI(), out list);
+        ScrollItem item = AddItem(Start(), out list);
         GameObject icon = item.mIcon.gameObject;
         int clicks = 0, dragOuts = 0, moves = 0, drops = 0, returns = 0;
         item.OnClick += (ScrollItem sender) => clicks++;
@@ -63,7 +63,7 @@ public class ScrollTests
     [Fact]
     public void ATappedTabOpensItsPageClosesTheOtherAndTellsThePage()
     {
-        GameObject root = StartUI();
+        GameObject root = Start();
         GameObject containerObj = AddChild(root, "DressUpScrollContainer", Vector3.zero);
         GameObject types = AddChild(containerObj, "Types", Vector3.zero);
         ScrollCheckBox[] tabs = new ScrollCheckBox[2];
@@ -102,12 +102,11 @@ public class ScrollTests
     [Fact]
     public void TheMapScrollsWithADragAndSpringsBackInsideItsLimits()
     {
-        StartUI();
+        Start();
         // The map's camera sees 10 units of height on the 720 pixel screen: 72 pixels a unit.
-        GameObject cam = new GameObject("Main Camera");
-        cam.tag = "MainCamera";
+        GameObject cam = GameObject.Find("Main Camera");
         cam.transform.position = new Vector3(0f, 0f, -10f);
-        Camera camera = cam.AddComponent<Camera>();
+        Camera camera = cam.GetComponent<Camera>();
         camera.orthographic = true;
         camera.orthographicSize = 5f;
         camera.depth = -1f;

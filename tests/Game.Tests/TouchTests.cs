@@ -1,13 +1,13 @@
 using UnityEngine;
 using Xunit;
-using static TouchScene;
+using static GameScene;
 
 public class TouchTests
 {
     [Fact]
     public void ATapOnAnEventDelegateIsAClickAndAQuickSecondTapADoubleTouch()
     {
-        GameObject root = StartUI();
+        GameObject root = Start();
         GameObject button = AddBox(root, "Button", new Vector3(100f, 50f, 0f));
         XMNGUIEventDelegate touch = button.AddComponent<XMNGUIEventDelegate>();
         int begins = 0, ends = 0, clicks = 0, doubles = 0;
@@ -32,7 +32,7 @@ public class TouchTests
     [Fact]
     public void ADragPastDragMinDistanceMovesButIsNoClick()
     {
-        GameObject root = StartUI();
+        GameObject root = Start();
         GameObject button = AddBox(root, "Button", Vector3.zero);
         XMNGUIEventDelegate touch = button.AddComponent<XMNGUIEventDelegate>();
         int ends = 0, clicks = 0;

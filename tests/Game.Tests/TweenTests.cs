@@ -117,14 +117,14 @@ public class TweenTests
     [Fact]
     public void TrayFingerTipLoopsItsSequenceOfPausesMovesAndCallbacksUntilItIsKilled()
     {
-        GameObject root = TouchScene.StartUI();
+        GameObject root = GameScene.Start();
         GameObject sceneCamera = new GameObject("Main Camera");
         sceneCamera.tag = "MainCamera";
         sceneCamera.transform.position = new Vector3(0f, 0f, -10f);
         sceneCamera.AddComponent<Camera>();
-        GameObject trayObj = TouchScene.AddChild(root, "TrayContainer_0", Vector3.zero);
-        TouchScene.AddChild(trayObj, "ControlRoot", Vector3.zero);
-        GameObject finger = TouchScene.AddChild(TouchScene.AddChild(trayObj, "BgRoot", Vector3.zero), "finger", new Vector3(300f, 0f, 0f));
+        GameObject trayObj = GameScene.AddChild(root, "TrayContainer_0", Vector3.zero);
+        GameScene.AddChild(trayObj, "ControlRoot", Vector3.zero);
+        GameObject finger = GameScene.AddChild(GameScene.AddChild(trayObj, "BgRoot", Vector3.zero), "finger", new Vector3(300f, 0f, 0f));
         TrayContainer tray = trayObj.AddComponent<TrayContainer>();
         tray.mTargetFingerPosObj = new GameObject("Target");
         Vector3 origin = finger.transform.position;
