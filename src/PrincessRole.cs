@@ -835,6 +835,7 @@ public class PrincessRole : MonoBehaviour {
 
         // Order matters. Bones, shadow, bind points, material slots and current-dress keys must
         // all exist before InitDresses, because it calls PutonDress on every slot.
+        InitMakeUp();
         InitMakeupFace();
         InitBones();
         InitShadow();

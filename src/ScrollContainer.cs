@@ -51,12 +51,9 @@ public class ScrollContainer : MonoBehaviour
             checkBox.TargetPage.SetActive(false);
             checkBox.OnClick += OnClickTypeBtn;
         }
-    }
 
-    void Start()
-    {
-        // The first tab is open from the start; its items scroll by once the owner has slid the
-        // container in and calls MoveComplete.
+        // The first tab is open from the start, even while the owner keeps the container disabled;
+        // its items scroll by once the owner has slid the container in and calls MoveComplete.
         ScrollCheckBox first = mCheckBoxes.Values.First();
         first.IsChoosed = true;
         OnClickTypeBtn(first);

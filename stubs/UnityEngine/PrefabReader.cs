@@ -4,8 +4,9 @@
 // one object a line, two spaces of indentation a level, the first object the root. Members are
 // public or [SerializeField] fields or public settable properties; values are numbers, true/false,
 // enum names, strings (bare or "quoted"), 2 to 4 numbers for a vector, colour or quaternion,
-// comma-separated items for an array or list, and @Path/To/Child (@ alone: the root) for an object
-// of the prefab. A fault throws with the file and line.
+// comma-separated items for an array or list, @Path/To/Child (@ alone: the root) for an object
+// of the prefab, and for a material its name, then the Resources path of its texture if it has one.
+// A fault throws with the file and line.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -151,6 +152,7 @@ namespace UnityEngine
                     return list;
                 }
                 if (text.StartsWith("@") && typeof(Object).IsAssignableFrom(type)) return Reference(root, text.Substring(1), type);
+                if (type == typeof(Material)) return ReadMaterial(text);
                 if (type.IsEnum) return Enum.Parse(type, text);
                 if (type == typeof(bool)) return bool.Parse(text);
                 if (type.IsPrimitive) return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
@@ -165,6 +167,20 @@ namespace UnityEngine
                 throw new FormatException("bad value '" + text + "' for a " + type.Name + ": " + e.Message, e);
             }
             throw new FormatException("bad value '" + text + "' for a " + type.Name);
+        }
+
+        /// <summary>A blank material of that name; a texture's Resources path after the name is its _MainTex.</summary>
+        static Material ReadMaterial(string text)
+        {
+            var words = text.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            var material = new Material((Shader)null) { name = words[0] };
+            if (words.Length > 1)
+            {
+                var texture = Resources.Load<Texture2D>(words[1]);
+                if (texture == null) throw new FormatException("no texture at " + words[1]);
+                material.mainTexture = texture;
+            }
+            return material;
         }
 
         static Object Reference(GameObject root, string path, Type type)
