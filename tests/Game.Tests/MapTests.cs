@@ -1,0 +1,113 @@
+using System.Linq;
+using Platform;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+using static GameScene;
+
+public class MapTests
+{
+    /// <summary>
+    /// A fresh app and the map's scene objects that MainScene looks up by name (the "Art" world
+    /// seen by the main camera, which answers touches too, and the UI's rank button), then the page.
+    /// A run after the first has the map's first-run flag cleared, as the first run leaves it.
+    /// </summary>
+    internal static GameObject StartMap(bool firstRun)
+    {
+        GameObject uiRoot = Start();
+        if (!firstRun)
+        {
+            Singleton<GameProgressData>.Instance.DisenableFirstRunMainScene();
+        }
+        AddBox(uiRoot, "RankBtn", new Vector3(560f, 0f, 0f)).AddComponent<UIButton>();
+        Camera.main.gameObject.AddComponent<UICamera>();
+        Camera.main.depth = -1f;
+
+        GameObject art = new GameObject("Art");
+        GameObject scroll = AddChild(art, "XMScrollView", Vector3.zero);
+        GameObject grid = AddChild(scroll, "lsv__Grid", Vector3.zero);
+        scroll.AddComponent<XMScrollview>();
+        GameObject buildings = AddChild(grid, "BuildingRoot", Vector3.zero);
+        for (int i = 1; i <= 8; i++)
+        {
+            // Once the map has slid in, the buildings stand in a row before the camera.
+            GameObject building = AddChild(buildings, "00" + i, new Vector3(-17f + 2f * (i - 4.5f), 1f, 0f));
+            building.AddComponent<BoxCollider>().size = new Vector3(1.5f, 1.5f, 1f);
+            building.AddComponent<Spine.Unity.SkeletonAnimation>();
+            building.AddComponent<XMNGUIEventDelegate>();
+            AddChild(building, "SceneLabelName", Vector3.zero).AddComponent<MeshRenderer>();
+            if (i == 3 || i == 5 || i == 8)
+            {
+                AddChild(building, "LockPanel", Vector3.zero);
+            }
+        }
+        foreach (string name in new[] { "Main_BackGround_EventMask", "Mini_Finger", "Main_BackGround_MiniMask", "Race_Finger", "Main_BackGround_RaceMask" })
+        {
+            AddChild(art, name, Vector3.zero).SetActive(false);
+        }
+        GameObject package = AddChild(art, "CoinsPackage", new Vector3(-60f, 3.8f, 15f));
+        package.AddComponent<BoxCollider>();
+        package.AddComponent<XMNGUIEventDelegate>();
+        package.AddComponent<SplineMotion>().speed = 2f;
+        package.SetActive(false);
+        for (int i = 0; i < 3; i++)
+        {
+            GameObject path = AddChild(art, "CoinsPackagePath_" + i, Vector3.zero);
+            Spline spline = path.AddComponent<Spline>();
+            foreach (float x in new[] { -12f, 0f, 12f })
+            {
+                spline.splineNodesArray.Add(AddChild(path, "Node", new Vector3(x, 3f + i, 5f)).AddComponent<SplineNode>());
+            }
+            spline.UpdateSpline();
+        }
+        foreach (string name in new[] { "princess", "Horse" })
+        {
+            GameObject role = AddChild(art, name, new Vector3(0f, -2f, 0f));
+            role.AddComponent<BoxCollider>();
+            role.AddComponent<Animator>();
+            role.AddComponent<XMNGUIEventDelegate>();
+        }
+
+        new GameObject("MainScene").AddComponent<MainScene>();
+        return art;
+    }
+
+    /// <summary>The page starts, finishes loading and slides the map in.</summary>
+    internal static void WaitForSlide()
+    {
+        Wait(3.5f);
+    }
+
+    internal static void TapInWorld(GameObject go)
+    {
+        Vector2 point = Camera.main.WorldToScreenPoint(go.transform.position);
+        Touch(point, TouchPhase.Began);
+        Touch(point, TouchPhase.Ended);
+    }
+
+    internal static GameObject Building(GameObject art, int number)
+    {
+        return WJUtils.FindGameObjectByNameInAllChildren(art, "00" + number);
+    }
+
+    [Fact]
+    public void TheFirstMapSlidesInAsksTheSurveyAndLetsOnlyTheTutorialsBuildingOpenItsMiniGame()
+    {
+        GameObject art = StartMap(true);
+        WaitForSlide();
+
+        Assert.False(WJUtils.FindGameObjectByNameInAllChildren(art, "Main_BackGround_EventMask").activeSelf);
+        Assert.NotNull(GameObject.Find("GenderSurveyDialog(Clone)"));
+        Assert.Null(GameObject.Find("SignIn"));
+        Assert.True(WJUtils.FindGameObjectByNameInAllChildren(art, "Mini_Finger").activeSelf);
+        Assert.Equal("4|0,5|0,6|0", Singleton<GameProgressData>.Instance.GetRaceBonusPointsState());
+
+        // Only the dress-up building answers during the tutorial; it opens its mini-game.
+        TapInWorld(Building(art, 1));
+        Wait(1f);
+        Assert.NotNull(GameObject.Find("MainScene"));
+        TapInWorld(Building(art, 2));
+        Wait(1f);
+        Assert.Equal("P002", SceneManager.GetActiveScene().name);
+    }
+}
