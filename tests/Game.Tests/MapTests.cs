@@ -10,11 +10,12 @@ public class MapTests
     /// <summary>
     /// A fresh app and the map's scene objects that MainScene looks up by name (the "Art" world
     /// seen by the main camera, which answers touches too, and the UI's rank button), then the page.
-    /// A run after the first has the map's first-run flag cleared, as the first run leaves it.
+    /// A run after the first has the map's first-run flag cleared, as the first run leaves it; the
+    /// map is loaded in a fresh app, or in the app as it is.
     /// </summary>
-    internal static GameObject StartMap(bool firstRun)
+    internal static GameObject StartMap(bool firstRun, bool freshApp = true)
     {
-        GameObject uiRoot = Start();
+        GameObject uiRoot = freshApp ? Start() : BuildScene();
         if (!firstRun)
         {
             Singleton<GameProgressData>.Instance.DisenableFirstRunMainScene();
