@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// One tab of a scroll list: a tap raises OnClick, and IsSelected shows the tab's child
-/// "Selected". TargetPage is the page of items that the tab stands for.
+/// One tab of a scroll list: a tap raises OnClick, then selects the tab and unselects its sibling
+/// tabs. IsSelected shows the tab's child "Selected" and, through its panel's alpha, TargetPage,
+/// the page of items that the tab stands for.
 /// </summary>
 public class ScrollCheckBox : MonoBehaviour
 {
@@ -29,6 +30,11 @@ public class ScrollCheckBox : MonoBehaviour
             {
                 mSelectedMark.gameObject.SetActive(value);
             }
+            UIPanel page = TargetPage != null ? TargetPage.GetComponent<UIPanel>() : null;
+            if (page != null)
+            {
+                page.alpha = value ? 1f : 0f;
+            }
         }
     }
 
@@ -46,6 +52,10 @@ public class ScrollCheckBox : MonoBehaviour
             if (OnClick != null)
             {
                 OnClick(this);
+            }
+            foreach (ScrollCheckBox tab in transform.parent.GetComponentsInChildren<ScrollCheckBox>(true))
+            {
+                tab.IsSelected = tab == this;
             }
             return false;
         };
