@@ -16,6 +16,11 @@ public class MapTests
     internal static GameObject StartMap(bool firstRun, bool freshApp = true)
     {
         GameObject uiRoot = freshApp ? Start() : BuildScene();
+        if (freshApp)
+        {
+            // A new app has no race result in memory.
+            Singleton<GameProgressData>.Instance.g_RaceBonusPoints = 0;
+        }
         if (!firstRun)
         {
             Singleton<GameProgressData>.Instance.DisenableFirstRunMainScene();

@@ -41,6 +41,7 @@ public class RankTests
         Assert.Equal(0f, Ranking().GetScrollCheckBoxByType("RisingStarts").TargetPage.GetComponent<UIPanel>().alpha);
         Assert.True(Ranking().GetScrollCheckBoxByType("SuperStarts").TargetPage.activeSelf);
         Assert.Equal(1f, Ranking().GetScrollCheckBoxByType("SuperStarts").TargetPage.GetComponent<UIPanel>().alpha);
+        Wait(3f);
         Tap(WJUtils.FindGameObjectByNameInAllChildren(Object.FindObjectOfType<RankDialog>().gameObject, "Close"));
         Wait(0.5f);
         Assert.Null(Object.FindObjectOfType<RankDialog>());
@@ -56,6 +57,7 @@ public class RankTests
         Wait(4f);
         Assert.Equal(new KeyValuePair<string, int>("RisingStarts", 16), PlayerRow());
         Assert.Equal("950", WJUtils.FindComponent<UILabel>(Ranking().GetScrollItems("RisingStarts")[16].gameObject, "PointsLabel").text);
+        Singleton<GameProgressData>.Instance.g_RaceBonusPoints = 0;
     }
 
     /// <summary>The ranking shown from old to new points, and where the player's row ends.</summary>

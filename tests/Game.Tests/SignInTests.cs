@@ -99,6 +99,7 @@ public class SignInTests
 
         // The same day the map shows no sign-in.
         EngineLoop.Restart();
+        new GameObject("WJApplication").AddComponent<WJApplication>();
         MapTests.StartMap(false, false);
         MapTests.WaitForSlide();
         Assert.Null(GameObject.Find("SignIn"));
