@@ -100,6 +100,7 @@ public class MapTests
     public void TheFirstMapSlidesInAsksTheSurveyAndLetsOnlyTheTutorialsBuildingOpenItsMiniGame()
     {
         GameObject art = StartMap(true);
+        NativePlatform.MarkOwned(StoreTemplate.Tem("Spa").IapId);
         WaitForSlide();
 
         Assert.False(WJUtils.FindGameObjectByNameInAllChildren(art, "Main_BackGround_EventMask").activeSelf);
@@ -107,6 +108,15 @@ public class MapTests
         Assert.Null(GameObject.Find("SignIn"));
         Assert.True(WJUtils.FindGameObjectByNameInAllChildren(art, "Mini_Finger").activeSelf);
         Assert.Equal("4|0,5|0,6|0", Singleton<GameProgressData>.Instance.GetRaceBonusPointsState());
+
+        // The spa is bought, so only the photo studio and the stable show their locks.
+        Assert.Equal(new[] { false, true, true }, new[] { 3, 5, 8 }.Select(i => Building(art, i).transform.Find("LockPanel").gameObject.activeSelf));
+        // The menu hides the coin counter while it is open.
+        GameObject menu = GameObject.Find("GameMenu/but_menu");
+        Tap(menu);
+        Assert.False(PlayerCoins.Instance.gameObject.activeSelf);
+        Tap(menu);
+        Assert.True(PlayerCoins.Instance.gameObject.activeSelf);
 
         // Only the dress-up building answers during the tutorial; it opens its mini-game.
         TapInWorld(Building(art, 1));
