@@ -81,7 +81,7 @@ public class RankTests
         Assert.False(Ranking().GetScrollCheckBoxByType("RisingStarts").TargetPage.activeSelf);
         // The top tier has no tier above it.
         Assert.Equal(new KeyValuePair<string, int>("SuperStarts", 0), Move(50000, 60000));
-        // Unchanged points: the row stays where it is.
-        Assert.Equal(new KeyValuePair<string, int>("EliteStarts", 2), Move(14500, 14500));
+        // A tier's lowest points belong to it; unchanged points leave the row where it is.
+        Assert.Equal(new KeyValuePair<string, int>("RisingStarts", 19), Move(723, 723));
     }
 }
