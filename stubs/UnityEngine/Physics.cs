@@ -38,6 +38,15 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Where the ray enters the collider's world box.</summary>
+        internal virtual bool HitBy(Ray ray, out RaycastHit hit)
+        {
+            float distance;
+            bool isHit = bounds.IntersectRay(ray, out distance);
+            hit = new RaycastHit { collider = this, distance = distance, point = ray.GetPoint(distance) };
+            return isHit;
+        }
+
         /// <summary>Takes part in ray casts and contacts: enabled, with a shape, on an active object.</summary>
         internal bool IsLive
         {
@@ -73,11 +82,40 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Hit by the box round its mesh; with no mesh or an empty one it has no shape.</summary>
+    /// <summary>
+    /// Hit on the nearest of its mesh's triangles, with the texture coordinates there; by the box round
+    /// the mesh when it is convex or has no triangles. With no mesh or an empty one it has no shape.
+    /// </summary>
     public class MeshCollider : Collider
     {
         [field: SerializeField] public Mesh sharedMesh { get; set; }
         [field: SerializeField] public bool convex { get; set; }
+
+        internal override bool HitBy(Ray ray, out RaycastHit hit)
+        {
+            int[] triangles = sharedMesh.triangles;
+            if (convex || triangles.Length == 0) return base.HitBy(ray, out hit);
+            Vector3[] vertices = sharedMesh.vertices;
+            Vector2[] uv = sharedMesh.uv;
+            hit = new RaycastHit { distance = float.PositiveInfinity };
+            for (int i = 0; i + 2 < triangles.Length; i += 3)
+            {
+                // The ray's distance t and the hit's weights u, w of the second and third corners.
+                Vector3 a = transform.TransformPoint(vertices[triangles[i]]);
+                Vector3 ab = transform.TransformPoint(vertices[triangles[i + 1]]) - a;
+                Vector3 ac = transform.TransformPoint(vertices[triangles[i + 2]]) - a;
+                Vector3 p = Vector3.Cross(ray.direction, ac);
+                float det = Vector3.Dot(ab, p);
+                if (Mathf.Abs(det) < 1e-9f) continue;
+                Vector3 s = ray.origin - a, q = Vector3.Cross(s, ab);
+                float u = Vector3.Dot(s, p) / det, w = Vector3.Dot(ray.direction, q) / det, t = Vector3.Dot(ac, q) / det;
+                if (u < 0f || w < 0f || u + w > 1f || t < 0f || t >= hit.distance) continue;
+                hit = new RaycastHit { collider = this, distance = t, point = ray.GetPoint(t) };
+                if (uv.Length == vertices.Length)
+                    hit.textureCoord = uv[triangles[i]] * (1f - u - w) + uv[triangles[i + 1]] * u + uv[triangles[i + 2]] * w;
+            }
+            return hit.collider != null;
+        }
 
         internal override bool GetLocalBox(out Bounds box)
         {
@@ -118,8 +156,8 @@ namespace UnityEngine
         public Vector3 point { get; internal set; }
         public float distance { get; internal set; }
 
-        /// <summary>Where the ray met the mesh's texture; no mesh here carries texture coordinates, so it is zero.</summary>
-        public Vector2 textureCoord { get { return Vector2.zero; } }
+        /// <summary>Where the ray met a mesh collider's texture; zero on other colliders.</summary>
+        public Vector2 textureCoord { get; internal set; }
         public Transform transform { get { return collider == null ? null : collider.transform; } }
     }
 
@@ -145,9 +183,8 @@ namespace UnityEngine
             foreach (var collider in LiveColliders())
             {
                 if ((layerMask & (1 << collider.gameObject.layer)) == 0) continue;
-                float distance;
-                if (collider.bounds.IntersectRay(ray, out distance) && distance <= maxDistance)
-                    hits.Add(new RaycastHit { collider = collider, distance = distance, point = ray.GetPoint(distance) });
+                RaycastHit hit;
+                if (collider.HitBy(ray, out hit) && hit.distance <= maxDistance) hits.Add(hit);
             }
             return hits.OrderBy(h => h.distance).ToArray();
         }

@@ -51,8 +51,13 @@ namespace UnityEngine
     public class Mesh : Object
     {
         Vector3[] m_Vertices = new Vector3[0];
+        Vector2[] m_UV = new Vector2[0];
+        int[] m_Triangles = new int[0];
 
         public Vector3[] vertices { get { return (Vector3[])m_Vertices.Clone(); } set { m_Vertices = (Vector3[])value.Clone(); } }
+        public Vector2[] uv { get { return (Vector2[])m_UV.Clone(); } set { m_UV = (Vector2[])value.Clone(); } }
+        /// <summary>Three vertex indices a triangle.</summary>
+        public int[] triangles { get { return (int[])m_Triangles.Clone(); } set { m_Triangles = (int[])value.Clone(); } }
         public int vertexCount { get { return m_Vertices.Length; } }
 
         /// <summary>The box round the vertices.</summary>
@@ -125,10 +130,13 @@ namespace UnityEngine
     {
         [field: SerializeField] public Mesh sharedMesh { get; set; }
 
-        /// <summary>The mesh as it stands now (it never moves here): a copy of the shared mesh's vertices.</summary>
+        /// <summary>The mesh as it stands now (it never moves here): a copy of the shared mesh.</summary>
         public void BakeMesh(Mesh mesh)
         {
-            mesh.vertices = sharedMesh == null ? new Vector3[0] : sharedMesh.vertices;
+            Mesh source = sharedMesh ?? new Mesh();
+            mesh.vertices = source.vertices;
+            mesh.uv = source.uv;
+            mesh.triangles = source.triangles;
         }
     }
 
