@@ -170,7 +170,7 @@ namespace UnityEngine
         }
 
         /// <summary>A blank material of that name; a texture's Resources path after the name is its _MainTex.</summary>
-        static Material ReadMaterial(string text)
+        internal static Material ReadMaterial(string text)
         {
             var words = text.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
             var material = new Material((Shader)null) { name = words[0] };
