@@ -58,6 +58,8 @@ public class TrayContainer : MonoBehaviour
             subDO.OnGoBack += OnTrayContainerGoback;
         }
 
+        mProgressBar = GetComponentInChildren<UIProgressBar>(true);
+
         mFingerTip = WJUtils.FindGameObjectByName(mBgRoot, "finger");
         if (mFingerTip != null)
         {
@@ -244,14 +246,18 @@ public class TrayContainer : MonoBehaviour
     #region 改变进度值
     public void ChangeValueTo(float newValue)
     {
-
+        mWillProgressValue = newValue;
+        mProgressBar.value = newValue;
     }
     #endregion
 
     #region 慢慢增长
     public void IncreaseValue(float increase)
     {
-
+        // Each increase is added to the value the bar is heading for, which it reaches over 0.3 s.
+        mWillProgressValue += increase;
+        DOTween.Kill(mProgressBar);
+        DOTween.To(() => mProgressBar.value, (float value) => mProgressBar.value = value, mWillProgressValue, 0.3f).SetId(mProgressBar);
     }
     #endregion
 

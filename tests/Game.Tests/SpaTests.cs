@@ -7,8 +7,8 @@ using static GameScene;
 public class SpaTests
 {
     // The spa's scene as P003Scene looks it up: the heart bar, the hidden Next button, the gift
-    // bubbles' panel and six trays, each with one tool (its Model, its ColliderPos and the parts the
-    // page reaches); the art away from the UI: the horse model with its twig anchors, tips and a
+    // bubbles' panel and six trays, each with a progress bar and one tool (its Model, its
+    // ColliderPos and the parts the page reaches); the art away from the UI: the horse model with its twig anchors, tips and a
     // flat skin mesh, the effects, the water's collider and the foam's root.
     static P003Scene BuildSpa(out GameObject horse)
     {
@@ -49,7 +49,9 @@ public class SpaTests
             GameObject tool = AddBox(AddChild(tray, "ControlRoot", Vector3.zero), "Tool", Vector3.zero);
             AddChild(AddChild(tool, "Model", Vector3.zero), "Mesh", Vector3.zero);
             AddChild(tool, "ColliderPos", Vector3.zero);
-            AddChild(AddChild(tray, "BgRoot", Vector3.zero), "finger", new Vector3(100f, 0f, 0f));
+            GameObject bg = AddChild(tray, "BgRoot", Vector3.zero);
+            AddChild(bg, "finger", new Vector3(100f, 0f, 0f));
+            AddChild(bg, "ProgressBar", Vector3.zero).AddComponent<UIProgressBar>().value = 0f;
             if (i == 3) AddChild(tool, "water", Vector3.zero).AddComponent<ParticleSystem>();
             if (i == 4) AddChild(tool, "blower", Vector3.zero).AddComponent<ParticleSystem>();
             if (i == 5)
@@ -122,6 +124,7 @@ public class SpaTests
         }
         Wait(2f);
         Assert.Equal(0.17f, hearts.value, 3);
+        Assert.Equal(1f, brush.transform.parent.parent.GetComponentInChildren<UIProgressBar>().value);
 
         // Dust: rubbed off the skin's texture, with a turn of the horse half way.
         GameObject sponge = Tool(1);
@@ -132,6 +135,7 @@ public class SpaTests
             Release(sponge);
         }
         Assert.Equal(0.34f, hearts.value, 3);
+        Assert.Equal(1f, sponge.transform.parent.parent.GetComponentInChildren<UIProgressBar>().value);
         Wait(2f);
 
         // Foam: the gun puts blobs where it meets the skin, until there is enough of them.
