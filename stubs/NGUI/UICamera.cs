@@ -179,9 +179,10 @@ public class UICamera : MonoBehaviour
         touch.dragStarted = false;
     }
 
+    /// <summary>An object that has been hidden hears nothing more.</summary>
     private static void Send(GameObject target, string message, object value)
     {
-        if (target != null)
+        if (target != null && target.activeInHierarchy)
             target.SendMessage(message, value, SendMessageOptions.DontRequireReceiver);
     }
 
