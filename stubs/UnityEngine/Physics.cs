@@ -176,13 +176,14 @@ namespace UnityEngine
                     foreach (var body in go.m_Components.OfType<Rigidbody>().ToArray()) body.Step(Time.fixedDeltaTime);
 
             var colliders = LiveColliders();
+            var bodies = colliders.Select(c => c.attachedRigidbody).ToList();
             var boxes = colliders.Select(c => c.bounds).ToList();
             var now = new HashSet<KeyValuePair<Collider, Collider>>();
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     Collider a = colliders[i], b = colliders[j];
-                    Rigidbody bodyA = a.attachedRigidbody, bodyB = b.attachedRigidbody;
+                    Rigidbody bodyA = bodies[i], bodyB = bodies[j];
                     if ((bodyA == null && bodyB == null) || bodyA == bodyB) continue;
                     if (boxes[i].Intersects(boxes[j])) now.Add(new KeyValuePair<Collider, Collider>(a, b));
                 }
