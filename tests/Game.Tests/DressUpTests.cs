@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using static GameScene;
@@ -73,6 +74,22 @@ public class DressUpTests
         return scene;
     }
 
+    static P002Scene BuildP002()
+    {
+        GameObject page = BuildPageScene(true, "HorseScrollContainer", "Mane", "HorseCoat");
+        GameObject.Find("Art/princess").AddComponent<P002Princess>();
+        P002Scene scene = page.AddComponent<P002Scene>();
+        Wait(5f);
+        return scene;
+    }
+
+    // The app is killed and started again, and its first object made.
+    static void RestartApp()
+    {
+        EngineLoop.Restart();
+        new GameObject("WJApplication").AddComponent<WJApplication>();
+    }
+
     static ScrollItem Item(string key)
     {
         foreach (ScrollItem item in Object.FindObjectsOfType<ScrollItem>())
@@ -134,5 +151,96 @@ public class DressUpTests
         Pick("Skin_03");
         Assert.True(next.activeSelf);
         Assert.Equal(600, GameProgressData.Instance.GetCoins());
+    }
+
+    [Fact]
+    public void PickedItemsDressTheHorseASecondTapTakesThemOffAndTheHeartsBringNext()
+    {
+        BuildP002();
+        Assert.NotNull(Worn("Horse", "Mane"));
+        Pick("Horsemane_02");
+        Assert.NotNull(Worn("Horse", "Horsemane_02"));
+        Assert.Null(Worn("Horse", "Mane"));
+        Assert.Equal("Horsemane_02", GameProgressData.Instance.QueryDress("horse", "Mane"));
+
+        // A second tap takes it off: the default mane comes back and the empty key is saved.
+        Pick("Horsemane_02");
+        Assert.Null(Worn("Horse", "Horsemane_02"));
+        Assert.NotNull(Worn("Horse", "Mane"));
+        Assert.Equal(string.Empty, GameProgressData.Instance.QueryDress("horse", "Mane"));
+
+        foreach (string key in new[] { "Horsemane_03", "Horsemane_04", "Horsemane_05" }) Pick(key);
+        Tap(GameObject.Find("UI Root/HorseScrollContainer/Types/Tab_HorseCoat"));
+        Wait(3f);
+        foreach (string key in new[] { "Horsecoat_01", "Horsecoat_05", "Horsecoat_02" }) Pick(key);
+        // A coat is two halves, and both go when another coat is put on.
+        GameObject horse = GameObject.Find("Art/Horse");
+        Assert.Equal(2, horse.GetComponentsInChildren<SkinnedMeshRenderer>().Count(r => r.name == "Horsecoat_02"));
+        Assert.DoesNotContain(horse.GetComponentsInChildren<SkinnedMeshRenderer>(), r => r.name == "Horsecoat_05");
+        Assert.Equal(600, GameProgressData.Instance.GetCoins());
+        Assert.True(GameProgressData.Instance.IsFirstRunMiniGame());
+        Assert.False(GameObject.Find("UI Root").transform.Find("NextSceneBtn").gameObject.activeSelf);
+
+        Pick("Horsecoat_03");
+        Assert.True(GameObject.Find("UI Root/NextSceneBtn").activeSelf);
+        Assert.False(GameProgressData.Instance.IsFirstRunMiniGame());
+    }
+
+    [Fact]
+    public void TheDressesAndCoinsOfAPageComeBackAfterARestart()
+    {
+        BuildP001();
+        Pick("Dress_02");
+        Pick("Dress_05");
+        RestartApp();
+        BuildP001(false);
+
+        Assert.NotNull(Worn("princess", "dress_07"));
+        // The first run's coat is put on once only.
+        Assert.Null(Worn("princess", "Princess_coat_10"));
+        Assert.Equal(ScrollItem.State.Selected, Item("Dress_05").CurState);
+        Assert.Equal(ScrollItem.State.Normal, Item("Dress_02").CurState);
+        Assert.Equal(ScrollItem.State.Costed, Item("Dress_06").CurState);
+        Assert.Equal(700, GameProgressData.Instance.GetCoins());
+    }
+
+    [Fact]
+    public void ADressOrOutfitAndAHatOrHairComeBackAsWornAndACrownSitsOnItsHairstyle()
+    {
+        Start();
+        PrincessRole princess = PrincessRole.Create("1001", new GameObject("Art"));
+        princess.PutonDress("Dress", "Dress_04");
+        princess.PutonDress("Crown", "hat_03");
+        EngineLoop.Tick(0.02f);
+        Transform head = princess.transform.Find("Bip001/Bip001 Spine1/Bip001 Head");
+        Assert.Equal(0, head.Find("location_hair").childCount);
+
+        RestartApp();
+        princess = PrincessRole.Create("1001", new GameObject("Art"));
+        EngineLoop.Tick(0.02f);
+        head = princess.transform.Find("Bip001/Bip001 Spine1/Bip001 Head");
+        Assert.NotNull(princess.transform.Find("dress_05"));
+        Assert.Null(princess.transform.Find("princess_pants_10"));
+        Assert.NotNull(princess.transform.Find("hat_03"));
+        Assert.Equal(0, head.Find("location_hair").childCount);
+
+        // Without the hat the hair is back; a crown sits on the node of the hairstyle worn.
+        princess.TakeoffDress("Crown");
+        princess.PutonDress("PrincessPants", "princess_pants_03");
+        princess.PutonDress("Hair", "Hair_05");
+        princess.PutonDress("Crown", "Crown_03");
+        princess.PutonDress("Hair", "Hair_02");
+        EngineLoop.Tick(0.02f);
+        Assert.Null(princess.transform.Find("hat_03"));
+        Assert.Equal("hair_02", head.Find("location_hair").GetChild(0).name);
+        Assert.Equal(0, head.Find("location_crown/_05").childCount);
+        Assert.Equal("crown_03", head.Find("location_crown/_02").GetChild(0).name);
+
+        RestartApp();
+        princess = PrincessRole.Create("1001", new GameObject("Art"));
+        EngineLoop.Tick(0.02f);
+        Assert.Null(princess.transform.Find("dress_05"));
+        Assert.NotNull(princess.transform.Find("princess_pants_03"));
+        Assert.Equal("crown_03", princess.transform.Find("Bip001/Bip001 Spine1/Bip001 Head/location_crown/_02").GetChild(0).name);
     }
 }

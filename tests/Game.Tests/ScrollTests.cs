@@ -4,19 +4,13 @@ using static GameScene;
 
 public class ScrollTests
 {
-    // A vertical list page and one item in it, as ScrollItem.Generate makes it from the item
-    // prefab (not shipped): the item, its Icon with a collider.
+    // A vertical list page and one item in it, made from the item view as the lists make them.
     static ScrollItem AddItem(GameObject root, out GameObject list)
     {
         list = AddChild(root, "ItemsList", Vector3.zero);
         list.AddComponent<UIPanel>();
         list.AddComponent<UIScrollView>().movement = UIScrollView.Movement.Vertical;
-        GameObject itemObj = AddChild(list, "ScrollItem", new Vector3(0f, 100f, 0f));
-        AddBox(itemObj, "Icon", Vector3.zero).AddComponent<UISprite>();
-        ScrollItem item = itemObj.AddComponent<ScrollItem>();
-        item.Template = ScrollItemTemplate.Tem("Hair_01");
-        item.dragValue = new Vector2(60f, 60f);
-        return item;
+        return ScrollItem.Generate("UI/Utils/ScrollItem", "Hair_01", list.transform, new Vector3(0f, 100f, 0f), new Vector2(60f, 60f));
     }
 
     [Fact]
