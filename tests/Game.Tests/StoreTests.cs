@@ -37,7 +37,7 @@ public class StoreTests
         {
             Store.ShowMainStore();
             Run(30);
-            Store store = GameObject.Find("Store").GetComponent<Store>();
+            Store store = Object.FindObjectOfType<Store>();
             Assert.Equal(new[] { "GetAll", "NoAds", "Spa", "TakePhotos", "CleanHouse", "HorseDress", "HorseFood", "PrincessDress" },
                 store.StoreItems.Select(item => item.name).ToArray());
 
@@ -55,12 +55,12 @@ public class StoreTests
             store.gameObject.FindGameObjectByName("Close").SendMessage("OnClick");
             Run(30);
             Assert.Equal(1, hides);
-            Assert.Null(GameObject.Find("Store"));
+            Assert.Null(Object.FindObjectOfType<Store>());
 
             // A lock's mini store offers its one product.
             Store.ShowMiniStore(Store.StoreType.Spa);
             Run(30);
-            Assert.Equal(new[] { "Spa" }, GameObject.Find("Store").GetComponent<Store>().StoreItems.Select(item => item.name).ToArray());
+            Assert.Equal(new[] { "Spa" }, Object.FindObjectOfType<Store>().StoreItems.Select(item => item.name).ToArray());
         }
         finally
         {
