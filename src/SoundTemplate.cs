@@ -161,10 +161,7 @@ public class SoundTemplate
             msData.Add(st.key, st);
 
             st = new SoundTemplate();
-            // This key has no leading zero ("Common:13") while its MutexSoundID uses "Common:013",
-            // so lookups by either form reach different results; Tem("Common", "013") returns
-            // null.
-            st.key = "Common:13";
+            st.key = "Common:013";
             st.MutexSoundID = "Common:013";
             st.MutexAndStopSoundID = string.Empty;
             st.Name = "Common_002";
