@@ -1,4 +1,6 @@
 using System.IO;
+using System.Linq;
+using Platform;
 using UnityEngine;
 using Xunit;
 
@@ -55,5 +57,55 @@ public class CoinsTests
         Run(50);
         Assert.Equal(1f, last);
         Assert.Equal(1f, bar.GetComponent<UIProgressBar>().value);
+    }
+
+    [Fact]
+    public void TheCoinLabelCountsUpToTheBalanceStopsAt99999AndItsAddButtonOpensTheCoinStore()
+    {
+        GameScene.Start();
+        PlayerCoins counter = PlayerCoins.CreateCoinsLabel();
+        Run(1);
+        UILabel label = counter.gameObject.FindComponent<UILabel>("CoinsLab");
+        Assert.Equal("800", label.text);
+
+        // A change of the balance is counted up to in 1.5 seconds.
+        Singleton<GameProgressData>.Instance.ChangeCoins(1000);
+        Run(40);
+        Assert.InRange(int.Parse(label.text, System.Globalization.NumberStyles.Number), 1200, 1500);
+        Run(40);
+        Assert.Equal(string.Format("{0:N0}", 1800), label.text);
+
+        // Past the cap the balance is kept and the label stops at 99,999.
+        Singleton<GameProgressData>.Instance.ChangeCoins(200000);
+        Run(80);
+        Assert.Equal(string.Format("{0:N0}", 99999), label.text);
+        Assert.Equal(201800, Singleton<GameProgressData>.Instance.GetCoins());
+
+        // AddCoins opens the coin store, whose packages stay unpaid on the phone's store here.
+        GameScene.Tap(counter.gameObject.FindGameObjectByNameInAllChildren("AddCoins"));
+        Run(25);
+        CoinStore store = Object.FindObjectOfType<CoinStore>();
+        Assert.Equal(new[] { "Package_0", "Package_1" }, store.StoreItems.Select(item => item.name).ToArray());
+        GameScene.Tap(store.StoreItems[1].gameObject);
+        Assert.Contains("Purchase(" + StoreTemplate.Tem("Package_1").IapId + ")", NativePlatform.Calls);
+        Assert.Equal(201800, Singleton<GameProgressData>.Instance.GetCoins());
+        GameScene.Tap(store.gameObject.FindGameObjectByName("Close"));
+        Run(25);
+        Assert.Null(Object.FindObjectOfType<CoinStore>());
+    }
+
+    [Fact]
+    public void TheLowCoinTipShowsOneOfItsTwoTipsTextAndPictureAlikeAndCloses()
+    {
+        GameScene.Start();
+        CoinTipDialog.ShowDialog(null);
+        Run(25);
+        GameObject tip = Object.FindObjectOfType<CoinTipDialog>().gameObject;
+        string picture = tip.FindComponent<UISprite>("GameTip").spriteName;
+        Assert.Contains(picture, new[] { "CoinTip_0", "CoinTip_1" });
+        Assert.Equal(StringsTemplate.Tem("CoinNotEnough_Label_" + picture.Substring(8)).text, tip.FindComponent<UILabel>("TextTips_txt").text);
+        GameScene.Tap(tip.FindGameObjectByName("Close"));
+        Run(25);
+        Assert.Null(Object.FindObjectOfType<CoinTipDialog>());
     }
 }

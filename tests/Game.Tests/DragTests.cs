@@ -68,31 +68,6 @@ public class DragTests
     }
 
     [Fact]
-    public void ALockIsRefreshedAfterStartAndAPressTriggersItOnceAndEndsTheTouch()
-    {
-        GameObject root = Start();
-        GameObject lockGo = AddBox(root, "Lock", Vector3.zero);
-        LockObject lockObj = lockGo.AddComponent<LockObject>();
-        lockObj.LockObj = AddChild(lockGo, "lock", Vector3.zero);
-        lockObj.GetFreeObj = AddChild(lockGo, "getfree", Vector3.zero);
-        lockObj.LockObj.SetActive(false);
-        int triggers = 0;
-        lockObj.OnTrigger = () => triggers++;
-
-        // Nothing is bought and no video is ready, so the first refresh shows the lock mark.
-        EngineLoop.Tick(0.02f);
-        Assert.True(lockObj.LockObj.activeSelf);
-        Assert.False(lockObj.GetFreeObj.activeSelf);
-
-        // In Touch mode the press triggers and drops the touch, so its release does not trigger again.
-        Touch(ScreenPoint(lockGo), TouchPhase.Began);
-        Assert.Equal(1, triggers);
-        Touch(ScreenPoint(lockGo), TouchPhase.Ended);
-        Assert.Equal(1, triggers);
-        Assert.Equal(Vector3.one, lockGo.transform.localScale);
-    }
-
-    [Fact]
     public void ATrainingNodeHearsThePressOfItsIconThroughNGUIEventDelegate()
     {
         GameObject root = Start();

@@ -22,4 +22,15 @@ public class SoundTests
         WJSound2D.Mute = false;
         Assert.Equal(1f, WJApplication.AppInstance.GetComponent<AudioSource>().volume);
     }
+
+    [Fact]
+    public void ALabelShowsTheTextOfItsKeyInThePhonesLanguage()
+    {
+        GameObject label = GameScene.AddChild(GameScene.Start(), "TextTips_txt", Vector3.zero);
+        label.AddComponent<UILabel>();
+        label.AddComponent<LabelAdapter>().stringKey = "CoinNotEnough_Label_0";
+        EngineLoop.Tick(0.02f);
+        Assert.Equal(SystemLanguage.English, TORVILOR.SettingReader.ScriptableObject.Language);
+        Assert.Equal("Go to Horse Parkour to get more coins!", label.GetComponent<UILabel>().text);
+    }
 }
