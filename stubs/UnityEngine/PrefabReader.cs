@@ -4,10 +4,8 @@
 // one object a line, two spaces of indentation a level, the first object the root. Members are
 // public or [SerializeField] fields or public settable properties; values are numbers, true/false,
 // enum names, strings (bare or "quoted"), 2 to 4 numbers for a vector, colour or quaternion,
-// comma-separated items for an array or list, @Path/To/Child (@ alone: the root) for an object
-// of the prefab, and "@Path/To/Child Method" for a call (as NGUI's EventDelegate: a type built from
-// a MonoBehaviour and a method name) to that object's component that has the method. A fault throws
-// with the file and line.
+// comma-separated items for an array or list, and @Path/To/Child (@ alone: the root) for an object
+// of the prefab. A fault throws with the file and line.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -152,8 +150,6 @@ namespace UnityEngine
                         if (type.IsArray) list[i] = items[i]; else list.Add(items[i]);
                     return list;
                 }
-                var call = text.StartsWith("@") ? type.GetConstructor(new[] { typeof(MonoBehaviour), typeof(string) }) : null;
-                if (call != null) return Call(root, text.Substring(1), call);
                 if (text.StartsWith("@") && typeof(Object).IsAssignableFrom(type)) return Reference(root, text.Substring(1), type);
                 if (type.IsEnum) return Enum.Parse(type, text);
                 if (type == typeof(bool)) return bool.Parse(text);
@@ -179,19 +175,6 @@ namespace UnityEngine
             var component = target.gameObject.GetComponent(type);
             if (component == null) throw new FormatException("@" + path + " has no " + type.Name);
             return component;
-        }
-
-        /// <summary>"path Method": built from the component of the object at path that has the method.</summary>
-        static object Call(GameObject root, string text, ConstructorInfo make)
-        {
-            int space = text.LastIndexOf(' ');
-            if (space < 0) throw new FormatException("no method named after @" + text);
-            var method = text.Substring(space + 1);
-            var go = (GameObject)Reference(root, text.Substring(0, space).Trim(), typeof(GameObject));
-            const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-            var target = go.GetComponents<MonoBehaviour>().FirstOrDefault(c => c.GetType().GetMethod(method, flags, null, Type.EmptyTypes, null) != null);
-            if (target == null) throw new FormatException("no component of @" + text.Substring(0, space) + " has " + method + "()");
-            return make.Invoke(new object[] { target, method });
         }
 
         static Type FindType(string name)
