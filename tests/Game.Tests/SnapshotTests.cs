@@ -1,0 +1,41 @@
+using System.Linq;
+using Platform;
+using UnityEngine;
+using Xunit;
+
+public class SnapshotTests
+{
+    [Fact]
+    public void ThePhotoButtonCapturesTheScreenWithTheWaterMarkShowsItAndSavesItToTheAlbum()
+    {
+        TestPage page = TestPage.Build(PageNumber.P001);
+        GameScene.Wait(0.2f);
+        Assert.True(page.StartedFully);
+        Assert.Null(GameObject.Find("UI Root/Snapshot/Box"));
+
+        // The shot is taken half a second after the tap, with the banner hidden.
+        GameScene.Tap(GameObject.Find("UI Root/Screen_TopLeft/GameMenu/Photo"));
+        Assert.Null(GameObject.Find("UI Root/Snapshot/Box"));
+        GameScene.Wait(0.6f);
+        GameObject box = GameObject.Find("UI Root/Snapshot/Box");
+        Texture2D shot = (Texture2D)box.transform.Find("Photo").GetComponent<Renderer>().material.mainTexture;
+        Assert.Equal(1280, shot.width);
+        Assert.Contains("UmengEvent(useCamera)", NativePlatform.Calls);
+        Assert.Equal("HideBanner()", NativePlatform.Calls.Last(c => c.Contains("Banner")));
+        Assert.Null(GameObject.Find("UI Root/Event Mask"));
+
+        // The app's icon is stamped into the bottom right corner of the screen's picture.
+        Assert.Equal(Color.white, shot.GetPixel(1279, 0));
+        Assert.NotEqual(Color.white, shot.GetPixel(1263, 0));
+        Assert.NotEqual(Color.white, shot.GetPixel(1279, 16));
+
+        GameScene.Tap(box.transform.Find("Save").gameObject);
+        Assert.Contains("SaveToAlbum(1280x720)", NativePlatform.Calls);
+
+        // Close hides the box, frees the picture and brings the banner back.
+        GameScene.Tap(box.transform.Find("Close").gameObject);
+        Assert.False(box.activeSelf);
+        Assert.True(shot == null);
+        Assert.StartsWith("ShowBanner", NativePlatform.Calls.Last(c => c.Contains("Banner")));
+    }
+}
