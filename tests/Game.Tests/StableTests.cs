@@ -84,7 +84,7 @@ public class StableTests
                 items.AddComponent<UIPanel>();
                 items.AddComponent<UIScrollView>().movement = UIScrollView.Movement.Horizontal;
                 ScrollLayer scrollLayer = layer.AddComponent<ScrollLayer>();
-                scrollLayer.ScrollItemPrefabPath = "UI/P008/DecorationItem";
+                scrollLayer.ScrollItemPrefabPath = "UI/Utils/ScrollItem";
                 scrollLayer.ScrollItemType = lists[i];
                 scrollLayer.ItemOffset = new Vector3(-400f, 0f, 0f);
                 scrollLayer.ItemSpace = 120f;
@@ -179,9 +179,12 @@ public class StableTests
         Release(sprinkler);
         Assert.Equal(0.68f, hearts.value, 3);
 
-        // A carpet, then a wallpaper, each confirmed with Next; then the horse runs back in.
-        Tap(Item("Carpet_01"));
-        Assert.Equal("Carpet_01", GameProgressData.Instance.QueryDress("[select_role_key]", "Carpet"));
+        // A carpet bought for 100 coins, then a wallpaper, each confirmed with Next; then the horse
+        // runs back in.
+        Tap(Item("Carpet_05"));
+        Assert.Equal(700, GameProgressData.Instance.GetCoins());
+        Assert.True(GameProgressData.Instance.IsPurchasedByCoin("Carpet_05"));
+        Assert.Equal("Carpet_05", GameProgressData.Instance.QueryDress("[select_role_key]", "Carpet"));
         Assert.True(next.activeSelf);
         Tap(next);
         Wait(3f);
