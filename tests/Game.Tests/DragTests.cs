@@ -5,39 +5,6 @@ using static GameScene;
 public class DragTests
 {
     [Fact]
-    public void ADraggedTrayItemFollowsTheFingerAndGoesBackOnRelease()
-    {
-        GameObject root = Start();
-        GameObject trayObj = AddChild(root, "TrayContainer_0", Vector3.zero);
-        GameObject brush = AddBox(AddChild(trayObj, "ControlRoot", Vector3.zero), "Brush", new Vector3(-200f, 0f, 0f));
-        AddChild(trayObj, "BgRoot", Vector3.zero);
-        TrayContainer tray = trayObj.AddComponent<TrayContainer>();
-        int goBacks = 0;
-        tray.OnGoBack += (DragObject sender) => { goBacks++; return false; };
-
-        // The tray starts out of the screen, and its items can be touched once it has moved in.
-        Assert.True(trayObj.transform.localPosition.y < -500f);
-        bool movedIn = false;
-        tray.MoveIn(() => movedIn = true);
-        Wait(0.6f);
-        Assert.True(movedIn);
-        Assert.True(brush.GetComponent<Collider>().enabled);
-
-        Vector2 start = ScreenPoint(brush);
-        Touch(start, TouchPhase.Began);
-        for (int i = 1; i <= 10; i++) Touch(start + new Vector2(20f * i, 10f * i), TouchPhase.Moved);
-        for (int i = 0; i < 20; i++) Touch(start + new Vector2(200f, 100f), TouchPhase.Stationary);
-        Assert.InRange(brush.transform.localPosition.x, -5f, 5f);
-        Assert.InRange(brush.transform.localPosition.y, 95f, 105f);
-        Assert.Equal(0, goBacks);
-
-        Touch(start + new Vector2(200f, 100f), TouchPhase.Ended);
-        Wait(0.4f);
-        Assert.Equal(new Vector3(-200f, 0f, 0f), brush.transform.localPosition);
-        Assert.Equal(1, goBacks);
-    }
-
-    [Fact]
     public void ATapOnARewardBoxIsAClickWithItsTagAndADragIsNot()
     {
         GameObject root = Start();

@@ -112,4 +112,19 @@ public class FeedingTests
         Wait(1f);
         Assert.Equal("P008", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
     }
+
+    [Fact]
+    public void AFoodThatCostsMoreThanTheCoinsLeftIsNotBoughtAndTheLowCoinTipShows()
+    {
+        GameObject horse;
+        BuildFeeding(out horse);
+        GameProgressData.Instance.ChangeCoins(-795);
+
+        Tap(Icon("Apple_01"));
+        Wait(1.5f);
+        Assert.NotNull(Object.FindObjectOfType<CoinTipDialog>());
+        Assert.Equal(5, GameProgressData.Instance.GetCoins());
+        Assert.Equal(0, GameProgressData.Instance.GetFood("Apple_01"));
+        Assert.Equal(ScrollItem.State.Costed, Icon("Apple_01").GetComponentInParent<ScrollItem>().CurState);
+    }
 }

@@ -10,10 +10,10 @@ public class SpaTests
     // bubbles' panel and six trays, each with a progress bar and one tool (its Model, its
     // ColliderPos and the parts the page reaches); the art away from the UI: the horse model with its twig anchors, tips and a
     // flat skin mesh, the effects, the water's collider and the foam's root.
-    static P003Scene BuildSpa(out GameObject horse)
+    internal static P003Scene BuildSpa(out GameObject horse, bool bought = true)
     {
         GameObject root = Start();
-        NativePlatform.MarkOwned(StoreTemplate.Tem("Spa").IapId);
+        if (bought) NativePlatform.MarkOwned(StoreTemplate.Tem("Spa").IapId);
         GameObject bar = AddChild(root, "HeartProgressBar", new Vector3(0f, 300f, 0f));
         bar.AddComponent<UIProgressBar>().value = 0f;
         AddChild(bar, "Heart", Vector3.zero);
@@ -108,6 +108,7 @@ public class SpaTests
         P003Scene page = BuildSpa(out horse);
         UIProgressBar hearts = GameObject.Find("HeartProgressBar").GetComponent<UIProgressBar>();
         Wait(3f);
+        Assert.Null(Object.FindObjectOfType<SceneLockPanel>());
 
         // Twigs: the left ones first; then the horse turns and the brush goes home, and the right ones.
         GameObject brush = Tool(0);
@@ -179,5 +180,33 @@ public class SpaTests
         Assert.True(LoadingScene.IsLoading);
         Wait(1f);
         Assert.Equal("P004", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
+    public void AGiftBubblePaysOnceWhenTouchedFliesToGobackAndIsUsedAgain()
+    {
+        BuildSpa(out _);
+        GameObject panel = GameObject.Find("GiftBubblePanel");
+        int paid = 0;
+        P003GigtBubble bubble = P003GigtBubble.CreatGigtBubble("Icon_Gold", 5, true, () => paid += 5, panel);
+        Assert.Equal("5", bubble.GetComponentInChildren<UILabel>().text);
+        Wait(1f);
+
+        GameObject back = bubble.transform.Find("BubbleBack").gameObject;
+        Tap(back);
+        Tap(back);
+        Assert.Equal(5, paid);
+        Wait(1.5f);
+        Assert.True((GameObject.Find("Goback").transform.position - bubble.transform.position).magnitude < 0.01f);
+        Assert.Same(bubble, P003GigtBubble.BubbleQueue.Peek());
+
+        // Used again, empty: it drifts up, pays nothing when touched and goes back to the pool at once.
+        Assert.Same(bubble, P003GigtBubble.CreatGigtBubble(string.Empty, 0, false));
+        Assert.Equal(string.Empty, bubble.GetComponentInChildren<UILabel>().text);
+        Wait(1f);
+        Assert.True(bubble.transform.localPosition.y > 0f);
+        Tap(back);
+        Assert.Equal(5, paid);
+        Assert.Same(bubble, P003GigtBubble.BubbleQueue.Peek());
     }
 }

@@ -15,10 +15,10 @@ public class StableTests
     // wallpapers' lists); the art away from the UI: the horse model, the camera that moves from
     // point to point, the door and its padlock's place, the floor (standing up before the camera
     // here), the wall, the foam's root, the water's collider and the horse's ways out and in.
-    static P008Scene BuildStable(out GameObject horse)
+    static P008Scene BuildStable(out GameObject horse, bool bought = true)
     {
         GameObject root = Start();
-        NativePlatform.MarkOwned(StoreTemplate.Tem("CleanHouse").IapId);
+        if (bought) NativePlatform.MarkOwned(StoreTemplate.Tem("CleanHouse").IapId);
         GameObject bar = AddChild(root, "HeartProgressBar", new Vector3(0f, 300f, 0f));
         bar.AddComponent<UIProgressBar>().value = 0f;
         AddChild(bar, "Heart", Vector3.zero);
@@ -142,6 +142,7 @@ public class StableTests
         UIProgressBar hearts = GameObject.Find("HeartProgressBar").GetComponent<UIProgressBar>();
         GameObject next = GameObject.Find("UI Root").transform.Find("NextSceneBtn").gameObject;
         Vector3 floor = GameObject.Find("Floor").transform.position;
+        Assert.Null(Object.FindObjectOfType<SceneLockPanel>());
 
         // The key of the padlock's number is taken to the padlock: it opens, the horse walks out.
         Transform padlock = GameObject.Find("LockPos").transform.GetChild(1);
@@ -202,5 +203,41 @@ public class StableTests
         Tap(next);
         Wait(1f);
         Assert.Equal("P006", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
+    public void AWrongKeyRattlesAndIsLostWhileTheOthersComeBackAndTheDoorStaysLocked()
+    {
+        GameObject horse;
+        BuildStable(out horse);
+        Transform padlock = GameObject.Find("LockPos").transform.GetChild(1);
+        P008KeysContainer ring = Object.FindObjectOfType<P008KeysContainer>();
+        GameObject key = ring.mKeys.Find(k => !k.name.Contains(padlock.name.Substring(6))).gameObject;
+        Touch(OnScreen(key.transform.position), TouchPhase.Began);
+        Wait(1f);
+        Aim(OnScreen(padlock.position));
+        Touch(OnScreen(padlock.position), TouchPhase.Ended);
+        Wait(4f);
+
+        Assert.False(key.activeSelf);
+        Assert.Equal(0, GameObject.Find("KeyShakeParent").transform.childCount);
+        Assert.Equal(5, ring.mKeys.Count);
+        Assert.True((ring.mKeys[0].transform.position - ring.transform.position).magnitude < 1f);
+        Assert.Equal(new Vector3(100f, 1f, 0f), padlock.position);
+        Assert.Equal(0f, GameObject.Find("HeartProgressBar").GetComponent<UIProgressBar>().value);
+        Assert.True((horse.transform.position - new Vector3(97f, 0f, 2f)).magnitude < 0.1f);
+    }
+
+    [Fact]
+    public void TheSpaAndTheStableNotBoughtAreCoveredByTheirLockPanels()
+    {
+        GameObject horse;
+        SpaTests.BuildSpa(out horse, false);
+        Wait(2f);
+        Assert.Equal("P003", Object.FindObjectOfType<SceneLockPanel>().LockKey);
+
+        BuildStable(out horse, false);
+        Wait(2f);
+        Assert.Equal("P008", Object.FindObjectOfType<SceneLockPanel>().LockKey);
     }
 }
