@@ -71,19 +71,19 @@ public class SpaTests
         return page;
     }
 
-    static GameObject Tool(int tray)
+    internal static GameObject Tool(int tray)
     {
         return GameObject.Find("UI Root").transform.Find("TrayContainer_" + tray + "/ControlRoot/Tool").gameObject;
     }
 
-    static Vector2 OnScreen(Vector3 world)
+    internal static Vector2 OnScreen(Vector3 world)
     {
         return Camera.main.WorldToScreenPoint(world);
     }
 
-    // The held tool is brought over the point and, once it has caught up with the finger, moved a
-    // pixel there, so the page looks along its ColliderPos at the point.
-    static void Aim(Vector2 screen)
+    // The held tool (or key) is brought over the point and, once it has caught up with the finger,
+    // moved a pixel there, so the page looks along its ColliderPos at the point.
+    internal static void Aim(Vector2 screen)
     {
         Touch(screen, TouchPhase.Moved);
         Wait(0.4f);

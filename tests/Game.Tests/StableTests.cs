@@ -2,6 +2,7 @@ using Platform;
 using UnityEngine;
 using Xunit;
 using static GameScene;
+using static SpaTests;
 
 public class StableTests
 {
@@ -98,25 +99,6 @@ public class StableTests
         page.BubbleMaxScale = 6f;
         Wait(5f);
         return page;
-    }
-
-    static GameObject Tool(int tray)
-    {
-        return GameObject.Find("UI Root").transform.Find("TrayContainer_" + tray + "/ControlRoot/Tool").gameObject;
-    }
-
-    static Vector2 OnScreen(Vector3 world)
-    {
-        return Camera.main.WorldToScreenPoint(world);
-    }
-
-    // The held tool or key is brought over the point and, once it has caught up with the finger,
-    // moved a pixel there, so the page looks along its ColliderPos at the point.
-    static void Aim(Vector2 screen)
-    {
-        Touch(screen, TouchPhase.Moved);
-        Wait(0.4f);
-        Touch(screen + new Vector2(1f, 1f), TouchPhase.Moved);
     }
 
     static void Release(GameObject tool)
