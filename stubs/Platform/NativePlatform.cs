@@ -1,9 +1,10 @@
 // Plain stand-in of the phone's native side: the Android/iOS plug-in that the game's WJUtils bridge
 // calls for billing, ads, reward videos, analytics and the system dialogs. No store, ad network or
 // phone is here. Billing answers unpaid: no product is owned (only a test's own MarkOwned call may
-// mark one) and every purchase request fails through the callback it was given. No banner or
-// interstitial is shown (size zero), no reward video is ever ready, and the other calls are
-// recorded in Calls instead of being sent. Its state belongs to one data folder
+// mark one) and every purchase request fails through the callback it was given (only a test's own
+// PayNextPurchase call may let one through). No banner or interstitial is shown (size zero), no
+// reward video is ever ready (only a test's own LoadRewardVideo call may ready one), and the other
+// calls are recorded in Calls instead of being sent. Its state belongs to one data folder
 // (Application.persistentDataPath): it lasts across restarts and starts empty on another folder.
 using System;
 using System.Collections.Generic;
@@ -17,7 +18,10 @@ namespace Platform
         static string sPhone;
         static readonly HashSet<string> sOwned = new HashSet<string>();
         static readonly List<string> sCalls = new List<string>();
+        static readonly HashSet<string> sWatched = new HashSet<string>();
         static bool sBannerShown;
+        static int sPaidPurchases;
+        static int sLoadedVideos;
 
         /// <summary>The calls that a phone would have carried out or sent on, oldest first, as
         /// "Name(arg, arg)".</summary>
@@ -38,12 +42,27 @@ namespace Platform
             sOwned.Add(productId);
         }
 
+        /// <summary>For tests only: the player pays for the next purchase request, as on a phone.
+        /// Nothing in the game or the host calls it.</summary>
+        public static void PayNextPurchase()
+        {
+            Phone();
+            sPaidPurchases++;
+        }
+
         /// <summary>No store can be reached: the request fails, reported through the callback with the
-        /// request's tag and false.</summary>
+        /// request's tag and false, unless a test paid for it: then the product is owned and the
+        /// callback says true.</summary>
         public static void Purchase(int tag, string productId, Action<int, bool> onResult)
         {
             Record("Purchase", productId);
-            onResult(tag, false);
+            bool paid = sPaidPurchases > 0;
+            if (paid)
+            {
+                sPaidPurchases--;
+                sOwned.Add(productId);
+            }
+            onResult(tag, paid);
         }
 
         /// <summary>The remove-ads purchase is never made here.</summary>
@@ -94,23 +113,42 @@ namespace Platform
             Record("ShowInterstitial", location);
         }
 
-        /// <summary>No reward video ever loads here, whether or not one is asked for.</summary>
-        public static bool IsRewardVideoReady(bool loadIfNone)
+        /// <summary>For tests only: a reward video has loaded, as an ad network would load one; it is
+        /// watched to its end when played. Nothing in the game or the host calls it.</summary>
+        public static void LoadRewardVideo()
         {
-            return false;
+            Phone();
+            sLoadedVideos++;
         }
 
-        /// <summary>With no video to play, the video closes at once, unwatched (rewarded 0).</summary>
+        /// <summary>No reward video ever loads here, whether or not one is asked for, unless a test
+        /// loaded one.</summary>
+        public static bool IsRewardVideoReady(bool loadIfNone)
+        {
+            Phone();
+            return sLoadedVideos > 0;
+        }
+
+        /// <summary>With no video to play, the video closes at once, unwatched (rewarded 0); a video
+        /// that a test loaded is watched to its end (rewarded 1).</summary>
         public static void PlayRewardVideo(string key, bool loadNext, Action<string, int> onClose)
         {
             Record("PlayRewardVideo", key);
-            onClose(key, 0);
+            int rewarded = 0;
+            if (sLoadedVideos > 0)
+            {
+                sLoadedVideos--;
+                sWatched.Add(key);
+                rewarded = 1;
+            }
+            onClose(key, rewarded);
         }
 
-        /// <summary>Whether a reward video for the key was watched to its end: none ever is here.</summary>
+        /// <summary>Whether a reward video for the key was watched to its end.</summary>
         public static bool IsRewardVideoWatched(string key)
         {
-            return false;
+            Phone();
+            return key != null && sWatched.Contains(key);
         }
 
         /// <summary>Analytics, notifications, rating, mail, URLs, dialogs and actions: recorded, not
@@ -141,7 +179,10 @@ namespace Platform
             sPhone = Application.persistentDataPath;
             sOwned.Clear();
             sCalls.Clear();
+            sWatched.Clear();
             sBannerShown = false;
+            sPaidPurchases = 0;
+            sLoadedVideos = 0;
         }
     }
 }
