@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 using static GameScene;
 
@@ -151,6 +152,9 @@ public class DressUpTests
         Pick("Skin_03");
         Assert.True(next.activeSelf);
         Assert.Equal(600, GameProgressData.Instance.GetCoins());
+        Tap(next);
+        Wait(1f);
+        Assert.Equal("P003", SceneManager.GetActiveScene().name);
     }
 
     [Fact]
@@ -182,8 +186,10 @@ public class DressUpTests
         Assert.False(GameObject.Find("UI Root").transform.Find("NextSceneBtn").gameObject.activeSelf);
 
         Pick("Horsecoat_03");
-        Assert.True(GameObject.Find("UI Root/NextSceneBtn").activeSelf);
         Assert.False(GameProgressData.Instance.IsFirstRunMiniGame());
+        Tap(GameObject.Find("UI Root/NextSceneBtn"));
+        Wait(1f);
+        Assert.Equal("MainScene", SceneManager.GetActiveScene().name);
     }
 
     [Fact]
@@ -242,5 +248,32 @@ public class DressUpTests
         Assert.Null(princess.transform.Find("dress_05"));
         Assert.NotNull(princess.transform.Find("princess_pants_03"));
         Assert.Equal("crown_03", princess.transform.Find("Bip001/Bip001 Spine1/Bip001 Head/location_crown/_02").GetChild(0).name);
+    }
+
+    [Fact]
+    public void EveryItemOfTheDressListsIsPutOnItsRoleWithItsEffect()
+    {
+        Start();
+        GameObject art = new GameObject("Art");
+        PrincessRole princess = PrincessRole.Create("1001", art);
+        HorseRole horse = HorseRole.Create("horse", art);
+        // What the game logs, to see that no part or effect of a dress is missing.
+        System.IO.TextWriter console = System.Console.Out;
+        System.IO.StringWriter log = new System.IO.StringWriter();
+        System.Console.SetOut(log);
+        try
+        {
+            foreach (ScrollItemTemplate item in ScrollItemTemplate.Lis())
+            {
+                if (item.LockType == "PrincessDress") princess.PutonDress(item.Type, item.key, true);
+                if (item.LockType == "HorseDress") horse.PutonDress(item.Type, item.key, true);
+                EngineLoop.Tick(0.02f);
+            }
+        }
+        finally
+        {
+            System.Console.SetOut(console);
+        }
+        Assert.DoesNotContain("no prefab", log.ToString());
     }
 }
