@@ -153,6 +153,7 @@ namespace UnityEngine
                     return list;
                 }
                 if (text.StartsWith("@") && typeof(Object).IsAssignableFrom(type)) return Reference(root, text.Substring(1), type);
+                if (type == typeof(Material)) return ReadMaterial(text);
                 if (text.StartsWith("@") && text.Contains(" ") && type.IsClass)
                 {
                     // "@Path Component.Method": built from that component of the prefab and the method's
@@ -161,7 +162,6 @@ namespace UnityEngine
                     var target = Reference(root, text.Substring(1, space - 1), FindType(text.Substring(space + 1, dot - space - 1)));
                     return Activator.CreateInstance(type, target, text.Substring(dot + 1));
                 }
-                if (type == typeof(Material)) return ReadMaterial(text);
                 if (type.IsEnum) return Enum.Parse(type, text);
                 if (type == typeof(bool)) return bool.Parse(text);
                 if (type.IsPrimitive) return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
@@ -179,7 +179,7 @@ namespace UnityEngine
         }
 
         /// <summary>A blank material of that name; a texture's Resources path after the name is its _MainTex.</summary>
-        static Material ReadMaterial(string text)
+        internal static Material ReadMaterial(string text)
         {
             var words = text.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
             var material = new Material((Shader)null) { name = words[0] };
