@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Platform;
 using UnityEngine;
@@ -125,5 +126,35 @@ public class MapTests
         TapInWorld(Building(art, 2));
         Wait(1f);
         Assert.Equal("P002", SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
+    public void WithAVideoReadyTheCoinsPackageFliesItsPathAndATapPaysItsCoinsAfterTheVideo()
+    {
+        // Past the tutorials, signed in today: nothing else comes up on the map.
+        GameObject art = StartMap(false);
+        Singleton<GameProgressData>.Instance.DisenableFirstRunMiniGame();
+        Singleton<GameProgressData>.Instance.SetRaceNewbieTutorial(false);
+        Singleton<GameProgressData>.Instance.SaveSignInfo(DateTime.Today.Year + "/" + DateTime.Today.Month + "/" + DateTime.Today.Day + "_1");
+        UnityEngine.Object.FindObjectOfType<MainScene>().coinsPackageInterval = 1f;
+        NativePlatform.LoadRewardVideo();
+        WaitForSlide();
+
+        // The package left the start of one of the three paths a second after loading.
+        GameObject package = art.transform.Find("CoinsPackage").gameObject;
+        Assert.True(package.activeSelf);
+        Spline path = package.GetComponent<SplineMotion>().spline;
+        Assert.StartsWith("CoinsPackagePath_", path.name);
+        float ran = package.GetComponent<SplineMotion>().GetHaveRanLength();
+        Assert.InRange(ran, 3f, 6f);
+        Assert.True((package.transform.position - path.GetPositionOnSpline(ran / path.Length)).magnitude < 0.01f);
+
+        int coins = Singleton<GameProgressData>.Instance.GetCoins();
+        TapInWorld(package);
+        Assert.False(package.activeSelf);
+        Assert.Contains("PlayRewardVideo(CoinsGetFreeReward)", NativePlatform.Calls);
+        Wait(0.5f);
+        Assert.InRange(Singleton<GameProgressData>.Instance.GetCoins() - coins, 5, 30);
+        Assert.Contains("UmengEvent(opengold)", NativePlatform.Calls);
     }
 }

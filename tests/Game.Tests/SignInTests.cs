@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using Platform;
 using UnityEngine;
 using Xunit;
 using static GameScene;
@@ -48,16 +49,23 @@ public class SignInTests
         Assert.Equal(Today(1), Singleton<GameProgressData>.Instance.GetSignInfo());
         Assert.True(Find("day_0").transform.Find("arrow_No").gameObject.activeSelf);
 
-        // The fourth day in a row: days 1 to 3 are signed, today is the fourth; one box is paid,
-        // and Finish shows the others without paying them.
+        // The fourth day in a row: days 1 to 3 are signed, today is the fourth; one box is paid, one
+        // more for a watched video, and Finish shows the others without paying them.
         SignInAfter(1, 3);
         Assert.Equal(Today(4), Singleton<GameProgressData>.Instance.GetSignInfo());
         Assert.False(Find("day_2").transform.Find("Signed_No").gameObject.activeSelf);
         Assert.True(Find("day_3").transform.Find("arrow_No").gameObject.activeSelf);
         Assert.False(Find("AllRewardsBtn").activeSelf);
-        int coins = Singleton<GameProgressData>.Instance.GetCoins() + CoinsOf(0);
+        int coins = Singleton<GameProgressData>.Instance.GetCoins() + CoinsOf(0, 1);
         Tap(Find("RewardsBox_0"));
         Wait(3f);
+        Assert.False(Find("MoreRewardsBtn").activeSelf);
+        NativePlatform.LoadRewardVideo();
+        Wait(0.1f);
+        Tap(Find("MoreRewardsBtn"));
+        Tap(Find("RewardsBox_1"));
+        Wait(3f);
+        Assert.False(Find("RewardsBox_1").transform.Find("Box").gameObject.activeSelf);
         Tap(Find("FinishBtn"));
         Wait(9f);
         Assert.Equal(coins, Singleton<GameProgressData>.Instance.GetCoins());
