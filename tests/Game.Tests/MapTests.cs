@@ -8,9 +8,12 @@ using static GameScene;
 
 public class MapTests
 {
+    const int ArtLayer = 8;
+
     /// <summary>
     /// A fresh app and the map's scene objects that MainScene looks up by name (the "Art" world
-    /// seen by the main camera, which answers touches too, and the UI's rank button), then the page.
+    /// on its own layer, seen and touched through the main camera alone, and the UI's rank button),
+    /// then the page.
     /// A run after the first has the map's first-run flag cleared, as the first run leaves it; the
     /// map is loaded in a fresh app, or in the app as it is.
     /// </summary>
@@ -29,6 +32,8 @@ public class MapTests
         AddBox(uiRoot, "RankBtn", new Vector3(560f, 0f, 0f)).AddComponent<UIButton>();
         Camera.main.gameObject.AddComponent<UICamera>();
         Camera.main.depth = -1f;
+        Camera.main.cullingMask = 1 << ArtLayer;
+        UICamera.mainCamera.cullingMask = ~(1 << ArtLayer);
 
         GameObject art = new GameObject("Art");
         GameObject scroll = AddChild(art, "XMScrollView", Vector3.zero);
@@ -73,6 +78,11 @@ public class MapTests
             role.AddComponent<BoxCollider>();
             role.AddComponent<Animator>();
             role.AddComponent<XMNGUIEventDelegate>();
+        }
+
+        foreach (Transform part in art.GetComponentsInChildren<Transform>(true))
+        {
+            part.gameObject.layer = ArtLayer;
         }
 
         new GameObject("MainScene").AddComponent<MainScene>();
