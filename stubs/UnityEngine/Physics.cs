@@ -177,12 +177,13 @@ namespace UnityEngine
 
             var colliders = LiveColliders();
             var boxes = colliders.Select(c => c.bounds).ToList();
+            var bodies = colliders.Select(c => c.attachedRigidbody).ToList();
             var now = new HashSet<KeyValuePair<Collider, Collider>>();
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     Collider a = colliders[i], b = colliders[j];
-                    Rigidbody bodyA = a.attachedRigidbody, bodyB = b.attachedRigidbody;
+                    Rigidbody bodyA = bodies[i], bodyB = bodies[j];
                     if ((bodyA == null && bodyB == null) || bodyA == bodyB) continue;
                     if (boxes[i].Intersects(boxes[j])) now.Add(new KeyValuePair<Collider, Collider>(a, b));
                 }
