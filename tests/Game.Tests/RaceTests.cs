@@ -25,6 +25,7 @@ public class RaceTests
     static RunnerEntity AddRunner(GameObject manager, int index)
     {
         GameObject runner = AddChild(manager, "Runner_" + index, Vector3.zero);
+        runner.SetActive(false);
         GameObject horse = (GameObject)Object.Instantiate(Resources.Load("Entities/Character/Prefab/horse"));
         horse.name = "Horse";
         horse.transform.parent = runner.transform;
@@ -46,6 +47,7 @@ public class RaceTests
         entity.normalMaxSpeed = 200f;
         entity.quickPropSpeed = 280f;
         entity.slowSpeed = 50f;
+        runner.SetActive(true);
         return entity;
     }
 
@@ -185,5 +187,108 @@ public class RaceTests
         Assert.Equal("", GameProgressData.Instance.GetRaceBonusPointsState());
         Tap(GameObject.Find("ReturnBtn"));
         Assert.True(LoadingScene.IsLoading);
+    }
+
+    static void RunUntil(System.Func<bool> done)
+    {
+        for (int i = 0; i < 2000 && !done(); i++) EngineLoop.Tick(0.02f);
+        Assert.True(done());
+    }
+
+    [Fact]
+    public void TheFirstRaceTeachesThreeSwipesStoppingTheRunnersUntilEachIsMade()
+    {
+        Scene scene = Build(true);
+        RunnerEntity player = scene.Runners[0];
+        GameObject right = GameObject.Find("UI Root/NewbieTutorial").transform.Find("right").gameObject;
+        SkipToStart(scene);
+        Assert.False(scene.Pause.activeSelf);
+
+        // The high obstacle ahead on the player's lane: everyone stops and a right swipe is asked.
+        RunUntil(() => right.activeSelf);
+        float z = player.transform.position.z;
+        Wait(0.2f);
+        Assert.Equal(z, player.transform.position.z);
+        Assert.False(scene.Runners[1].GetSplineMotion().isRun);
+        Swipe(new Vector2(-200f, 0f));
+        Swipe(new Vector2(0f, 200f));
+        Assert.True(right.activeSelf);
+        Swipe(new Vector2(200f, 0f));
+        Assert.False(right.activeSelf);
+        Assert.True(scene.Runners[1].GetSplineMotion().isRun);
+
+        // Then two jumps over the obstacles of the new lane end the lesson.
+        GameObject up = right.transform.parent.Find("up").gameObject;
+        for (int i = 0; i < 2; i++)
+        {
+            RunUntil(() => up.activeSelf);
+            Swipe(new Vector2(0f, 200f));
+            Assert.False(up.activeSelf);
+        }
+        Assert.True(scene.Pause.activeSelf);
+        Assert.False(player.transform.Find("IntelligenceCollider").gameObject.activeSelf);
+    }
+
+    static GameObject Put(string name, float x, float z)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.position = new Vector3(x, 0f, z);
+        go.AddComponent<BoxCollider>().isTrigger = true;
+        return go;
+    }
+
+    [Fact]
+    public void PropsGiveTheirPowersForTheirTimeAndObstaclesSlowAnUnshieldedRunner()
+    {
+        Start();
+        GameObject art = new GameObject("Art");
+        GameObject quick = AddChild(art, "QuickEffect", Vector3.zero);
+        AddChild(quick, "QuickParticle", Vector3.zero).AddComponent<ParticleSystem>();
+        quick.SetActive(false);
+        RunnerEntity runner = AddRunner(art, 1);
+        runner.normalMaxSpeed = 25f;
+        runner.quickPropSpeed = 35f;
+        runner.slowSpeed = 5f;
+        Spline path = AddChild(art, "Path", Vector3.zero).AddComponent<Spline>();
+        for (int i = 0; i < 2; i++) path.splineNodesArray.Add(AddChild(path.gameObject, "Node" + i, new Vector3(0f, 0f, 2000f * i)).AddComponent<SplineNode>());
+        path.UpdateSpline();
+        SplineMotion motion = runner.GetSplineMotion();
+        motion.spline = path;
+        runner.SetCurSplinePathIndex(1);
+        runner.SetIntelligentModuleEnable(false);
+        int coins = 0;
+        runner.onChangeAttributes += (RunnerEntity sender, RunnerEntity.E_RunnerColliderEvent type, float value) => coins += (int)value;
+
+        // A magnet pulls in a coin of the next lane; a shield lets an obstacle pass.
+        foreach (string prop in new[] { "MagnetProp", "ShieldProp", "DevilProp", "QuickProp" }) Put(prop, prop == "QuickProp" ? 3f : 0f, prop == "QuickProp" ? 200f : 20f).AddComponent<RaceProp>();
+        Put("Coin", 3.7f, 60f).AddComponent<RaceCoin>();
+        Put("SurfaceObstacle_0", 0f, 100f).AddComponent<RaceObstacle>();
+        runner.StartRun();
+        RunUntil(() => runner.transform.position.z > 110f);
+        Assert.Equal(10, coins);
+        Assert.Equal(25f, motion.speed);
+        Assert.Null(GameObject.Find("SurfaceObstacle_0"));
+
+        // The devil turns the controls round.
+        runner.TurnLeft();
+        Wait(0.6f);
+        Assert.Equal(3f, motion.positionOffset.x, 3);
+
+        // The quick prop speeds the runner up for ten seconds.
+        RunUntil(() => quick.activeSelf);
+        Wait(1f);
+        Assert.Equal(35f, motion.speed);
+        RunUntil(() => !quick.activeSelf);
+        Wait(1.6f);
+        Assert.Equal(25f, motion.speed);
+
+        // Unshielded now, the runner is slowed by an obstacle and speeds up again.
+        float z = runner.transform.position.z + 20f;
+        Put("HighObstacle_0", 3f, z).AddComponent<RaceObstacle>();
+        RunUntil(() => GameObject.Find("HighObstacle_0") == null);
+        Wait(0.5f);
+        Assert.InRange(motion.speed, 5f, 6f);
+        Wait(1.6f);
+        Assert.Equal(25f, motion.speed);
     }
 }
