@@ -176,6 +176,7 @@ namespace UnityEngine
                     foreach (var body in go.m_Components.OfType<Rigidbody>().ToArray()) body.Step(Time.fixedDeltaTime);
 
             var colliders = LiveColliders();
+            var bodies = colliders.Select(c => c.attachedRigidbody).ToList();
             var boxes = colliders.Select(c => c.bounds).ToList();
             var bodies = colliders.Select(c => c.attachedRigidbody).ToList();
             var now = new HashSet<KeyValuePair<Collider, Collider>>();
