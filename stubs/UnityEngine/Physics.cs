@@ -178,7 +178,6 @@ namespace UnityEngine
             var colliders = LiveColliders();
             var bodies = colliders.Select(c => c.attachedRigidbody).ToList();
             var boxes = colliders.Select(c => c.bounds).ToList();
-            var bodies = colliders.Select(c => c.attachedRigidbody).ToList();
             var now = new HashSet<KeyValuePair<Collider, Collider>>();
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++)
