@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Destroys its particle effect once every particle system in it has stopped playing, so a
-/// one-shot effect cleans itself up. A looping effect stays until its parent goes.
+/// one-shot effect cleans itself up. A looping effect stays until its parent goes, and so does one
+/// put away (inactive) to be shown again.
 /// </summary>
 public class ParticleSystemDestroyer : MonoBehaviour
 {
@@ -20,6 +21,10 @@ public class ParticleSystemDestroyer : MonoBehaviour
 
     protected void OnCheckFinished()
     {
+        if (!gameObject.activeInHierarchy)
+        {
+            return;
+        }
         foreach (ParticleSystem ps in mParticleSystems)
         {
             if (ps != null && ps.isPlaying)
