@@ -66,26 +66,4 @@ public class DragTests
         Assert.Equal(1, clicks);
         Assert.Equal(new Vector3(-180f, 0f, 0f), boxes.transform.Find("RewardsBox_2").localPosition);
     }
-
-    [Fact]
-    public void ATrainingNodeHearsThePressOfItsIconThroughNGUIEventDelegate()
-    {
-        GameObject root = Start();
-        GameObject node = AddChild(root, "SingleTouchNode", Vector3.zero);
-        AddChild(node, "Halo", Vector3.zero);
-        GameObject icon = AddBox(node, "TouchIcon", Vector3.zero);
-        icon.AddComponent<UISprite>().spriteName = "TouchIcon_1";
-        icon.AddComponent<NGUIEventDelegate>();
-        SingleTouchNode touchNode = node.AddComponent<SingleTouchNode>();
-        GameObject graded = null;
-        TouchNodeManager.E_TouchGrade grade = TouchNodeManager.E_TouchGrade.eMiss;
-        touchNode.onTouchNodeCallback += (GameObject go, TouchNodeManager.E_TouchGrade g) => { graded = go; grade = g; };
-        touchNode.ShowNode(node.transform.position, 2);
-        EngineLoop.Tick(0.02f);
-
-        // Pressed at once, the halo is still three times the icon: a good touch, not a perfect one.
-        Touch(ScreenPoint(icon), TouchPhase.Began);
-        Assert.Equal(icon, graded);
-        Assert.Equal(TouchNodeManager.E_TouchGrade.eGood, grade);
-    }
 }

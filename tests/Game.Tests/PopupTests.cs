@@ -7,18 +7,15 @@ public class PopupTests
     [Fact]
     public void ADialogPopsUpAndItsButtonHidesItAndCallsBackBeforeItIsDestroyed()
     {
-        GameObject root = Start();
-        // The pause dialog as its prefab holds it: a panel with a Resume button.
-        GameObject dialogObj = AddChild(root, "PauseDialog", Vector3.zero);
-        UIPanel panel = dialogObj.AddComponent<UIPanel>();
-        GameObject resume = AddBox(dialogObj, "Resume", Vector3.zero);
-        PauseDialog dialog = dialogObj.AddComponent<PauseDialog>();
-        resume.AddComponent<UIButton>().onClick.Add(new EventDelegate(dialog, "OnButtonClick"));
+        Start();
         int chosen = -1;
-        dialog.clickCallback = (int value) => chosen = value;
         int shown = PopupBoxBase.PopupCount;
 
-        dialog.Show(null, PopupBoxBase.PopupMode.ScaleOutbackWithAlpha);
+        // The race's pause dialog, from its view.
+        PauseDialog.ShowDialog(null, (int value) => chosen = value);
+        PauseDialog dialog = Object.FindObjectOfType<PauseDialog>();
+        GameObject dialogObj = dialog.gameObject;
+        UIPanel panel = dialog.GetComponent<UIPanel>();
         Assert.Equal(shown + 1, PopupBoxBase.PopupCount);
         Assert.Equal(Vector3.zero, dialogObj.transform.localScale);
         Assert.Equal(0f, panel.alpha);
@@ -26,7 +23,7 @@ public class PopupTests
         Assert.Equal(Vector3.one, dialogObj.transform.localScale);
         Assert.Equal(1f, panel.alpha);
 
-        Tap(resume);
+        Tap(dialogObj.transform.Find("Resume").gameObject);
         Assert.Equal(shown, PopupBoxBase.PopupCount);
         Assert.Equal(-1, chosen);
         Wait(0.4f);

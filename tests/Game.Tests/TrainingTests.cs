@@ -167,4 +167,29 @@ public class TrainingTests
         Assert.True(nodes.GetTouchNodeManagerEnable());
         Assert.Equal(0.9f, scene.Hearts.value);
     }
+
+    [Fact]
+    public void ATapIsPerfectOnceTheHaloNearsItsIconAndAPairEndsWhenBothAreTapped()
+    {
+        GameObject root = Start();
+        DoubleTouchNode pair = WJUtils.InstantiatePrefab("Entities/P006/Prefab/DoubleTouchNode", root).GetComponent<DoubleTouchNode>();
+        string grades = "";
+        int ends = 0;
+        pair.onTouchNodeCallback += (GameObject icon, TouchNodeManager.E_TouchGrade grade) => grades += icon.name + ":" + grade + " ";
+        pair.onTouchNodeDestroy += (GameObject icon, TouchNodeManager.E_TouchGrade grade) => ends++;
+        pair.ShowNode(root.transform.TransformPoint(new Vector3(-200f, 0f, 0f)), root.transform.TransformPoint(new Vector3(200f, 0f, 0f)), 2);
+        GameObject first = pair.transform.Find("TouchIcon_0").gameObject;
+        Assert.Equal("TouchIcon_2", first.GetComponent<UISprite>().spriteName);
+        EngineLoop.Tick(0.02f);
+
+        // At once the halo is three times the icon: good. Two seconds on it is near its size: perfect.
+        Tap(first);
+        Assert.Equal("TouchIcon_0:eGood ", grades);
+        Assert.Equal(0, ends);
+        Wait(2f);
+        Tap(pair.transform.Find("TouchIcon_1").gameObject);
+        Assert.Equal("TouchIcon_0:eGood TouchIcon_1:ePerfect ", grades);
+        Assert.Equal(1, ends);
+        Assert.True(pair == null);
+    }
 }
