@@ -193,7 +193,7 @@ public class DressUpTests
     }
 
     [Fact]
-    public void TheDressesAndCoinsOfAPageComeBackAfterARestart()
+    public void TheDressesAndCoinsOfAPageComeBackAfterARestartAndTooFewCoinsBuyNothing()
     {
         BuildP001();
         Pick("Dress_02");
@@ -208,6 +208,15 @@ public class DressUpTests
         Assert.Equal(ScrollItem.State.Normal, Item("Dress_02").CurState);
         Assert.Equal(ScrollItem.State.Costed, Item("Dress_06").CurState);
         Assert.Equal(700, GameProgressData.Instance.GetCoins());
+
+        // With fewer coins than the price the low-coin tip shows, and nothing is bought or worn.
+        GameProgressData.Instance.SaveCoins(99);
+        Pick("Dress_06");
+        Assert.NotNull(Object.FindObjectOfType<CoinTipDialog>());
+        Assert.Equal(99, GameProgressData.Instance.GetCoins());
+        Assert.False(GameProgressData.Instance.IsPurchasedByCoin("Dress_06"));
+        Assert.Null(Worn("princess", "dress_10"));
+        Assert.NotNull(Worn("princess", "dress_07"));
     }
 
     [Fact]
