@@ -111,6 +111,8 @@ public class PhotoTests
         Wait(2.5f);
         Assert.True(GameObject.Find("P005Tip").GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("ShakeTip"));
         Assert.Null(Object.FindObjectOfType<SceneLockPanel>());
+        // The roles are in view, so the arrow that would point at them is hidden.
+        Assert.Equal(0f, Object.FindObjectOfType<Pointer>().GetComponent<UISprite>().alpha);
 
         // A pose is played and played no more when it is tapped again.
         TapItem(scene, "PrincessAni_02");

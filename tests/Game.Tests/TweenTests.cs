@@ -84,14 +84,8 @@ public class TweenTests
     public void TouchNodeHaloShrinksInASequenceThatPausesResumesAndReportsAMissAtItsEnd()
     {
         FreshEngine();
-        GameObject nodeObj = new GameObject("TouchNode");
-        GameObject halo = new GameObject("Halo");
-        halo.transform.parent = nodeObj.transform;
-        GameObject icon = new GameObject("TouchIcon");
-        icon.transform.parent = nodeObj.transform;
-        icon.AddComponent<UISprite>().spriteName = "icon_1";
-        icon.AddComponent<NGUIEventDelegate>();
-        SingleTouchNode node = nodeObj.AddComponent<SingleTouchNode>();
+        SingleTouchNode node = WJUtils.InstantiatePrefab("Entities/P006/Prefab/SingleTouchNode").GetComponent<SingleTouchNode>();
+        GameObject halo = node.transform.Find("Halo").gameObject;
         node.haloDuration = 1f;
         string grades = "";
         node.onTouchNodeCallback += (GameObject sender, TouchNodeManager.E_TouchGrade grade) => grades += grade;
