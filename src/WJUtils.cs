@@ -300,9 +300,12 @@ public static class WJUtils
         return NativePlatform.GetProductInfoList();
     }
 
+    /// <summary>
+    /// Whether the remove-ads product is owned, or everything ("GetAll"), as a NoAds lock counts it.
+    /// </summary>
     public static bool IsAdsRemoved()
     {
-        return NativePlatform.IsAdsRemoved();
+        return IsInAppPurchased(StoreTemplate.Tem("NoAds").IapId, StoreTemplate.Tem("GetAll").IapId);
     }
     #endregion
 

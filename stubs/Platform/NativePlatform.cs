@@ -65,12 +65,6 @@ namespace Platform
             onResult(tag, paid);
         }
 
-        /// <summary>The remove-ads purchase is never made here.</summary>
-        public static bool IsAdsRemoved()
-        {
-            return false;
-        }
-
         /// <summary>The store's product details (maps of productID, productPrice,
         /// productDescription): the store can't be reached, so none.</summary>
         public static List<object> GetProductInfoList()

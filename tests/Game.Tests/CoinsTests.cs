@@ -60,7 +60,7 @@ public class CoinsTests
     }
 
     [Fact]
-    public void TheCoinLabelCountsUpToTheBalanceStopsAt99999AndItsAddButtonOpensTheCoinStore()
+    public void TheCoinLabelCountsUpToTheBalanceStopsAt99999AndItsAddButtonOpensTheCoinStoreWhosePaidPackagesPay()
     {
         GameScene.Start();
         PlayerCoins counter = PlayerCoins.CreateCoinsLabel();
@@ -89,6 +89,13 @@ public class CoinsTests
         GameScene.Tap(store.StoreItems[1].gameObject);
         Assert.Contains("Purchase(" + StoreTemplate.Tem("Package_1").IapId + ")", NativePlatform.Calls);
         Assert.Equal(201800, Singleton<GameProgressData>.Instance.GetCoins());
+
+        // Paid on the phone, a package pays its coins: 300 for the first, 1000 for the second.
+        NativePlatform.PayNextPurchase();
+        GameScene.Tap(store.StoreItems[0].gameObject);
+        NativePlatform.PayNextPurchase();
+        GameScene.Tap(store.StoreItems[1].gameObject);
+        Assert.Equal(203100, Singleton<GameProgressData>.Instance.GetCoins());
         GameScene.Tap(store.gameObject.FindGameObjectByName("Close"));
         Run(25);
         Assert.Null(Object.FindObjectOfType<CoinStore>());

@@ -66,7 +66,7 @@ public class StoreTests
     }
 
     [Fact]
-    public void TheMainStoreListsEveryProductAndShowsTheBoughtMarkForWhatIsOwned()
+    public void TheMainStoreListsEveryProductShowsTheBoughtMarkForWhatIsOwnedAndAPaidGetAllPays300Coins()
     {
         Start();
         NativePlatform.MarkOwned(StoreTemplate.Tem("Spa").IapId);
@@ -83,10 +83,23 @@ public class StoreTests
             Assert.Equal(!bought, item.GetComponent<Collider>().enabled);
             Assert.Equal(StoreTemplate.Tem(item.name).Icon, item.GetComponent<UISprite>().spriteName);
         }
+
+        // Paid on the phone, GetAll pays 300 coins, tells the game and shows every product bought.
+        int coins = Singleton<GameProgressData>.Instance.GetCoins(), told = 0;
+        ED_Void onPurchased = () => told++;
+        Store.OnStorePurchasedCallback += onPurchased;
+        NativePlatform.PayNextPurchase();
+        Tap(store.StoreItems[0].gameObject);
+        Wait(0.1f);
+        Store.OnStorePurchasedCallback -= onPurchased;
+        Assert.Equal(1, told);
+        Assert.Equal(coins + 300, Singleton<GameProgressData>.Instance.GetCoins());
+        Assert.All(store.StoreItems, item => Assert.True(item.gameObject.FindGameObjectByName("Purchased").activeSelf));
+        Assert.False(store.StoreItems[0].GetComponent<Collider>().enabled);
     }
 
     [Fact]
-    public void ALockedPageOffersItsMiniStoreAndAVideoUnlockThatCountsNoVideoHereAndLiftsWhenBought()
+    public void ALockedPageOffersItsMiniStoreAndAVideoUnlockAndLiftsWhenBought()
     {
         Start();
         int lifted = 0;
@@ -99,25 +112,7 @@ public class StoreTests
         Assert.Equal("Spa", Assert.Single(store.StoreItems).name);
         Tap(store.gameObject.FindGameObjectByName("Close"));
         Wait(0.5f);
-        GameObject getFree = panel.gameObject.FindGameObjectByName("getfree");
-        Assert.True(getFree.activeSelf);
-
-        // The page needs 15 watched videos; none is ever ready here, so the count stays at 0 and
-        // the panel waits for one instead of offering to watch or to get the page.
-        Tap(getFree);
-        Wait(1.5f);
-        GameObject getFreePanel = Object.FindObjectOfType<GetFreePanel>().gameObject;
-        Assert.Equal("Permanently get the game - Horse Bath", Find<UILabel>(getFreePanel, "UnlockLabel").text);
-        Assert.Equal("0/15", Find<UILabel>(getFreePanel, "Times").text);
-        Assert.Equal(0f, Find<UISprite>(getFreePanel, "schedule").fillAmount);
-        Assert.True(getFreePanel.FindGameObjectByName("connecting").activeSelf);
-        Assert.False(getFreePanel.FindGameObjectByName("watch").activeSelf);
-        Assert.False(getFreePanel.FindGameObjectByName("get").activeSelf);
-        Tap(getFreePanel.FindGameObjectByName("Close"));
-        Wait(0.5f);
-        Assert.Null(Object.FindObjectOfType<GetFreePanel>());
-        Assert.False(GetFreePanel.IsUnlock("P003"));
-        Assert.False(Common.IsSpaPurchased());
+        Assert.True(panel.gameObject.FindGameObjectByName("getfree").activeSelf);
         Wait(2f);
         Assert.Equal(0, lifted);
 
@@ -126,5 +121,76 @@ public class StoreTests
         Wait(1.5f);
         Assert.Equal(1, lifted);
         Assert.True(panel == null);
+    }
+
+    [Fact]
+    public void ALockedPageUnlocksOnceItsCountOfVideosIsWatchedAndGetSpendsOnlyThatCount()
+    {
+        Start();
+        int lifted = 0, got = 0;
+        SceneLockPanel panel = SceneLockPanel.Popup("P003", Store.StoreType.Spa);
+        panel.eventCallBack += () => lifted++;
+        ED_Void onGet = () => got++;
+        GetFreePanel.OnGetFreeCallback += onGet;
+        try
+        {
+            Wait(1.1f);
+            Tap(Object.FindObjectOfType<Store>().gameObject.FindGameObjectByName("Close"));
+            Wait(0.5f);
+            Tap(panel.gameObject.FindGameObjectByName("getfree"));
+            Wait(0.5f);
+
+            // The page needs 15 watched videos; with none ready the panel waits for one.
+            GameObject getFree = Object.FindObjectOfType<GetFreePanel>().gameObject;
+            Assert.Equal("Permanently get the game - Horse Bath", Find<UILabel>(getFree, "UnlockLabel").text);
+            Assert.Equal("0/15", Find<UILabel>(getFree, "Times").text);
+            Assert.True(getFree.FindGameObjectByName("connecting").activeSelf);
+            GameObject watch = getFree.FindGameObjectByName("watch"), get = getFree.FindGameObjectByName("get");
+            Assert.False(watch.activeSelf);
+
+            // A video ready shows Watch at the next check; watched, it counts one.
+            NativePlatform.LoadRewardVideo();
+            Wait(1f);
+            Assert.True(watch.activeSelf);
+            Tap(watch);
+            Wait(0.4f);
+            Assert.Equal("1/15", Find<UILabel>(getFree, "Times").text);
+            Assert.Equal(1f / 15f, Find<UISprite>(getFree, "schedule").fillAmount, 3);
+            Assert.False(watch.activeSelf);
+
+            // The fifteenth watched video shows Get instead of Watch, which gets the page and spends the 15.
+            for (int i = 0; i < 14; i++) NativePlatform.LoadRewardVideo();
+            Wait(1f);
+            for (int i = 0; i < 14; i++) Tap(watch);
+            Wait(0.4f);
+            Assert.Equal("15/15", Find<UILabel>(getFree, "Times").text);
+            Assert.Equal(1f, Find<UISprite>(getFree, "schedule").fillAmount, 3);
+            Assert.False(watch.activeSelf);
+            Assert.True(get.activeSelf);
+            Assert.False(GetFreePanel.IsUnlock("P003"));
+            Tap(get);
+            Wait(1.5f);
+            Assert.Equal(1, got);
+            Assert.True(GetFreePanel.IsUnlock("P003"));
+            Assert.True(Common.IsSpaPurchased());
+            Assert.Equal(0, PlayerPrefs.GetInt("GETFREE_VIDEO_TIMES"));
+            Assert.Null(Object.FindObjectOfType<GetFreePanel>());
+            Assert.Equal(1, lifted);
+            Assert.True(panel == null);
+
+            // The count is shared by the pages: 17 saved offer Get at once, with no video ready, and 2 are kept.
+            PlayerPrefs.SetInt("GETFREE_VIDEO_TIMES", 17);
+            GetFreePanel.Popup("P005");
+            Wait(0.5f);
+            getFree = Object.FindObjectOfType<GetFreePanel>().gameObject;
+            Assert.Equal("15/15", Find<UILabel>(getFree, "Times").text);
+            Tap(getFree.FindGameObjectByName("get"));
+            Assert.True(GetFreePanel.IsUnlock("P005"));
+            Assert.Equal(2, PlayerPrefs.GetInt("GETFREE_VIDEO_TIMES"));
+        }
+        finally
+        {
+            GetFreePanel.OnGetFreeCallback -= onGet;
+        }
     }
 }
