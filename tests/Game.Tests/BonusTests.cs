@@ -64,12 +64,16 @@ public class BonusTests
         Wait(3f);
         Assert.Null(Dialog<BonusExplainDialog>());
 
-        // A point already earned is not earned again.
+        // A point already earned is not earned again, and its page has no Go button in the list.
         Assert.False(Singleton<GameProgressData>.Instance.ChangeRaceBonusPointsState((int)PageNumber.P005));
         BonusExplainDialog.ShowDialog(PageNumber.P005, Vector3.zero);
         Wait(5.5f);
         Assert.Equal("7|1,8|1,10|0", State);
         Assert.Null(Dialog<BonusExplainDialog>());
+        BonusPointsDialog.ShowDialog(null);
+        Wait(0.5f);
+        Assert.Equal(new[] { false, false, true }, Enumerable.Range(0, 3).Select(i => Dialog<BonusPointsDialog>().transform.Find("Item_" + i + "/Go").GetComponent<Collider>().enabled));
+        Object.Destroy(Dialog<BonusPointsDialog>());
 
         // Once the race has used the points the list is empty, and the next dialog draws three
         // pages; the race is among them only where the spa is bought.
