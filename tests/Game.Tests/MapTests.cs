@@ -11,11 +11,10 @@ public class MapTests
     const int ArtLayer = 8;
 
     /// <summary>
-    /// A fresh app and the map's scene objects that MainScene looks up by name (the "Art" world
-    /// on its own layer, seen and touched through the main camera alone, and the UI's rank button),
-    /// then the page.
-    /// A run after the first has the map's first-run flag cleared, as the first run leaves it; the
-    /// map is loaded in a fresh app, or in the app as it is.
+    /// The map's scene objects that MainScene looks up by name (the "Art" world on its own layer,
+    /// seen and touched through the main camera alone, and the UI's rank button), then the page; in
+    /// a fresh app or in the app as it is. A run after the first has the map's first-run flag
+    /// cleared, as the first run leaves it.
     /// </summary>
     internal static GameObject StartMap(bool firstRun, bool freshApp = true)
     {
