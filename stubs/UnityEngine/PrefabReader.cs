@@ -1,5 +1,5 @@
 // Stand-in of the Unity engine, written for this game: reads a shipped prefab, in this project's
-// text form (see PLAN.md), into a hierarchy of asset objects that lie outside the scene:
+// text form (see README.md), into a hierarchy of asset objects that lie outside the scene:
 //   Name [inactive, layer = N, tag = T]: Component { member = value; ... }, Component, ...
 // one object a line, two spaces of indentation a level, the first object the root. Members are
 // public or [SerializeField] fields or public settable properties; values are numbers, true/false,
