@@ -1,13 +1,10 @@
 // Replacement of NGUI's UITweener for this project, written from the game's tweens (TweenPosition,
 // TweenScale): while enabled it moves from its start to its end over duration seconds of game time,
-// once (then it disables itself), over and over, or back and forth.
+// once, then it disables itself.
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
-    public enum Style { Once, Loop, PingPong }
-
-    public Style style = Style.Once;
     public float duration = 1f;
 
     private float mTime;
@@ -17,15 +14,8 @@ public abstract class UITweener : MonoBehaviour
         mTime += Time.deltaTime;
         float t = duration > 0f ? mTime / duration : 1f;
         // How far along the tween is, from 0 at the start to 1 at the end.
-        float factor;
-        if (style == Style.Once)
-            factor = Mathf.Min(t, 1f);
-        else if (style == Style.Loop)
-            factor = t - Mathf.Floor(t);
-        else
-            factor = 1f - Mathf.Abs(t % 2f - 1f);
-        OnUpdate(factor);
-        if (style == Style.Once && t >= 1f)
+        OnUpdate(Mathf.Min(t, 1f));
+        if (t >= 1f)
         {
             mTime = 0f;
             enabled = false;

@@ -1,6 +1,6 @@
 // Stand-in of the Unity engine, written for this game: the animation players. No animation clip
-// or controller is shipped, so nothing moves; they keep the state that they were asked to play,
-// its time, and their parameters, and the state machine behaviours hear of state changes.
+// or controller is shipped, so nothing moves; the Animator keeps the state that it was asked to
+// play, its time, and its parameters, and its state machine behaviours hear of state changes.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -16,10 +16,9 @@ namespace UnityEngine
         public float time { get; set; }
     }
 
-    /// <summary>The old animation player: the clip asked for and its wrap mode.</summary>
+    /// <summary>The old animation player: its clips' states and its wrap mode; it plays nothing.</summary>
     public class Animation : Behaviour
     {
-        string m_Playing;
         readonly Dictionary<string, AnimationState> m_States = new Dictionary<string, AnimationState>();
 
         [field: SerializeField] public AnimationClip clip { get; set; }
@@ -36,13 +35,11 @@ namespace UnityEngine
         }
 
         [field: SerializeField] public WrapMode wrapMode { get; set; }
-        public bool isPlaying { get { return m_Playing != null; } }
-        public bool IsPlaying(string name) { return m_Playing == name; }
 
-        public bool Play() { m_Playing = ""; return true; }
-        public bool Play(string animation) { m_Playing = animation; return true; }
-        public void CrossFade(string animation, float fadeLength = 0.3f) { m_Playing = animation; }
-        public void Stop() { m_Playing = null; }
+        public bool Play() { return true; }
+        public bool Play(string animation) { return true; }
+        public void CrossFade(string animation, float fadeLength = 0.3f) { }
+        public void Stop() { }
     }
 
     public struct AnimatorStateInfo

@@ -2,7 +2,7 @@
 // a source keeps its settings and whether it was asked to play.
 namespace UnityEngine
 {
-    public enum AudioRolloffMode { Logarithmic = 0, Linear = 1 }
+    public enum AudioRolloffMode { Linear = 1 }
 
     public class AudioClip : Object { }
 

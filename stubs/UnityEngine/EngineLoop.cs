@@ -88,7 +88,7 @@ namespace UnityEngine
             PlayerPrefs.Load();
         }
 
-        /// <summary>Input.GetKeyDown is true during the next frame, Input.GetKeyUp during the frame after it.</summary>
+        /// <summary>The key is down during the next frame; Input.GetKeyUp is true during the frame after it.</summary>
         public static void PressKey(KeyCode key) { Input.s_KeysDown.Add(key); }
 
         /// <summary>

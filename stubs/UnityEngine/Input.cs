@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum KeyCode { None = 0, Escape = 27 }
+    public enum KeyCode { Escape = 27 }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
@@ -33,12 +33,10 @@ namespace UnityEngine
         internal static Dictionary<int, Vector2> s_FramePositions = new Dictionary<int, Vector2>();
         static readonly Gyroscope s_Gyro = new Gyroscope();
 
-        public static bool GetKeyDown(KeyCode key) { return s_KeysDown.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return s_KeysUp.Contains(key); }
 
         public static int touchCount { get { return s_Touches.Count; } }
         public static Touch GetTouch(int index) { return s_Touches[index]; }
-        public static Touch[] touches { get { return s_Touches.ToArray(); } }
         public static Gyroscope gyro { get { return s_Gyro; } }
 
         /// <summary>EngineLoop.SetTouch: the touch as the next frame sees it.</summary>

@@ -18,11 +18,9 @@ namespace UnityEngine
         static string FilePath { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt"); } }
 
         public static void SetInt(string key, int value) { s_Values[key] = value; }
-        public static void SetFloat(string key, float value) { s_Values[key] = value; }
         public static void SetString(string key, string value) { s_Values[key] = value ?? ""; }
 
         public static int GetInt(string key, int defaultValue = 0) { return Get(key, defaultValue); }
-        public static float GetFloat(string key, float defaultValue = 0f) { return Get(key, defaultValue); }
         public static string GetString(string key, string defaultValue = "") { return Get(key, defaultValue); }
 
         static T Get<T>(string key, T defaultValue)
@@ -33,15 +31,14 @@ namespace UnityEngine
 
         public static void DeleteKey(string key) { s_Values.Remove(key); }
 
-        /// <summary>One line a key: its kind (i, f or s), the key and the value, tab-separated and escaped.</summary>
+        /// <summary>One line a key: its kind (i or s), the key and the value, tab-separated and escaped.</summary>
         public static void Save()
         {
             var text = new StringBuilder();
             foreach (var pair in s_Values)
             {
-                string kind = pair.Value is int ? "i" : pair.Value is float ? "f" : "s";
-                string value = pair.Value is float ? ((float)pair.Value).ToString("R", CultureInfo.InvariantCulture) : pair.Value.ToString();
-                text.Append(kind).Append('\t').Append(Escape(pair.Key)).Append('\t').Append(Escape(value)).Append('\n');
+                string kind = pair.Value is int ? "i" : "s";
+                text.Append(kind).Append('\t').Append(Escape(pair.Key)).Append('\t').Append(Escape(pair.Value.ToString())).Append('\n');
             }
             Directory.CreateDirectory(Application.persistentDataPath);
             File.WriteAllText(FilePath, text.ToString());
@@ -58,7 +55,6 @@ namespace UnityEngine
                 if (parts.Length != 3) continue;
                 string key = Unescape(parts[1]), value = Unescape(parts[2]);
                 if (parts[0] == "i") s_Values[key] = int.Parse(value, CultureInfo.InvariantCulture);
-                else if (parts[0] == "f") s_Values[key] = float.Parse(value, CultureInfo.InvariantCulture);
                 else s_Values[key] = value;
             }
         }

@@ -78,8 +78,6 @@ namespace UnityEngine
         [SerializeField] Material[] m_Materials = new Material[0];
         bool m_OwnMaterials;   // the materials were copied for this renderer alone
 
-        [field: SerializeField] public bool enabled { get; set; } = true;
-
         public Material sharedMaterial
         {
             get { return m_Materials.FirstOrDefault(); }

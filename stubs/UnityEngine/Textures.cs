@@ -11,7 +11,7 @@ namespace UnityEngine
 
     public enum RenderTextureFormat { ARGB32 = 0 }
 
-    public enum WrapMode { Default = 0, Once = 1, Loop = 2 }
+    public enum WrapMode { Loop = 2 }
 
     public class Texture : Object
     {
