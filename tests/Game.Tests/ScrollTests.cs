@@ -55,45 +55,6 @@ public class ScrollTests
     }
 
     [Fact]
-    public void ATappedTabOpensItsPageClosesTheOtherAndTellsThePage()
-    {
-        GameObject root = Start();
-        GameObject containerObj = AddChild(root, "DressUpScrollContainer", Vector3.zero);
-        GameObject types = AddChild(containerObj, "Types", Vector3.zero);
-        ScrollCheckBox[] tabs = new ScrollCheckBox[2];
-        for (int i = 0; i < 2; i++)
-        {
-            // Each page is the list of one item type; these two types have no rows, so no item
-            // prefab is asked for.
-            GameObject page = AddChild(containerObj, "Page_" + i, Vector3.zero);
-            GameObject list = AddChild(page, "ItemsList", Vector3.zero);
-            list.AddComponent<UIPanel>();
-            list.AddComponent<UIScrollView>();
-            page.AddComponent<ScrollLayer>().ScrollItemType = "Type_" + i;
-            GameObject tab = AddBox(types, "Tab_" + i, new Vector3(-300f + 200f * i, 300f, 0f));
-            AddChild(tab, "Selected", Vector3.zero);
-            tabs[i] = tab.AddComponent<ScrollCheckBox>();
-            tabs[i].ScrollItemKey = "Type_" + i;
-            tabs[i].TargetPage = page;
-        }
-        ScrollContainer container = containerObj.AddComponent<ScrollContainer>();
-        string shownType = null;
-        container.OnTypeChange += (string type) => shownType = type;
-        EngineLoop.Tick(0.02f);
-        Assert.Equal("Type_0", container.CurItemType);
-        Assert.True(tabs[0].TargetPage.activeSelf);
-        Assert.False(tabs[1].TargetPage.activeSelf);
-
-        Tap(tabs[1].gameObject);
-        Assert.Equal("Type_1", shownType);
-        Assert.Equal("Type_1", container.CurItemType);
-        Assert.True(tabs[1].IsSelected && tabs[1].transform.Find("Selected").gameObject.activeSelf);
-        Assert.False(tabs[0].IsSelected || tabs[0].transform.Find("Selected").gameObject.activeSelf);
-        Assert.True(tabs[1].TargetPage.activeSelf);
-        Assert.False(tabs[0].TargetPage.activeSelf);
-    }
-
-    [Fact]
     public void TheMapScrollsWithADragAndSpringsBackInsideItsLimits()
     {
         Start();

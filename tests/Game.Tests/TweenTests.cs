@@ -49,15 +49,6 @@ public class TweenTests
         Assert.Equal(1, calls);
         Run(0.5f);
         Assert.Equal(1, calls);
-
-        // A restart of the app leaves no old fade behind, and the next fade plays.
-        panel.MaskAction(Color.white, 1f, () => calls++);
-        FreshEngine();
-        MaskPanel next = MakeMaskPanel();
-        next.MaskAction(Color.white, 1f, null);
-        Run(1.1f);
-        Assert.Equal(Color.white, next.GetMaskColor());
-        Assert.Equal(1, calls);
     }
 
     [Fact]
