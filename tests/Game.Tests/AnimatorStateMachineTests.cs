@@ -1,3 +1,4 @@
+// Tests of the home page's animator state machine behaviour (MainPageAnimatorStateMachine).
 using System.IO;
 using UnityEngine;
 using Xunit;

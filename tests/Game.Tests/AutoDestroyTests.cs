@@ -1,3 +1,4 @@
+// Tests of WJAutoDestroy, which destroys its object once its delay has passed.
 using System.IO;
 using UnityEngine;
 using Xunit;

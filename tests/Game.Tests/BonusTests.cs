@@ -1,3 +1,5 @@
+// Tests of the race bonus points: the map's points building, the bonus pages it lists and the
+// points they earn.
 using System.Collections.Generic;
 using System.Linq;
 using Platform;

@@ -1,3 +1,5 @@
+// Tests of the coins: flying coins and hearts, the coin label and the coin store, and the low-coin
+// tip.
 using System.IO;
 using System.Linq;
 using Platform;

@@ -1,3 +1,4 @@
+// Tests of DragObject's taps and drags, on the sign-in's reward boxes.
 using UnityEngine;
 using Xunit;
 using static GameScene;

@@ -1,3 +1,5 @@
+// Tests of the princess's and the horse's dress-up pages (P001, P002) and of the dresses kept
+// across a restart.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;

@@ -1,3 +1,4 @@
+// Tests of the feeding page (P004).
 using UnityEngine;
 using Xunit;
 using static GameScene;

@@ -1,3 +1,4 @@
+// Tests of the home page (MainPage).
 using Platform;
 using UnityEngine;
 using UnityEngine.SceneManagement;

@@ -1,3 +1,5 @@
+// Tests of the map (MainScene); its scene is also built by the sign-in, survey, rank and bonus
+// tests.
 using System;
 using System.Linq;
 using Platform;

@@ -1,3 +1,4 @@
+// Tests of the pages' switch and scene tips and of the map's pop-up menu.
 using System.Collections.Generic;
 using Platform;
 using UnityEngine;

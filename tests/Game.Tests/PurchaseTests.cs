@@ -1,3 +1,5 @@
+// Tests of the purchase checks (Common.Is*Purchased) over the billing stand-in, which answers
+// unpaid.
 using System.IO;
 using Platform;
 using Xunit;

@@ -1,3 +1,4 @@
+// Tests of the ranking dialog: the player's row and the rank tiers.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

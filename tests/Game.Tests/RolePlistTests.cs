@@ -1,3 +1,4 @@
+// Tests of a role's outfit written to and read back from role.plist.
 using System.IO;
 using UnityEngine;
 using Xunit;

@@ -1,3 +1,4 @@
+// Tests of the home page roles' random idle animations (MainPageRandomIdle).
 using System;
 using System.IO;
 using UnityEngine;

@@ -1,3 +1,4 @@
+// Tests of a scroll list's item (ScrollItem) and of the map's scroll view (XMScrollview).
 using UnityEngine;
 using Xunit;
 using static GameScene;

@@ -1,3 +1,4 @@
+// Tests of the daily sign-in: its day rules, its boxes and its reward draws.
 using System;
 using System.Linq;
 using Platform;

@@ -1,3 +1,4 @@
+// Tests of a page's photo button: the capture with its water mark, its view and the album.
 using System.Linq;
 using Platform;
 using UnityEngine;

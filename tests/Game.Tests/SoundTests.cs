@@ -1,3 +1,4 @@
+// Tests of the sound switch and of the texts in the phone's language.
 using System.IO;
 using UnityEngine;
 using Xunit;

@@ -1,3 +1,4 @@
+// Tests of the spa page (P003); its scene is also built by the stable's tests.
 using System.Linq;
 using Platform;
 using UnityEngine;

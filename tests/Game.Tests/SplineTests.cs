@@ -1,3 +1,4 @@
+// Tests of SplineMotion, which carries an object along a Spline.
 using System;
 using System.IO;
 using UnityEngine;

@@ -1,3 +1,4 @@
+// Tests of the stable cleaning page (P008) and of the lock panels of the pages not bought.
 using Platform;
 using UnityEngine;
 using Xunit;

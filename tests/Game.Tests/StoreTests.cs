@@ -1,3 +1,4 @@
+// Tests of the store, the locks of items and pages, and the unlock by reward videos.
 using System.Linq;
 using Platform;
 using UnityEngine;

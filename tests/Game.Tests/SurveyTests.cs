@@ -1,3 +1,4 @@
+// Tests of the first map's gender and age surveys.
 using Platform;
 using UnityEngine;
 using Xunit;

@@ -1,3 +1,5 @@
+// Tests of the game's tables: each sign-in reward and each scroll list row resolves to what it
+// names.
 using System;
 using System.Collections.Generic;
 using System.IO;

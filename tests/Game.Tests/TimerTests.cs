@@ -1,3 +1,4 @@
+// Tests of Timer, which calls back once its delay has passed.
 using System.IO;
 using UnityEngine;
 using Xunit;

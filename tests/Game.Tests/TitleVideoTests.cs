@@ -1,3 +1,4 @@
+// Tests of the intro video page (TitleVideo).
 using System.Collections.Generic;
 using MMT;
 using Platform;

@@ -1,3 +1,4 @@
+// Tests of XMNGUIEventDelegate's taps, double taps and drags.
 using UnityEngine;
 using Xunit;
 using static GameScene;

@@ -1,3 +1,4 @@
+// Tests of the training page (P006): the levels, the graded taps and the retries.
 using UnityEngine;
 using Xunit;
 using static GameScene;

@@ -1,3 +1,5 @@
+// Tests of the game's tweens: the mask's fade, the spline's speed, the touch node's halo and the
+// tray's finger hint.
 using System;
 using System.IO;
 using DG.Tweening;
