@@ -6,7 +6,7 @@ using UnityEngine;
 
 public class UIAnchor : MonoBehaviour
 {
-    public enum Side { BottomLeft, Left, TopLeft, Top, TopRight, Right, BottomRight, Bottom, Center }
+    public enum Side { BottomLeft, TopLeft, Top, TopRight, Right, BottomRight, Bottom, Center }
 
     public Side side = Side.Center;
     public Vector2 pixelOffset = Vector2.zero;
@@ -29,7 +29,6 @@ public class UIAnchor : MonoBehaviour
         switch (side)
         {
             case Side.BottomLeft: return new Vector2(0f, 0f);
-            case Side.Left: return new Vector2(0f, 0.5f);
             case Side.TopLeft: return new Vector2(0f, 1f);
             case Side.Top: return new Vector2(0.5f, 1f);
             case Side.TopRight: return new Vector2(1f, 1f);

@@ -27,7 +27,6 @@ namespace UnityEngine
             Time.s_DeltaTime = deltaTime;
             Time.s_Time += deltaTime;
             Time.s_FrameCount++;
-            Input.BeginFrame();
 
             foreach (var script in LiveScripts()) if (!script.m_Started && script.m_Live) script.RunStart();
 

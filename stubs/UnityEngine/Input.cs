@@ -14,7 +14,6 @@ namespace UnityEngine
         public int fingerId { get; set; }
         public Vector2 position { get; set; }
         public Vector2 deltaPosition { get; set; }
-        public float deltaTime { get; set; }
         public TouchPhase phase { get; set; }
     }
 
@@ -48,17 +47,6 @@ namespace UnityEngine
             int index = s_Touches.FindIndex(t => t.fingerId == fingerId);
             if (index >= 0) s_Touches[index] = touch;
             else s_Touches.Add(touch);
-        }
-
-        /// <summary>At the start of a frame the touches get the frame's length.</summary>
-        internal static void BeginFrame()
-        {
-            for (int i = 0; i < s_Touches.Count; i++)
-            {
-                var t = s_Touches[i];
-                t.deltaTime = Time.s_DeltaTime;
-                s_Touches[i] = t;
-            }
         }
 
         /// <summary>After a frame: a key pressed in it is released, ended touches go, the others stand still.</summary>

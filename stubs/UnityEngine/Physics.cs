@@ -72,12 +72,11 @@ namespace UnityEngine
 
     public class SphereCollider : Collider
     {
-        [field: SerializeField] public Vector3 center { get; set; }
         [field: SerializeField] public float radius { get; set; } = 0.5f;
 
         internal override bool GetLocalBox(out Bounds box)
         {
-            box = new Bounds(center, Vector3.one * radius * 2f);
+            box = new Bounds(Vector3.zero, Vector3.one * radius * 2f);
             return true;
         }
     }

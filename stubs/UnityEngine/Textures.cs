@@ -116,16 +116,11 @@ namespace UnityEngine
     {
         public static WebCamDevice[] devices { get { return new WebCamDevice[0]; } }
 
-        public WebCamTexture(string deviceName, int requestedWidth, int requestedHeight, int requestedFPS)
-        {
-            this.deviceName = deviceName;
-        }
+        public WebCamTexture(string deviceName, int requestedWidth, int requestedHeight, int requestedFPS) { }
 
-        public string deviceName { get; set; }
         public int videoRotationAngle { get { return 0; } }
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
+        public void Play() { }
+        public void Stop() { }
     }
 
     public sealed class GUILayer : Behaviour { }
