@@ -19,19 +19,8 @@ public class DressUpTests
         GameObject tabs = AddChild(list, "Types", Vector3.zero);
         for (int i = 0; i < types.Length; i++)
         {
-            // The layer's fields are set before it wakes, as the scene holds them.
-            GameObject page = AddChild(list, types[i], Vector3.zero);
-            page.SetActive(false);
-            GameObject items = AddChild(page, "ItemsList", Vector3.zero);
-            items.AddComponent<UIPanel>();
-            items.AddComponent<UIScrollView>().movement = UIScrollView.Movement.Horizontal;
-            ScrollLayer layer = page.AddComponent<ScrollLayer>();
-            layer.ScrollItemPrefabPath = "UI/Utils/ScrollItem";
-            layer.ScrollItemType = types[i];
-            layer.ItemOffset = new Vector3(-550f, 0f, 0f);
-            layer.ItemSpace = 110f;
-            layer.ItemDragValue = new Vector2(60f, 60f);
-            page.SetActive(true);
+            GameObject page = AddScrollLayer(list, types[i], UIScrollView.Movement.Horizontal,
+                new Vector3(-550f, 0f, 0f), 110f, new Vector2(60f, 60f));
             ScrollCheckBox tab = AddBox(tabs, "Tab_" + types[i], new Vector3(-550f + 110f * i, 120f, 0f)).AddComponent<ScrollCheckBox>();
             tab.ScrollItemKey = types[i];
             tab.TargetPage = page;

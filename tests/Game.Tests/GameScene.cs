@@ -56,6 +56,28 @@ internal static class GameScene
         return go;
     }
 
+    /// <summary>
+    /// A list page of shipped items as a scene holds it: the page with its "ItemsList" scroll view
+    /// and a ScrollLayer of that item type, whose fields are set before it wakes.
+    /// </summary>
+    public static GameObject AddScrollLayer(GameObject parent, string type, UIScrollView.Movement movement,
+        Vector3 itemOffset, float itemSpace, Vector2 itemDragValue)
+    {
+        GameObject page = AddChild(parent, type, Vector3.zero);
+        page.SetActive(false);
+        GameObject items = AddChild(page, "ItemsList", Vector3.zero);
+        items.AddComponent<UIPanel>();
+        items.AddComponent<UIScrollView>().movement = movement;
+        ScrollLayer layer = page.AddComponent<ScrollLayer>();
+        layer.ScrollItemPrefabPath = "UI/Utils/ScrollItem";
+        layer.ScrollItemType = type;
+        layer.ItemOffset = itemOffset;
+        layer.ItemSpace = itemSpace;
+        layer.ItemDragValue = itemDragValue;
+        page.SetActive(true);
+        return page;
+    }
+
     /// <summary>A child with a 100 x 100 collider, for touches to hit.</summary>
     public static GameObject AddBox(GameObject parent, string name, Vector3 localPos)
     {

@@ -39,18 +39,8 @@ public class PhotoTests
         GameObject tabs = AddChild(list, "Types", Vector3.zero);
         for (int i = 0; i < Types.Length; i++)
         {
-            GameObject page = AddChild(list, Types[i], Vector3.zero);
-            page.SetActive(false);
-            GameObject items = AddChild(page, "ItemsList", Vector3.zero);
-            items.AddComponent<UIPanel>();
-            items.AddComponent<UIScrollView>().movement = UIScrollView.Movement.Vertical;
-            ScrollLayer layer = page.AddComponent<ScrollLayer>();
-            layer.ScrollItemPrefabPath = "UI/Utils/ScrollItem";
-            layer.ScrollItemType = Types[i];
-            layer.ItemOffset = new Vector3(0f, 250f, 0f);
-            layer.ItemSpace = 100f;
-            layer.ItemDragValue = new Vector2(60f, 60f);
-            page.SetActive(true);
+            GameObject page = AddScrollLayer(list, Types[i], UIScrollView.Movement.Vertical,
+                new Vector3(0f, 250f, 0f), 100f, new Vector2(60f, 60f));
             ScrollCheckBox tab = AddBox(tabs, "Tab_" + Types[i], new Vector3(-100f, 250f - 100f * i, 0f)).AddComponent<ScrollCheckBox>();
             tab.ScrollItemKey = Types[i];
             tab.TargetPage = page;

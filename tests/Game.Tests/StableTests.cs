@@ -80,17 +80,7 @@ public class StableTests
             }
             if (lists[i] != null)
             {
-                GameObject layer = AddChild(tray, lists[i], Vector3.zero);
-                layer.SetActive(false);
-                GameObject items = AddChild(layer, "ItemsList", Vector3.zero);
-                items.AddComponent<UIPanel>();
-                items.AddComponent<UIScrollView>().movement = UIScrollView.Movement.Horizontal;
-                ScrollLayer scrollLayer = layer.AddComponent<ScrollLayer>();
-                scrollLayer.ScrollItemPrefabPath = "UI/Utils/ScrollItem";
-                scrollLayer.ScrollItemType = lists[i];
-                scrollLayer.ItemOffset = new Vector3(-400f, 0f, 0f);
-                scrollLayer.ItemSpace = 120f;
-                layer.SetActive(true);
+                AddScrollLayer(tray, lists[i], UIScrollView.Movement.Horizontal, new Vector3(-400f, 0f, 0f), 120f, Vector2.zero);
             }
             tray.AddComponent<P008TrayContainer>().mTargetFingerPosObj = horse;
         }
