@@ -39,9 +39,9 @@ public class SwitchSceneTip : PopupBoxBase
         {
             if (curGame)
             {
-                // P001 goes to P005, every other page goes to P004; nothing happens if no game was
+                // P001 goes to P002, every other page goes to P001; nothing happens if no game was
                 // given.
-                curGame.GotoScene(curPage == PageNumber.P001 ? PageNumber.P005.ToString() : PageNumber.P004.ToString(), "LoadingScene");
+                curGame.GotoScene(curPage == PageNumber.P001 ? PageNumber.P002.ToString() : PageNumber.P001.ToString(), "LoadingScene");
             }
         }
         else if (btnName == "Cancel")

@@ -250,11 +250,11 @@ public static class WJUtils
     }
 
     /// <summary>
-    /// Has the phone keep the picture in its photo album.
+    /// Hands the phone the picture, as a PNG, to keep in the game's album folder.
     /// </summary>
     public static void SaveToAlbum(Texture2D picture)
     {
-        NativePlatform.Send("SaveToAlbum", picture.width + "x" + picture.height);
+        NativePlatform.SaveToAlbum(picture.EncodeToPNG(), Common.SAVETO_ALBUM_FOLDER);
     }
 
     public static void ReleaseLastScreenshot()

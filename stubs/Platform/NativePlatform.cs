@@ -6,8 +6,10 @@
 // reward video is ever ready (only a test's own LoadRewardVideo call may ready one), and the other
 // calls are recorded in Calls instead of being sent. Its state belongs to one data folder
 // (Application.persistentDataPath): it lasts across restarts and starts empty on another folder.
+// The photo album is a folder under it.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Reflection;
 using UnityEngine;
 
@@ -150,6 +152,17 @@ namespace Platform
         public static void Send(string name, params string[] args)
         {
             Record(name, args);
+        }
+
+        /// <summary>The album: the PNG picture is kept as a new file in the album's folder under the
+        /// data folder, and the call is recorded with the album and the file's name.</summary>
+        public static void SaveToAlbum(byte[] png, string album)
+        {
+            string folder = Path.Combine(Application.persistentDataPath, album);
+            Directory.CreateDirectory(folder);
+            string file = "Photo" + (Directory.GetFiles(folder).Length + 1) + ".png";
+            File.WriteAllBytes(Path.Combine(folder, file), png);
+            Record("SaveToAlbum", album, file);
         }
 
         /// <summary>The version of the program that runs the game.</summary>

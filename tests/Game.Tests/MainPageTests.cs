@@ -109,4 +109,41 @@ public class MainPageTests
         GameScene.Wait(0.2f);
         Assert.Null(Find("Store"));
     }
+
+    // The game's texts are read in the settings' language on first use; this reads them again.
+    class Strings : StringsTemplate
+    {
+        public static void ReadIn(SystemLanguage language)
+        {
+            TORVILOR.SettingReader.ScriptableObject.Language = language;
+            msIsInit = false;
+            msData.Clear();
+        }
+    }
+
+    [Fact]
+    public void InChineseTheHomePageOpensWithItsTitleAndAPagesPhotoIsStamped()
+    {
+        Strings.ReadIn(SystemLanguage.Chinese);
+        try
+        {
+            MainPage home = BuildPage();
+            GameScene.Wait(0.2f);
+            Assert.NotNull(GameObject.Find("Art/homepagecn"));
+            // Left, as a scene change would, so that its store callback goes with it.
+            Object.Destroy(home.gameObject);
+            GameScene.Wait(0.1f);
+
+            TestPage.Build(PageNumber.P001);
+            GameScene.Wait(0.2f);
+            GameScene.Tap(GameObject.Find("UI Root/Screen_TopLeft/GameMenu/Photo"));
+            GameScene.Wait(0.6f);
+            Texture2D shot = (Texture2D)GameObject.Find("UI Root/Snapshot/Box/Photo").GetComponent<Renderer>().material.mainTexture;
+            Assert.Equal(Color.white, shot.GetPixel(1279, 0));
+        }
+        finally
+        {
+            Strings.ReadIn(SystemLanguage.English);
+        }
+    }
 }

@@ -28,7 +28,7 @@ public class NavigationTests
         SwitchSceneTip.ShowDialog(page, PageNumber.P002);
         GameScene.Wait(0.5f);
         GameScene.Tap(Button(Object.FindObjectOfType<SwitchSceneTip>(), "BackMap"));
-        Assert.Equal(new List<string> { "LoadingScene", "P004" }, TestPage.RunLoading());
+        Assert.Equal(new List<string> { "LoadingScene", "P001" }, TestPage.RunLoading());
 
         page = TestPage.Build(PageNumber.P001);
         GameScene.Wait(0.2f);
@@ -37,7 +37,7 @@ public class NavigationTests
         tip = Object.FindObjectOfType<SwitchSceneTip>();
         Assert.Equal("Leave to Horse Dressup?", Button(tip, "TextTips").GetComponent<UILabel>().text);
         GameScene.Tap(Button(tip, "BackMap"));
-        Assert.Equal(new List<string> { "LoadingScene", "P005" }, TestPage.RunLoading());
+        Assert.Equal(new List<string> { "LoadingScene", "P002" }, TestPage.RunLoading());
     }
 
     [Fact]

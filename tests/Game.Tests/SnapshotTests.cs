@@ -1,4 +1,5 @@
 // Tests of a page's photo button: the capture with its water mark, its view and the album.
+using System.IO;
 using System.Linq;
 using Platform;
 using UnityEngine;
@@ -31,7 +32,12 @@ public class SnapshotTests
         Assert.NotEqual(Color.white, shot.GetPixel(1279, 16));
 
         GameScene.Tap(box.transform.Find("Save").gameObject);
-        Assert.Contains("SaveToAlbum(1280x720)", NativePlatform.Calls);
+        Assert.Contains("SaveToAlbum(PrincessHorseClub, Photo1.png)", NativePlatform.Calls);
+        Texture2D saved = new Texture2D(1, 1);
+        Assert.True(saved.LoadImage(File.ReadAllBytes(Path.Combine(Application.persistentDataPath, "PrincessHorseClub", "Photo1.png"))));
+        Assert.Equal(1280, saved.width);
+        Assert.Equal(Color.white, saved.GetPixel(1279, 0));
+        Assert.NotEqual(Color.white, saved.GetPixel(1263, 0));
 
         // Close hides the box, frees the picture and brings the banner back.
         GameScene.Tap(box.transform.Find("Close").gameObject);
