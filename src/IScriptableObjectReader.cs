@@ -8,17 +8,17 @@ namespace TORVILOR
         where TReader : IScriptableObjectReader<TReader, TAsset>, new()
         where TAsset : class
     {
-        private static TAsset sAsset;
+        private static TAsset msAsset;
 
         public static TAsset ScriptableObject
         {
             get
             {
-                if (sAsset == null)
+                if (msAsset == null)
                 {
-                    sAsset = new TReader().Read();
+                    msAsset = new TReader().Read();
                 }
-                return sAsset;
+                return msAsset;
             }
         }
 

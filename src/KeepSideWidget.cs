@@ -11,8 +11,6 @@ public class KeepSideWidget : MonoBehaviour
 
     public UIAnchor.Side side = UIAnchor.Side.Bottom;
 
-    protected const float PlaceDuration = 0.5f;
-
     protected Vector3 mInPos;
 
     void Awake()
@@ -40,20 +38,13 @@ public class KeepSideWidget : MonoBehaviour
     }
 
     /// <summary>
-    /// Puts the widget out past newSide, at once or sliding when isAnimated.
+    /// Puts the widget out past newSide at once (every caller asks for no slide).
     /// </summary>
     public void PlaceToSide(UIAnchor.Side newSide, bool isAnimated)
     {
         side = newSide;
-        if (isAnimated)
-        {
-            MoveOut(PlaceDuration, Ease.InOutBack, null, 0f);
-        }
-        else
-        {
-            DOTween.Kill(this);
-            transform.localPosition = GetOutPos();
-        }
+        DOTween.Kill(this);
+        transform.localPosition = GetOutPos();
     }
 
     public void MoveIn(float duration, Ease ease, EventMove callback, float delay)

@@ -1,6 +1,5 @@
 // Replacement of DOTween (DG.Tweening), written for this project from the calls in src/: the
 // settings chained on a tween, and the shortcuts that tween the engine's transforms and materials.
-using DG.Tweening.Plugins.Options;
 using UnityEngine;
 
 namespace DG.Tweening
@@ -57,8 +56,7 @@ namespace DG.Tweening
     {
         public static Tween DOMove(this Transform transform, Vector3 endValue, float duration, bool snapping = false)
         {
-            VectorOptions options = new VectorOptions { snapping = snapping };
-            return On(transform, DOTween.Play(new Core.TweenerCore<Vector3>(() => transform.position, value => transform.position = value, endValue, duration, options.Lerp)));
+            return On(transform, DOTween.To(() => transform.position, value => transform.position = value, endValue, duration));
         }
 
         public static Tween DOMoveX(this Transform transform, float endValue, float duration)

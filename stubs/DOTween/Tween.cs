@@ -198,15 +198,12 @@ namespace DG.Tweening.Core
 
 namespace DG.Tweening.Plugins.Options
 {
-    // How a Vector3 tween lands: with snapping, on whole numbers.
+    // How a Vector3 tween moves between its ends: in a straight line.
     public struct VectorOptions
     {
-        public bool snapping;
-
         internal Vector3 Lerp(Vector3 from, Vector3 to, float share)
         {
-            Vector3 value = from + (to - from) * share;
-            return snapping ? new Vector3((float)Math.Round(value.x), (float)Math.Round(value.y), (float)Math.Round(value.z)) : value;
+            return from + (to - from) * share;
         }
     }
 }

@@ -1,13 +1,13 @@
 // Stand-in of the Unity engine, written for this game: reads a shipped prefab, in this project's
 // text form (see README.md), into a hierarchy of asset objects that lie outside the scene:
-//   Name [inactive, layer = N, tag = T]: Component { member = value; ... }, Component, ...
+//   Name [inactive]: Component { member = value; ... }, Component, ...
 // one object a line, two spaces of indentation a level, the first object the root. Members are
 // public or [SerializeField] fields or public settable properties; values are numbers, true/false,
-// enum names, strings (bare or "quoted"), 2 to 4 numbers for a vector, colour or quaternion,
-// comma-separated items for an array or list, @Path/To/Child (@ alone: the root) for an object
-// of the prefab, "@Path Component.Method" for an EventDelegate calling that method of that
-// component of the prefab, and for a material its name, then the Resources path of its texture if
-// it has one. A fault throws with the file and line.
+// enum names, strings, 2 to 4 numbers for a vector, colour or quaternion, comma-separated items
+// for an array or list, @Path/To/Child (@ alone: the root) for an object of the prefab,
+// @Path Component.Method for an EventDelegate calling that method of that component of the
+// prefab, and for a material its name, then the Resources path of its texture if it has one. A
+// fault throws with the file and line.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -69,15 +69,9 @@ namespace UnityEngine
             go.name = (bracket < 0 ? head : head.Substring(0, bracket)).Trim();
             if (bracket >= 0)
             {
-                if (!head.TrimEnd().EndsWith("]")) throw new FormatException("flags lack their ']'");
-                foreach (var flag in Split(head.Substring(bracket + 1, head.LastIndexOf(']') - bracket - 1), ','))
-                {
-                    var pair = flag.Split(new[] { '=' }, 2).Select(s => s.Trim()).ToArray();
-                    if (pair[0] == "inactive" && pair.Length == 1) go.m_ActiveSelf = false;
-                    else if (pair[0] == "layer" && pair.Length == 2) go.layer = int.Parse(pair[1], CultureInfo.InvariantCulture);
-                    else if (pair[0] == "tag" && pair.Length == 2) go.tag = pair[1];
-                    else throw new FormatException("unknown flag '" + flag + "'");
-                }
+                var flag = head.Substring(bracket).Trim();
+                if (flag != "[inactive]") throw new FormatException("unknown flag '" + flag + "'");
+                go.m_ActiveSelf = false;
             }
             if (colon < 0) return go;
 
@@ -139,7 +133,6 @@ namespace UnityEngine
         /// <summary>The value of a member's type; references (@path) only once the root is known.</summary>
         static object Parse(string text, Type type, GameObject root)
         {
-            if (text.Length >= 2 && text[0] == '"' && text[text.Length - 1] == '"') text = text.Substring(1, text.Length - 2);
             try
             {
                 if (type == typeof(string)) return text;
@@ -212,19 +205,17 @@ namespace UnityEngine
             throw new FormatException("unknown component type '" + name + "'");
         }
 
-        /// <summary>Splits at the separator where it is outside quotes and braces; empty parts are dropped.</summary>
+        /// <summary>Splits at the separator where it is outside braces; empty parts are dropped.</summary>
         static List<string> Split(string text, char separator)
         {
             var parts = new List<string>();
             int depth = 0, start = 0;
-            bool quoted = false;
             for (int i = 0; i <= text.Length; i++)
             {
                 char c = i < text.Length ? text[i] : separator;
-                if (c == '"') quoted = !quoted;
-                else if (!quoted && c == '{') depth++;
-                else if (!quoted && c == '}') depth--;
-                else if (!quoted && depth == 0 && c == separator)
+                if (c == '{') depth++;
+                else if (c == '}') depth--;
+                else if (depth == 0 && c == separator)
                 {
                     var part = text.Substring(start, i - start).Trim();
                     if (part.Length > 0) parts.Add(part);

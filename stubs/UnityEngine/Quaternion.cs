@@ -62,7 +62,6 @@ namespace UnityEngine
                 }
                 return new Vector3(Wrap(pitch * Mathf.Rad2Deg), Wrap(yaw * Mathf.Rad2Deg), Wrap(roll * Mathf.Rad2Deg));
             }
-            set { this = Euler(value); }
         }
 
         static float Wrap(float degrees) { return Mathf.Repeat(degrees, 360f); }

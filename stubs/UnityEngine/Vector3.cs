@@ -24,7 +24,6 @@ namespace UnityEngine
         public float this[int index]
         {
             get { return index == 0 ? x : index == 1 ? y : z; }
-            set { if (index == 0) x = value; else if (index == 1) y = value; else z = value; }
         }
 
         public float sqrMagnitude { get { return x * x + y * y + z * z; } }

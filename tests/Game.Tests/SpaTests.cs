@@ -11,10 +11,10 @@ public class SpaTests
     // bubbles' panel and six trays, each with a progress bar and one tool (its Model, its
     // ColliderPos and the parts the page reaches); the art away from the UI: the horse model with its twig anchors, tips and a
     // flat skin mesh, the effects, the water's collider and the foam's root.
-    internal static P003Scene BuildSpa(out GameObject horse, bool bought = true)
+    internal static P003Scene BuildSpa(out GameObject horse)
     {
         GameObject root = Start();
-        if (bought) NativePlatform.MarkOwned(StoreTemplate.Tem("Spa").IapId);
+        NativePlatform.MarkOwned(StoreTemplate.Tem("Spa").IapId);
         GameObject bar = AddChild(root, "HeartProgressBar", new Vector3(0f, 300f, 0f));
         bar.AddComponent<UIProgressBar>().value = 0f;
         AddChild(bar, "Heart", Vector3.zero);

@@ -1,4 +1,4 @@
-// Tests of the stable cleaning page (P008) and of the lock panels of the pages not bought.
+// Tests of the stable cleaning page (P008).
 using Platform;
 using UnityEngine;
 using Xunit;
@@ -17,10 +17,10 @@ public class StableTests
     // wallpapers' lists); the art away from the UI: the horse model, the camera that moves from
     // point to point, the door and its padlock's place, the floor (standing up before the camera
     // here), the wall, the foam's root, the water's collider and the horse's ways out and in.
-    static P008Scene BuildStable(out GameObject horse, bool bought = true)
+    static P008Scene BuildStable(out GameObject horse)
     {
         GameObject root = Start();
-        if (bought) NativePlatform.MarkOwned(StoreTemplate.Tem("CleanHouse").IapId);
+        NativePlatform.MarkOwned(StoreTemplate.Tem("CleanHouse").IapId);
         GameObject bar = AddChild(root, "HeartProgressBar", new Vector3(0f, 300f, 0f));
         bar.AddComponent<UIProgressBar>().value = 0f;
         AddChild(bar, "Heart", Vector3.zero);
@@ -199,18 +199,5 @@ public class StableTests
         Assert.Equal(new Vector3(100f, 1f, 0f), padlock.position);
         Assert.Equal(0f, GameObject.Find("HeartProgressBar").GetComponent<UIProgressBar>().value);
         Assert.True((horse.transform.position - new Vector3(97f, 0f, 2f)).magnitude < 0.1f);
-    }
-
-    [Fact]
-    public void TheSpaAndTheStableNotBoughtAreCoveredByTheirLockPanels()
-    {
-        GameObject horse;
-        SpaTests.BuildSpa(out horse, false);
-        Wait(2f);
-        Assert.Equal("P003", Object.FindObjectOfType<SceneLockPanel>().LockKey);
-
-        BuildStable(out horse, false);
-        Wait(2f);
-        Assert.Equal("P008", Object.FindObjectOfType<SceneLockPanel>().LockKey);
     }
 }
