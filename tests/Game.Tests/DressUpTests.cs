@@ -32,10 +32,7 @@ public class DressUpTests
         finger.AddComponent<Spine.Unity.SkeletonAnimator>();
         finger.AddComponent<FingerTipWithAnimator>();
         AddChild(root, "FlyCoinsMask", Vector3.zero);
-        AddBox(root, "NextSceneBtn", new Vector3(550f, 250f, 0f)).AddComponent<UIButton>().gameObject.SetActive(false);
-        GameObject hearts = AddChild(root, "HeartProgressBar", new Vector3(0f, 300f, 0f));
-        hearts.AddComponent<UIProgressBar>().value = 0f;
-        AddChild(hearts, "Heart", Vector3.zero);
+        AddHeartBarAndNext(root);
 
         GameObject art = new GameObject("Art");
         GameObject.Find("Main Camera").transform.parent = art.transform;

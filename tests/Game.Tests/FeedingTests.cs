@@ -12,10 +12,7 @@ public class FeedingTests
     static P004Scene BuildFeeding(out GameObject horse)
     {
         GameObject root = Start();
-        GameObject bar = AddChild(root, "HeartProgressBar", new Vector3(0f, 300f, 0f));
-        bar.AddComponent<UIProgressBar>().value = 0f;
-        AddChild(bar, "Heart", Vector3.zero);
-        AddBox(root, "NextSceneBtn", new Vector3(500f, 250f, 0f)).AddComponent<UIButton>().gameObject.SetActive(false);
+        AddHeartBarAndNext(root);
         AddChild(root, "FlyCoinsMask", Vector3.zero);
         AddChild(root.transform.Find("Screen_Bottom").gameObject, "mHeartOrigin", Vector3.zero);
         GameObject container = AddChild(AddChild(root, "Side", new Vector3(450f, 200f, 0f)), "ScrollContainer", Vector3.zero);

@@ -78,6 +78,15 @@ internal static class GameScene
         return page;
     }
 
+    /// <summary>A mini game's empty heart bar, with its heart, and its Next button, hidden until the game is done.</summary>
+    public static void AddHeartBarAndNext(GameObject root)
+    {
+        GameObject bar = AddChild(root, "HeartProgressBar", new Vector3(0f, 300f, 0f));
+        bar.AddComponent<UIProgressBar>().value = 0f;
+        AddChild(bar, "Heart", Vector3.zero);
+        AddBox(root, "NextSceneBtn", new Vector3(500f, 250f, 0f)).AddComponent<UIButton>().gameObject.SetActive(false);
+    }
+
     /// <summary>A child with a 100 x 100 collider, for touches to hit.</summary>
     public static GameObject AddBox(GameObject parent, string name, Vector3 localPos)
     {

@@ -15,10 +15,7 @@ public class SpaTests
     {
         GameObject root = Start();
         NativePlatform.MarkOwned(StoreTemplate.Tem("Spa").IapId);
-        GameObject bar = AddChild(root, "HeartProgressBar", new Vector3(0f, 300f, 0f));
-        bar.AddComponent<UIProgressBar>().value = 0f;
-        AddChild(bar, "Heart", Vector3.zero);
-        AddBox(root, "NextSceneBtn", new Vector3(500f, 250f, 0f)).AddComponent<UIButton>().gameObject.SetActive(false);
+        AddHeartBarAndNext(root);
         AddChild(root, "GiftBubblePanel", Vector3.zero).AddComponent<UIPanel>();
 
         GameObject art = new GameObject("Art");

@@ -21,10 +21,7 @@ public class StableTests
     {
         GameObject root = Start();
         NativePlatform.MarkOwned(StoreTemplate.Tem("CleanHouse").IapId);
-        GameObject bar = AddChild(root, "HeartProgressBar", new Vector3(0f, 300f, 0f));
-        bar.AddComponent<UIProgressBar>().value = 0f;
-        AddChild(bar, "Heart", Vector3.zero);
-        AddBox(root, "NextSceneBtn", new Vector3(500f, 250f, 0f)).AddComponent<UIButton>().gameObject.SetActive(false);
+        AddHeartBarAndNext(root);
         AddChild(root, "FlyCoinsMask", Vector3.zero);
 
         GameObject art = new GameObject("Art");
