@@ -417,7 +417,7 @@ public class Common
             return;
         }
 
-        PlaySoundEffect3D(go, soundKey, audioSourceIndex);
+        PlaySoundEffect3D(go, soundKey, st.IsLoop, 1f, 500f, st.Volume, st.Delay, audioSourceIndex);
     }
 
     /// <summary>
