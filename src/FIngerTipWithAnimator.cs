@@ -52,7 +52,7 @@ public class FingerTipWithAnimator : MonoBehaviour
 					mTipFinger.skeleton.a = 1f;
 				}
 			}
-			currentTime += Time.fixedDeltaTime;
+			currentTime += Time.deltaTime;
 		}
 	}
 

@@ -47,8 +47,7 @@ public class MainPageRandomIdle : MonoBehaviour
 				if (OnTrigger != null)
 					OnTrigger();
 			}
-			// Advances by the fixed step each frame, so the wait varies with frame rate.
-			currentTime += Time.fixedDeltaTime;
+			currentTime += Time.deltaTime;
 		}
 	}
 

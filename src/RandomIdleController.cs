@@ -41,9 +41,7 @@ public class RandomIdleController : MonoBehaviour
 				if (OnTrigger != null)
 					OnTrigger();
 			}
-			// Uses the fixed step, not the frame delta, so the real delay depends on frame rate
-			// rather than intervalTime seconds.
-			currentTime += Time.fixedDeltaTime;
+			currentTime += Time.deltaTime;
 		}
 	}
 }

@@ -22,7 +22,7 @@ public class RoleTests
         Animator animator = princess.AddComponent<Animator>();
         MainPageRandomIdle randomIdle = princess.AddComponent<MainPageRandomIdle>();
         randomIdle.AnimationsArray = new string[] { "aniWave" };
-        randomIdle.intervalTime = 0.1f;
+        randomIdle.intervalTime = 0.5f;
 
         for (int i = 0; i < 20 && !animator.GetCurrentAnimatorStateInfo(0).IsName("aniWave"); i++)
         {
