@@ -189,7 +189,7 @@ public class P006Scene : PMiniGame
             // over the horse.
             position = Camera.main.WorldToScreenPoint(position);
             position = UICamera.mainCamera.ScreenToWorldPoint(position);
-            FlyHeart.CreateHeart(position, 0.1f, delegate(float barValue)
+            FlyHeart.CreateHeart(position, mEachProgressIntegral, delegate(float barValue)
             {
                 // A full bar ends training only once and stops further touch nodes.
                 if (barValue >= 1f && !mTrainerEntity.GetTrainingFinish())

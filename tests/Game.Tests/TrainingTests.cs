@@ -33,7 +33,7 @@ public class TrainingTests
         scene.Countdown = AddChild(root, "Countdown", Vector3.zero).AddComponent<CountdownAnimationReceiver>();
         scene.Countdown.gameObject.AddComponent<Animator>();
         scene.Hearts = AddChild(root, "HeartProgressBar", new Vector3(0f, 300f, 0f)).AddComponent<UIProgressBar>();
-        scene.Hearts.value = 0.9f;
+        scene.Hearts.value = 0.96f;
         AddChild(scene.Hearts.gameObject, "Heart", Vector3.zero).AddComponent<UISprite>();
         scene.Next = AddBox(root, "NextSceneBtn", new Vector3(560f, 300f, 0f));
         scene.Next.AddComponent<UIButton>();
@@ -166,7 +166,7 @@ public class TrainingTests
         Assert.InRange(scene.Motion.GetHaveRanLength(), 4f, 7f);
         Assert.True(scene.Hurdle.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("aniIdle"));
         Assert.True(nodes.GetTouchNodeManagerEnable());
-        Assert.Equal(0.9f, scene.Hearts.value);
+        Assert.Equal(0.96f, scene.Hearts.value);
     }
 
     [Fact]
