@@ -1147,7 +1147,7 @@ public class P008Scene : PMiniGame
             ChangeNextState();
             mCamera.GoToNextPoint(null);
             Vector3[] wayPoint = GameObject.Find("WayIn").GetComponent<WayLine>().GetPoint();
-            wayPoint.Reverse();
+            wayPoint = wayPoint.Reverse().ToArray();
             mHorse.OldAnimatorEntity.PlayAnimation("aniRun", 0.1f);
             // The horse runs back at speed 4. Only after it arrives is the game finished, so
             // earlier presses of the hidden button do nothing.
