@@ -146,7 +146,7 @@ public class P008TrayContainer:MonoBehaviour
         {
             mFingerTip.EnableTip = isEnable;
         }
-        else
+        else if (mFinger)
         {
             if (isEnable)
             {
