@@ -1,5 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
+using System.Globalization;
 
 /// <summary>
 /// Coin display capped at 99999 that animates from the last known balance to the current one.
@@ -44,9 +45,9 @@ public class PlayerCoins : MonoBehaviour
 
 	void Update ()
 	{
-		// The displayed number is read back from the label by stripping separators, so the label
-		// must only ever hold values in that format.
-		int curCoins = int.Parse (coinsLab.text.Replace (",", ""));
+		// The displayed number is read back from the label with the separators of the culture that
+		// wrote it, so the label must only ever hold values in that format.
+		int curCoins = int.Parse (coinsLab.text, NumberStyles.AllowThousands, CultureInfo.CurrentCulture);
 		int coins = Singleton<GameProgressData>.Instance.GetCoins ();
 		// Once both the balance and the display are at the cap, no further animation is needed.
 		if (coins >= 99999 && curCoins == 99999) {

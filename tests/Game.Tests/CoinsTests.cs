@@ -1,5 +1,6 @@
 // Tests of the coins: flying coins and hearts, the coin label and the coin store, and the low-coin
 // tip.
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Platform;
@@ -101,6 +102,28 @@ public class CoinsTests
         GameScene.Tap(store.gameObject.FindGameObjectByName("Close"));
         Run(25);
         Assert.Null(Object.FindObjectOfType<CoinStore>());
+    }
+
+    [Fact]
+    public void WhereDigitsAreGroupedWithAPeriodTheCoinLabelKeepsCountingUp()
+    {
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            GameScene.Start();
+            UILabel label = PlayerCoins.CreateCoinsLabel().gameObject.FindComponent<UILabel>("CoinsLab");
+            Singleton<GameProgressData>.Instance.ChangeCoins(1000);
+            Run(80);
+            Assert.Equal("1.800", label.text);
+            Singleton<GameProgressData>.Instance.ChangeCoins(100);
+            Run(80);
+            Assert.Equal("1.900", label.text);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 
     [Fact]
