@@ -32,26 +32,26 @@ public class RenderQueueAdjust : MonoBehaviour
     {
         if (IsMultiMat)
         {
-            if (this.GetComponent<Renderer>() != null &&
-            this.GetComponent<Renderer>().sharedMaterials != null)
+            if (go.GetComponent<Renderer>() != null &&
+            go.GetComponent<Renderer>().sharedMaterials != null)
             {
-                for (int i = 0; i < this.GetComponent<Renderer>().sharedMaterials.Length; i++)
-                    if (this.GetComponent<Renderer>().sharedMaterials[i] != null)
+                for (int i = 0; i < go.GetComponent<Renderer>().sharedMaterials.Length; i++)
+                    if (go.GetComponent<Renderer>().sharedMaterials[i] != null)
                     {
-                        this.GetComponent<Renderer>().sharedMaterials[i].renderQueue = RenderQueue;
+                        go.GetComponent<Renderer>().sharedMaterials[i].renderQueue = RenderQueue;
                     }
             }
         }
         else
         {
-            if (this.GetComponent<Renderer>() != null &&
-            this.GetComponent<Renderer>().sharedMaterial != null)
+            if (go.GetComponent<Renderer>() != null &&
+            go.GetComponent<Renderer>().sharedMaterial != null)
             {
-                this.GetComponent<Renderer>().sharedMaterial.renderQueue = RenderQueue;
+                go.GetComponent<Renderer>().sharedMaterial.renderQueue = RenderQueue;
             }
         }
 
-        // Recurses over children, but each call reads this object's renderer, not the child's.
+        // Recurses over children; each call reads the renderer of the object it is given.
         for (int i = 0; i < go.transform.childCount; i++)
             SetRenderQueue(go.transform.GetChild(i).gameObject);
     }
