@@ -81,7 +81,7 @@ public class ActivatorSingleton<T> : MonoBehaviour where T : ActivatorSingleton<
         {
             if (sInstance == null)
             {
-                sInstance = System.Activator.CreateInstance<T>();
+                sInstance = new GameObject(typeof(T).Name).AddComponent<T>();
             }
             return sInstance;
         }
