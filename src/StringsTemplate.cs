@@ -959,7 +959,7 @@ public class StringsTemplate
 
                 _Template = new StringsTemplate();
                 _Template.key = "SceneTipContent_P006";
-                _Template.text = "It seems that she needs to take a bath first!";
+                _Template.text = "She needs to warm up first. Go to training!";
                 msData.Add(_Template.key, _Template);
 
                 _Template = new StringsTemplate();
