@@ -40,6 +40,7 @@ public class TouchNodeManager : MonoBehaviour
 
     protected bool mTouchNodeManagerEnable;
     protected IEnumerator mSpawnTouchNodeIenumeratro;
+    protected bool mTouchNodeAlive;
 
     protected int mStage;
 
@@ -69,6 +70,7 @@ public class TouchNodeManager : MonoBehaviour
     {
         yield return new WaitForSeconds(delay);
 
+        mTouchNodeAlive = true;
         if (type == E_TouchNode.eSingleNode)
         {
             SpawnSingleTouchNode(stage);
@@ -169,6 +171,7 @@ public class TouchNodeManager : MonoBehaviour
     /// </summary>
     protected void OnTouchNodeDestroy(GameObject touchNode, E_TouchGrade grade)
     {
+        mTouchNodeAlive = false;
         if (mTouchNodeManagerEnable)
         {
             DelaySpawnTouchNodeDispose();
@@ -186,7 +189,11 @@ public class TouchNodeManager : MonoBehaviour
         mTouchNodeManagerEnable = enable;
         if (mTouchNodeManagerEnable)
         {
-			DelaySpawnTouchNodeDispose();
+			// A node still on screen continues the chain when it is destroyed.
+			if (!mTouchNodeAlive)
+			{
+				DelaySpawnTouchNodeDispose();
+			}
 		}
         else
         {
