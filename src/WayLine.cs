@@ -54,8 +54,8 @@ public class WayLine : MonoBehaviour
         Vector3[] points_buff = new Vector3[count];
         for (int i = 1; i < count; i++)
         {
-            points_buff[i - 1].x = points[i - 1].x * t + points[i].x * (1 - t);
-            points_buff[i - 1].z = points[i - 1].z * t + points[i].z * (1 - t);
+            points_buff[i - 1].x = points[i - 1].x * (1 - t) + points[i].x * t;
+            points_buff[i - 1].z = points[i - 1].z * (1 - t) + points[i].z * t;
         }
         return bezier_interpolation_func(t, points_buff, count - 1);
     }

@@ -51,10 +51,10 @@ public class StableTests
         water.AddComponent<Rigidbody>().useGravity = false;
         AddChild(art, "DragObjectCollider", Vector3.zero);
         AddChild(AddChild(art, "ParticleContainer", Vector3.zero), "bubble_01", Vector3.zero).AddComponent<ParticleSystem>();
-        // A way's curve runs from its last point to its first.
+        // A way's curve runs from its first point to its last; the ending runs the way in backwards.
         GameObject wayOut = AddChild(art, "WayOut", Vector3.zero);
-        AddChild(wayOut, "Yard", new Vector3(3f, 0f, 8f));
         AddChild(wayOut, "Stall", new Vector3(-3f, 0f, 2f));
+        AddChild(wayOut, "Yard", new Vector3(3f, 0f, 8f));
         wayOut.AddComponent<WayLine>();
         GameObject wayIn = AddChild(art, "WayIn", Vector3.zero);
         AddChild(wayIn, "Stall", new Vector3(-3f, 0f, 2f));
