@@ -207,7 +207,7 @@ public class Common
 			{
                 GameObject goAsset = Resources.Load("UI/Common/Prefabs/AdsMask") as GameObject;
 
-                goAdsMask = NGUITools.AddChild(goUIRoot, goAsset as GameObject);
+                goAdsMask = NGUITools.AddChild(goUIRoot, goAsset);
                 // Moves the mask 400 units back along z, giving it a different depth from the UI
                 // at the root.
                 goAdsMask.transform.localPosition -= new Vector3(0, 0, 400);
@@ -467,7 +467,7 @@ public class Common
 	{
 		// Draws a whole percent from 0 to 99, then plays when it is at most probability. For
 		// example, 0.3 plays on 31 of 100 draws, and 1.0 or more always passes this check.
-		float p = (float)((int)UnityEngine.Random.Range(0, 100)) / 100.0f;
+		float p = UnityEngine.Random.Range(0, 100) / 100.0f;
 		if(p > probability)
 		{
 			return -1;

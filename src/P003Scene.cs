@@ -397,7 +397,7 @@ public class P003Scene : PMiniGame
     {
         // Relies on the enum values running 0..5 in stage order, matching the tray indices
         // TrayContainer_0..5.
-        E_P003State state = (E_P003State)mCurState + 1;
+        E_P003State state = mCurState + 1;
         if ((int)state < (int)E_P003State.Count)
         {
             ChangeState(state, 0);

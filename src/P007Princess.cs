@@ -112,7 +112,7 @@ public class P007Princess : PrincessRole
         {
             // A non-"Dress" outfit must list exactly shirt, coat, pants and shoes in that order,
             // comma-separated.
-            string[] subtmp = (tmp[0]as string).Split(',');
+            string[] subtmp = tmp[0].Split(',');
             RemoveDress(E_DressUpType.PrincessCoat);
             RemoveDress(E_DressUpType.PrincessPants);
             RemoveDress(E_DressUpType.PrincessShirt);

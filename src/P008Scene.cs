@@ -1168,8 +1168,8 @@ public class P008Scene : PMiniGame
                 colider.size = new Vector3(1.5f, 2.5f, 3f);
                 colider.center = new Vector3(0f, 1.5f, 0.5f);
                 NGUIEventDelegate drag = mHorse.gameObject.AddComponent<NGUIEventDelegate>();
-                ((NGUIEventDelegate)drag).OnMoving += drag_OnMoving;
-                ((NGUIEventDelegate)drag).OnTouchEnd += drag_OnTouchEnd;
+                drag.OnMoving += drag_OnMoving;
+                drag.OnTouchEnd += drag_OnTouchEnd;
                 drag.OnSingleClick += drag_OnSingleClick;
             });
         }

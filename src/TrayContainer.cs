@@ -165,7 +165,7 @@ public class TrayContainer : MonoBehaviour
     /// </summary>
     /// <param name="isEnable"></param>
     /// <param name="intervaltime">隔多长时间执行手指动画，传入0 是一遍一遍重复执行动画，没有间断</param>
-    public void SetFingerTipEnable(bool isEnable, float intervaltime = (float)5)
+    public void SetFingerTipEnable(bool isEnable, float intervaltime = 5f)
     {
         if (mFingerTip == null)
         {
