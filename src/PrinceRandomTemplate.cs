@@ -69,12 +69,12 @@ public class PrinceRandomTemplate
 		{
 			// The key is already a string, so ToString() returns it unchanged. The ':' appended
 			// here is what keeps "Prince_1" from also matching "Prince_10" through "Prince_19".
-			string text2 = pair.Key.ToString() + ":";
+			string keyWithColon = pair.Key.ToString() + ":";
 			// Matching compares each key with a ':' appended against the joined prefix, which also
 			// ends in ':'. This makes a prefix match whole segments only. Lis("Prince_1") builds
 			// "Prince_1:" and matches "Prince_1:", but not "Prince_10:" or "Prince_11:", so it
 			// returns exactly one entry rather than every key that begins with those characters.
-			if (text2.StartsWith(str))
+			if (keyWithColon.StartsWith(str))
 			{
 				list.Add(pair.Value);
 			}

@@ -35,8 +35,7 @@ public class CustomSingleton<T> : MonoBehaviour where T : CustomSingleton<T>
             if (sInstance == null)
             {
                 // Each type gets its own new, empty GameObject when first accessed.
-                GameObject fpsMonitoring = new GameObject();
-                sInstance = fpsMonitoring.AddComponent<T>();
+                sInstance = new GameObject().AddComponent<T>();
             }
             return sInstance;
         }
